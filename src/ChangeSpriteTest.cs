@@ -1,0 +1,38 @@
+using UnityEngine;
+
+[RequireComponent(typeof(SpriteRenderer))]
+public class ChangeSpriteTest : MonoBehaviour {
+
+  /// <summary>
+  /// Loaded once and shared by every instance.
+  /// </summary>
+  public static Sprite[] sprites;
+
+  private GameObject boardObject;
+
+  private void Start () {
+    SetSprite (2);
+  }
+
+  public void SetSprite(int index)
+  {
+    SpriteRenderer spriteRender = GetComponent<SpriteRenderer>();
+
+    spriteRender.sprite = GetSprite(index);
+  }
+
+
+  public static Sprite GetSprite (int i){
+    if (sprites == null)
+    {
+      sprites = Resources.LoadAll<Sprite> ("Textures/evablocks");
+    }
+
+    // An out-of-range index throws.
+    return sprites [i];
+  }
+
+  private void Update()
+  {
+  }
+}

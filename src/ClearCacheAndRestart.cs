@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ClearCacheAndRestart : MonoBehaviour {
+
+  /// <summary>
+  /// NGUI click message. The body is empty.
+  /// </summary>
+  private void OnClick ()
+  {
+  }
+}

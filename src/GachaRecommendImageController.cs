@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GachaRecommendImageController : AdvController
+{
+    /// <summary>
+    /// Old banners are removed before rebuilding, so calling this again does not stack duplicates.
+    /// </summary>
+    public override void InitGachaScroll(List<string> imagePath)
+    {
+        DeleteAllAdvObject();
+
+        centerOnChild = content.GetComponent<UICenterOnChild>();
+        foreach (var path in imagePath) {
+            var advObject = NGUITools.AddChild(content, bannerPrefab);
+            SetGachaBanner(advObject.GetComponent<UITexture>(), path);
+        }
+
+        content.GetComponent<UIGrid>().Reposition();
+
+        // A UIWrapContent is added on every call. itemSize 520 must match the banner prefab's
+        // width for wrapping to line up.
+        var panel = content.AddComponent<UIWrapContent>();
+        panel.itemSize = 520;
+
+        centerOnChild.Recenter();
+        centerOnChild.onCenter = OnCenter;
+
+        // Auto scrolling starts 3 seconds after the build.
+        Invoke("AutoScroll", 3f);
+    }
+
+    protected void SetGachaBanner(UITexture tex, string url)
+    {
+        // A cached texture is used at once. Otherwise it is loaded asynchronously, so the banner
+        // stays blank until the load ends.
+        if (SingletonMonoBehaviour<GachaBannerHolder>.Instance.HaveTexture(url)) {
+            tex.mainTexture = SingletonMonoBehaviour<GachaBannerHolder>.Instance.GetTexture(url);
+        } else {
+            StartCoroutine(SetTexture(tex, url));
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class GameTimer : SingletonMonoBehaviour<GameTimer>
+{
+    private const long MAX_LIMIT_TIME = 599999;
+
+    private long mseconds;
+
+    private bool paused;
+
+    private void Awake() { Resume(); }
+    private void Start() { Reset(); }
+
+    private void Update()
+    {
+        if (paused) { return; }
+
+        // The frame time is cut to whole milliseconds, so the fractions are lost on every frame.
+        mseconds += (int)(Time.deltaTime * 1000);
+
+        // The timer stops at 599999 ms, just under 10 minutes.
+        if (mseconds > MAX_LIMIT_TIME) { mseconds = MAX_LIMIT_TIME; }
+    }
+
+    public void Pause() { paused = true; }
+
+    public void Resume() { paused = false; }
+
+    public float GetTime() { return mseconds; }
+
+    public void Reset() { mseconds = 0; }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class MultiFriendGachaButton : MonoBehaviour
+{
+    [SerializeField]
+    private UIButton uiButton = null;
+
+    [SerializeField]
+    private UISprite castNumSprite = null;
+
+    [SerializeField]
+    private UILabel useFriendPointLabel = null;
+
+    [SerializeField]
+    private UIButton singleFriendGachaButton = null;
+
+    /// <summary>
+    /// Each friend draw costs 200 FP. The multi count is capped at 10 and at the free card slots.
+    /// </summary>
+    public void UpdateButton(int friendPoint)
+    {
+        UpdateSingleGachaButton(friendPoint);
+
+        // ガチャ回数
+        var realNum = friendPoint / 200;
+
+        // カード所持の余裕
+        var remainingNum = PlayerStatus.maxCardNum - PlayerStatus.cardList.Count;
+
+        // For example, 2500 FP with 4 free slots gives min(12, 10, 4) = 4 draws.
+        realNum = Mathf.Min(realNum, 10);
+        realNum = Mathf.Min(realNum, remainingNum);
+
+        // A multi draw needs at least 2. Otherwise the button stays disabled and shows the 2-draw
+        // sprite and cost at half alpha.
+        if (realNum > 1) {
+            ApplyCastNumToMultiFriendGachaButton(realNum);
+            castNumSprite.alpha = 1f;
+            useFriendPointLabel.alpha = 1f;
+            uiButton.isEnabled = true;
+        } else {
+            // 表示上は 1 を 2 にする
+            ApplyCastNumToMultiFriendGachaButton(2);
+            castNumSprite.alpha = 0.5f;
+            useFriendPointLabel.alpha = 0.5f;
+            uiButton.isEnabled = false;
+        }
+    }
+
+    private void ApplyCastNumToMultiFriendGachaButton(int castNum)
+    {
+        castNumSprite.spriteName = string.Format("gacha_btn_friend{0}", castNum);
+        useFriendPointLabel.text = string.Format("{0}FP 消費", castNum * 200);
+    }
+
+    private void UpdateSingleGachaButton(int p)
+    {
+        singleFriendGachaButton.isEnabled = p >= 200;
+    }
+}

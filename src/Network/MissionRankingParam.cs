@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Collections.Generic;
+
+namespace Network
+{
+	public class MissionRankingParam : DefaultParam
+	{
+		public MissionRankingParam(long mId, long cId, long p, long y, long m, long d, long dKind)
+		{
+			var list = new List<IParamElement>
+			{
+				new StringParam<long>("missionId", mId),
+				new StringParam<long>("chapterId", cId),
+				new StringParam<long>("page", p),
+				new StringParam<long>("dispKind", dKind)
+			};
+			param = param.Concat(list).ToList();
+		}
+	}
+	public class MissionFriendRankingParam : DefaultParam
+	{
+		public MissionFriendRankingParam(long mId, long cId, long p)
+		{
+			var list = new List<IParamElement>
+			{
+				new StringParam<long>("chapterId", cId),
+				new StringParam<long>("missionId", mId),
+				new StringParam<long>("page", p)
+			};
+			param = param.Concat(list).ToList();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Network
+{
+	public static class NetworkUtil
+	{
+		public static ApiClient GetClient()
+		{
+			return SingletonMonoBehaviour<EvaApiClient>.Instance;
+		}
+	}
+}

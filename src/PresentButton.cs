@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PresentButton : MonoBehaviour {
+
+	[SerializeField] UIButton presentIcon;
+	[SerializeField] UILabel presentLabel;
+	
+	public void SetPresentNum(int n)
+	{
+		// With zero presents the button is disabled and the count hidden instead of showing 0.
+		if (n == 0)
+		{
+			presentIcon.isEnabled = false;
+			presentLabel.alpha = 0f;
+		}
+		else
+		{
+			presentIcon.isEnabled = true;
+			presentLabel.alpha = 1f;
+			presentLabel.text = n.ToString();
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Response {
+	public class DeckList {
+		public IList<Deck> decks { get; private set; }
+
+		public DeckList () {
+			this.decks = new List<Deck> ();
+		}
+
+		public void Parse(IList jsonObj) {
+			// An empty list yields five blank decks, which have no cards and deckNo 0.
+			if (jsonObj.Count == 0) {
+				for (int i = 0; i < 5; i++) {
+					Deck deck = new Deck ();
+					this.decks.Add (deck);
+				}
+			}
+
+			foreach (IDictionary json in jsonObj) {
+				Deck d = new Deck ();
+				d.Parse (json);
+				this.decks.Add (d);
+			}
+		}
+	}
+}

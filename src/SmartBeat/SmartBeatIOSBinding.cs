@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace SmartBeat
+{
+  /// <summary>
+  /// Declares no members.
+  /// </summary>
+  public class SmartBeatIOSBinding {
+  }
+}

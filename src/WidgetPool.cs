@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+using Collections = System.Collections.Generic;
+
+public class WidgetPool : SingletonMonoBehaviour<WidgetPool> {
+    Collections::Dictionary<int, Collections::List<GameObject>> pooledGameObjects = new Collections::Dictionary<int, Collections::List<GameObject>>();
+
+    public GameObject GetWidget(GameObject prefab, GameObject parent) {
+        var instanceID = prefab.GetInstanceID();
+
+        if (!pooledGameObjects.ContainsKey(instanceID)) {
+            pooledGameObjects.Add(instanceID, new Collections::List<GameObject>());
+        }
+
+        var list = pooledGameObjects[instanceID];
+        // A reused widget keeps its first parent. The parent argument is used only when a new
+        // widget is created.
+        foreach (var go in list) {
+            if (!go.activeInHierarchy) {
+                go.SetActive(true);
+                return go;
+            }
+        }
+        var go2 = NGUITools.AddChild(parent, prefab);
+        list.Add(go2);
+        return go2;
+    }
+
+    public void ReleaseWidget(GameObject go, float sec) {
+        // Zero deactivates at once. Any other value waits that many seconds first.
+        if (sec == 0.0f) {
+            go.SetActive(false);
+            return;
+        }
+        // The delay runs on the pool, so it stops if the pool is disabled or destroyed.
+        StartCoroutine(DelayRelase(go, sec));
+    }
+
+    IEnumerator DelayRelase(GameObject go, float sec) {
+        yield return new WaitForSeconds(sec);
+        go.SetActive(false);
+    }
+}
