@@ -4,12 +4,10 @@ using System.Linq;
 using System.Collections.Generic;
 
 using MiniJSON;
-using WebAPI.Response;
+using Response;
 
 using Puzzle;
-using WebAPI.Response.UnitMaster;
 using Network;
-using WebAPI;
 
 public class BattleSerializeData:SingletonMonoBehaviour<BattleSerializeData> {
 	public MissionRuntimeData mission{get;private set;}

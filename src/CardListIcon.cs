@@ -63,8 +63,10 @@ public class CardListIcon : SimpleCardIcon
 		{
 			CancelInvoke();
 			
-			// Taps after a scroll, on empty slots or on cost-over icons are ignored.
+			// Taps after a scroll, on empty slots, on cost-over icons or after the hold opened the
+			// detail are ignored.
 			if ( !IsScroll()
+				&& !CardDetailController.isShow
 				&& state != IconState.NoIcon
 				&& state != IconState.CostOver )
 			{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WebAPI.Response;
 
 public class CardStatusItem : MonoBehaviour {
 

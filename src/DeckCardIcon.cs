@@ -52,9 +52,10 @@ public class DeckCardIcon : SimpleCardIcon
 		{
 			CancelInvoke();
 			
-			// Treated as a tap only if the view moved less than one unit and the icon is not cost
-			// over.
+			// Treated as a tap only if the view moved less than one unit, the icon is not cost
+			// over and the hold did not open the detail.
 			if ( Mathf.Abs(tmpScrollPositionX - GameObject.Find("DeckScrollView").transform.localPosition.x) < 1f
+				&& !CardDetailController.isShow
 				&& state != DeckIconState.CostOver )
 			{
 				FindObjectOfType<CardListController>().TapDeckCardicon(this);

@@ -1,4 +1,3 @@
-using MasterData;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -90,9 +90,9 @@ public class FooterButtonController : MonoBehaviour {
   }
 
   public void UpdateGachaAlert () {
-    // The badge shows only when points exceed the cost. The count is integer division, so 450
+    // The badge shows once points reach the cost. The count is integer division, so 450
     // points shows 2.
-    gachaNumIcon.SetActive((PlayerStatus.friendPoint > FRIEND_GACHA_COST));
+    gachaNumIcon.SetActive((PlayerStatus.friendPoint >= FRIEND_GACHA_COST));
     gachaNum.text = (PlayerStatus.friendPoint / FRIEND_GACHA_COST).ToString();
   }
 }

@@ -261,7 +261,7 @@ public class FormationController : CardListController {
   * 表示されているアイコンに設定を反映する
   */
   public override void ExecuteSort() {
-    Card leader = currentDeck [1];
+    Card leader = currentDeck.Position (1);
     Card selectedCard = null;
     if (this.selectedCard != null) {
       selectedCard = this.selectedCard.card;

@@ -208,9 +208,7 @@ public class FriendStatusWindowController : MonoBehaviour
 
 	private void OnUnFollow (IDictionary response)
 	{
-		// This handler reads the "friendFollowerRelease" key, the same key the follower-release
-		// handler reads.
-		IDictionary responseFriendFollowerRelease = (IDictionary)response ["friendFollowerRelease"];
+		IDictionary responseFriendFollowerRelease = (IDictionary)response ["friendFollowRelease"];
 		PlayerStatus.UpdateByJson ((IDictionary)responseFriendFollowerRelease["userStatus"]);
 		FollowStatus will = 0;
 		if (currentStatus == FollowStatus.Follow) {

@@ -4,7 +4,7 @@ public class GameTimer : SingletonMonoBehaviour<GameTimer>
 {
     private const long MAX_LIMIT_TIME = 599999;
 
-    private long mseconds;
+    private float mseconds;
 
     private bool paused;
 
@@ -15,8 +15,7 @@ public class GameTimer : SingletonMonoBehaviour<GameTimer>
     {
         if (paused) { return; }
 
-        // The frame time is cut to whole milliseconds, so the fractions are lost on every frame.
-        mseconds += (int)(Time.deltaTime * 1000);
+        mseconds += Time.deltaTime * 1000;
 
         // The timer stops at 599999 ms, just under 10 minutes.
         if (mseconds > MAX_LIMIT_TIME) { mseconds = MAX_LIMIT_TIME; }

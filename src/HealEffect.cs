@@ -19,7 +19,7 @@ public class HealEffect : MonoBehaviour
 
 	public void Play()
 	{
-		SingletonMonoBehaviour<Puzzle.AudioManager>.Instance.PlaySE("se024");
+		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se024");
 		particle.Play();
 		animator.SetTrigger("Play");
 	}

@@ -44,4 +44,17 @@ public abstract class JsonDataCollection<T> : JsonData<T>
     public static long Count() {
         return _collection.Count;
     }
+
+    /// <summary>
+    /// Fills the given table from a JSON array of rows (a later row with the same key wins) and
+    /// makes it the one Find and Count read.
+    /// </summary>
+    public static void Load(string text, Collections::IDictionary<long, T> collection) {
+        foreach (System.Collections.IDictionary json in (System.Collections.IList)MiniJSON.Json.Deserialize(text)) {
+            T t = new T();
+            t.Parse(json);
+            collection[t.GetKey()] = t;
+        }
+        _collection = collection;
+    }
 }

@@ -3,6 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
+/// Steps of the strengthen screen; SelectBase is the default, because the first sort runs before
+/// PowerUpController.Start sets it.
+/// </summary>
+public enum PowerUpState
+{
+	SelectBase,
+	SelectMaterial,
+	ShowPowerUpResult
+}
+
+/// <summary>
 /// Normal strengthen flow; PowerUpTutorial overrides steps to guide the tutorial. The controller
 /// must be set with SetController before any other call.
 /// </summary>

@@ -1,5 +1,4 @@
 using System.Collections;
-using SimpleJSON;
 using System.Collections.Generic;
 
 public class RalbenorLoginResponse : JsonData<RalbenorLoginResponse>, JsonSerializable

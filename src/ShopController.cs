@@ -141,8 +141,7 @@ public class ShopController : SubMenuController, IPurchaseEventListener
     public void CloseWindow()
     {
         window.GetComponent<PopUpWindow>().Hide();
-        // Unlike Show, this writes the stone count without the "個" suffix.
-        stoneCount.text = PlayerStatus.stone.ToString();
+        stoneCount.text = string.Format("{0}個", PlayerStatus.stone);
         Destroy(window, 0.2f);
         if(MainPageController.autoMove){
             FindObjectOfType<MainPageController>().MoveToSubmenu(PlayerStatus.pageStatus);

@@ -22,6 +22,7 @@ public class SimpleCardIcon : CardIconBase
 	public virtual void NoIcon ()
 	{
 		SetImage(-1);
+		card = null;
 	}
 	
 	public void SetCard (Card card)
@@ -99,8 +100,6 @@ public class SimpleCardIcon : CardIconBase
 
 	private void ShowUserCardDetail()
 	{
-		// The sound plays twice, here and in SetDetail.
-		DecisionSound.PlaySE();
 		Application.LoadLevelAdditive("cardDetailWindow");
 		SetDetail(new UserCardDetailController(card, card.cardId));
 	}

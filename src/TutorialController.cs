@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
-using Collection;
 using Network;
 
 public class TutorialController : SingletonMonoBehaviour<TutorialController>

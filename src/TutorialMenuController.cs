@@ -1,7 +1,6 @@
 using Master;
 using Network;
 using Puzzle;
-using User;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

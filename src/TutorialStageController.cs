@@ -2,7 +2,6 @@ using Master;
 using Menu.Mission;
 using Network;
 using Puzzle;
-using User;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

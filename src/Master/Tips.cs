@@ -46,6 +46,21 @@ namespace Master
 
         public static IList<Tips> nextTips;
 
+        /// <summary>
+        /// Values of type for the loading screens: 1 on the way to the menu (as the title passes),
+        /// 2 on the way into a mission (3, after a mission, is passed as is). Position names the
+        /// same codes.
+        /// </summary>
+        public class TipsKind
+        {
+            public const int Loading = 1;
+            public const int MissionLoading = 2;
+        }
+
+        public class Position : TipsKind
+        {
+        }
+
         static IDictionary<long,Tips> collection;
 
         public Tips()

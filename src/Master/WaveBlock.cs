@@ -77,7 +77,7 @@ namespace Master
                 }
             }
             UnityEngine.Debug.LogError("Weight is Invalid");
-            return Piece.Type.HEART;
+            return Piece.Type.Heal;
         }
     }
 }

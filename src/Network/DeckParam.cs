@@ -12,7 +12,7 @@ namespace Network
 			param = param.Concat(PlayerStatus.Decks.Select((e, i) => DeckToDictParam(e, i)).Cast<IParamElement>()).ToList();
 		}
 
-		private DictParam<int, long> DeckToDictParam(Deck deck, int deckNum)
+		private DictParam<int, long> DeckToDictParam(Response.Deck deck, int deckNum)
 		{
 			var dict = Enumerable.Range(1, 5).ToDictionary(j => j, j =>
 			{

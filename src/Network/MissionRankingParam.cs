@@ -5,7 +5,7 @@ namespace Network
 {
 	public class MissionRankingParam : DefaultParam
 	{
-		public MissionRankingParam(long mId, long cId, long p, long y, long m, long d, long dKind)
+		public MissionRankingParam(long mId, long cId, long p, long y = 0, long m = 0, long d = 0, long dKind = 0)
 		{
 			var list = new List<IParamElement>
 			{

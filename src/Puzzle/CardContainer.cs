@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using WebAPI.Response;
 
 namespace Puzzle {
 	public class CardContainer : SingletonMonoBehaviour<CardContainer> {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using WebAPI.Response;
 using System.Collections.Generic;
 
 namespace Puzzle {

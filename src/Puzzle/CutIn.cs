@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using WebAPI.Response;
-using WebAPI;
 using System.Collections.Generic;
-using WebAPI.Response.UnitMaster;
 
 namespace Puzzle{
 	public class CutIn : SingletonMonoBehaviour<CutIn>{

@@ -1,6 +1,4 @@
 using UnityEngine;
-using WebAPI.Response;
-using WebAPI.Response.UnitMaster;
 
 namespace Puzzle {
 	public class DebugButton : MonoBehaviour {

@@ -278,8 +278,7 @@ public abstract class Enemy : MonoBehaviour {
 		if (type == weakType) {
 			scale = 2.0f;
 		} else if (type == resistType) {
-			// A resisted element keeps the neutral scale of 1.
-			scale = 1f;
+			scale = 0.5f;
 		}
 
 		float def = status.def * SingletonMonoBehaviour<SkillParamManager>.Instance.GetEnemyDefScale();

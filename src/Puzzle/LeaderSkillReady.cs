@@ -97,7 +97,7 @@ namespace Puzzle
 		public void Active()
 		{
 			this.ActiveEffect.Play();
-			SingletonMonoBehaviour<Puzzle.AudioManager>.Instance.PlaySE("se030");
+			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se030");
 		}
 
 		public void Inactive()

@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 
 using UnityEngine;
+using Master;
 
 namespace Puzzle
 {
-	using Master;
-
 	/// <summary>
 	/// A team card in battle: tracks a timed status condition and fires its member skill when a
 	/// chain holds enough pieces of its element.
@@ -88,7 +87,7 @@ namespace Puzzle
 			}
 			var count = 0;
 			foreach (var piece in pieces) {
-				if (piece.type == skill.targetElement) {
+				if (piece.type == (Piece.Type)skill.targetElement) {
 					count++;
 				}
 			}

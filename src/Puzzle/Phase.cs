@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Response = P31RestKit.PandoraDTO.Response;
-using Master = P31RestKit.PandoraDTO.Response.Master;
 using UnityEngine;
 
 namespace Puzzle

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using Response = P31RestKit.PandoraDTO.Response;
-using Master = P31RestKit.PandoraDTO.Response.Master;
 
 namespace Puzzle
 {

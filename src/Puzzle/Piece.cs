@@ -1,4 +1,3 @@
-using Master = P31RestKit.PandoraDTO.Response.Master;
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -148,7 +147,7 @@ namespace Puzzle
 		{
 			if (selectEffect != null)
 			{
-				WidgetPool.Instance.ReleaseWidget(selectEffect.gameObject);
+				WidgetPool.Instance.ReleaseWidget(selectEffect.gameObject, 0);
 				selectEffect = null;
                 selectPrefab = null;
 			}

@@ -1,4 +1,3 @@
-using Master = P31RestKit.PandoraDTO.Response.Master;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
@@ -92,6 +91,10 @@ namespace Puzzle
 			p.iconSprite.enabled = false;
 			p.element.PlayObstacleEffect();
 			targets = new List<Enemy>();
+		}
+
+		public override void AssignTarget(Enemy enemy, int damage)
+		{
 		}
 
 		public override void Shot(Piece p)

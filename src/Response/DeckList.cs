@@ -11,10 +11,12 @@ namespace Response {
 		}
 
 		public void Parse(IList jsonObj) {
-			// An empty list yields five blank decks, which have no cards and deckNo 0.
+			// An empty list yields five blank decks, which have no cards and deckNo 1 to 5, as the
+			// main deck number counts them.
 			if (jsonObj.Count == 0) {
 				for (int i = 0; i < 5; i++) {
 					Deck deck = new Deck ();
+					deck.SetDeckNo (i + 1);
 					this.decks.Add (deck);
 				}
 			}

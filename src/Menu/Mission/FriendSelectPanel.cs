@@ -36,7 +36,7 @@ namespace Menu.Mission
 				// here.
 				var first = friendScrollView.transform.GetChild(0).gameObject;
 				var hand = NGUITools.AddChild(first, handPrefab);
-				var pointer = hand.GetComponent<Pointer>();
+				var pointer = hand.GetComponent<Puzzle.Pointer>();
 				pointer.SetBlink(true);
 				pointer.Show();
 			}

@@ -27,7 +27,7 @@ namespace Menu.Mission
 		[SerializeField]
 		TweenPosition contentTween;
 		[SerializeField]
-		Pointer pointer;
+		Puzzle.Pointer pointer;
 		[SerializeField]
 		UIButton rewardButton;
 
@@ -62,7 +62,7 @@ namespace Menu.Mission
 			master = JsonDataCollection<Master.Mission>.Find(stage.missionId);
 
 			selectDeckPanel.SetTitle(master.missionName);
-			selectDeckPanel.SetCost(master.staminaCost);
+			selectDeckPanel.SetCost(master.StaminaCost);
 			selectDeckPanel.SetClearRank((int)mission.rank);
 		}
 

@@ -72,7 +72,7 @@ namespace Menu.Mission
 				// last mission.
 				var first = missionScrollView.transform.GetChild(0).gameObject;
 				var hand = NGUITools.AddChild(first, handPrefab);
-				var pointer = hand.GetComponent<Pointer>();
+				var pointer = hand.GetComponent<Puzzle.Pointer>();
 				pointer.SetBlink(true);
 				pointer.Show();
 			}

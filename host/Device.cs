@@ -1,0 +1,148 @@
+// Stand-in for the phone: the touch screen and display that the commands from standard input work.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public class Device
+	{
+		readonly TextWriter output;
+
+		public Device(TextWriter output)
+		{
+			this.output = output;
+		}
+
+		/// <summary>
+		/// One command: wait S, show, click PATH, drag PATH PATH..., call PATH METHOD [ARG], type PATH TEXT.
+		/// </summary>
+		public void Run(string line)
+		{
+			var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) {
+				return;
+			}
+			try {
+				Command(words, line);
+			} catch (ArgumentException e) {
+				output.WriteLine(e.Message);
+			}
+		}
+
+		void Command(string[] words, string line)
+		{
+			switch (words[0]) {
+			case "wait":
+				Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				Show();
+				break;
+			case "click":
+				Click(Find(words[1]));
+				break;
+			case "drag":
+				Drag(words.Skip(1).Select(Find).ToArray());
+				break;
+			case "call":
+				Call(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+				break;
+			case "type":
+				TypeText(Find(words[1]), string.Join(" ", words.Skip(2)));
+				break;
+			default:
+				output.WriteLine("unknown command: " + line);
+				break;
+			}
+		}
+
+		static GameObject Find(string path)
+		{
+			var go = GameObject.Find(path);
+			if (go == null) {
+				throw new ArgumentException("no active object " + path);
+			}
+			return go;
+		}
+
+		/// <summary>
+		/// The screen: each active object by path, with the text of its labels and inputs.
+		/// </summary>
+		public void Show()
+		{
+			foreach (var line in UnityEngine.Object.FindObjectsOfType<Transform>().Select(Describe).OrderBy(l => l, StringComparer.Ordinal)) {
+				output.WriteLine(line);
+			}
+		}
+
+		static string Describe(Transform t)
+		{
+			var line = PathOf(t);
+			var label = t.GetComponent<UILabel>();
+			if (label != null) {
+				line += " [" + label.text + "]";
+			}
+			var input = t.GetComponent<UIInput>();
+			if (input != null) {
+				line += " {" + input.value + "}";
+			}
+			return line;
+		}
+
+		public static string PathOf(Transform t)
+		{
+			return t.parent == null ? "/" + t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		/// <summary>A tap: the finger goes down on the object in one frame and comes up in the next.</summary>
+		public static void Click(GameObject go)
+		{
+			Engine.Touch(go, TouchPhase.Began);
+			Engine.Frame();
+			Engine.Touch(go, TouchPhase.Ended);
+			Engine.Frame();
+		}
+
+		/// <summary>The finger goes down on the first object, moves over each next one a frame each, and lifts on the last.</summary>
+		public static void Drag(GameObject[] path)
+		{
+			Engine.Touch(path[0], TouchPhase.Began);
+			Engine.Frame();
+			foreach (var go in path.Skip(1)) {
+				Engine.Touch(go, TouchPhase.Moved);
+				Engine.Frame();
+			}
+			Engine.Touch(path[path.Length - 1], TouchPhase.Ended);
+			Engine.Frame();
+		}
+
+		/// <summary>A public method of a component of the object, as a wired button or an animation event calls it.</summary>
+		public static void Call(GameObject go, string method, string arg)
+		{
+			foreach (var component in go.GetComponents<Component>()) {
+				var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+					.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
+				if (info == null) {
+					continue;
+				}
+				var args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, info.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+				info.Invoke(component, args);
+				Engine.Frame();
+				return;
+			}
+			throw new ArgumentException("no public method " + method + " on " + PathOf(go.transform));
+		}
+
+		/// <summary>The text goes into the input and is submitted.</summary>
+		public static void TypeText(GameObject go, string text)
+		{
+			var input = go.GetComponent<UIInput>();
+			input.value = text;
+			EventDelegate.Execute(input.onSubmit);
+			Engine.Frame();
+		}
+	}
+}

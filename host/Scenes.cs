@@ -1,0 +1,102 @@
+// Stand-in for the game's built scenes: each scene name with the component types that its root objects hold.
+using System;
+using System.Collections.Generic;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		/// <summary>
+		/// Build index 0, the scene that the player opens first.
+		/// </summary>
+		public const string First = "preTitle";
+
+		/// <summary>
+		/// Every scene also has a root with the UI camera, which delivers the device's taps.
+		/// </summary>
+		public static readonly Dictionary<string, Type[][]> Table = WithCamera(new Dictionary<string, Type[][]>(StringComparer.OrdinalIgnoreCase) {
+			{ First, new[] {
+				new[] { typeof(PreTitleController) },
+				new[] { typeof(FoxSessionManager), typeof(SmartBeat.SmartBeatBehaviour), typeof(DontDestroy) },
+			} },
+			{ "title", new[] {
+				new[] { typeof(TitleController) },
+				new[] { typeof(VersionLabel) },
+				new[] { typeof(ClearCacheAndRestart) },
+				new[] { typeof(ErrorPanel) },
+			} },
+			{ "titleEffect", new[] {
+				new[] { typeof(TitleEffectController), typeof(TOSButton) },
+				new[] { typeof(ErrorPanel) },
+			} },
+			{ "loading", new[] {
+				new[] { typeof(LoadingController) },
+				new[] { typeof(ErrorPanel) },
+			} },
+			{ "menuStage", new[] {
+				new[] { typeof(MainPageController) },
+				new[] { typeof(ErrorPanel) },
+				new[] { typeof(PopUpLoading) },
+			} },
+			{ "tutorial", new[] {
+				new[] { typeof(TutorialManager) },
+				new[] { typeof(ErrorPanel) },
+				new[] { typeof(PopUpLoading) },
+			} },
+			{ "tutorialStage", new[] {
+				new[] { typeof(MainPageController) },
+				new[] { typeof(TutorialStageController) },
+				new[] { typeof(ErrorPanel) },
+				new[] { typeof(PopUpLoading) },
+			} },
+			{ "puzzle", new[] {
+				new[] { typeof(Puzzle.PuzzleController), typeof(Puzzle.LockManager) },
+				new[] { typeof(ErrorPanel) },
+			} },
+			{ "ADV", new[] {
+				new[] { typeof(ScenarioPlayer) },
+				new[] { typeof(ErrorPanel) },
+			} },
+			{ "gacha", new[] {
+				new[] { typeof(GachaEffectController) },
+			} },
+			{ "cardDetailWindow", new[] {
+				new[] { typeof(CardDetailController) },
+			} },
+			{ "powerUpEffect", new[] {
+				new[] { typeof(PowerUpEffect) },
+			} },
+			{ "limitBreakEffect", new[] {
+				new[] { typeof(LimitBreakEffectController) },
+			} },
+			{ "CardList", new[] {
+				new[] { typeof(CardListController) },
+			} },
+			{ "CardFormation", new[] {
+				new[] { typeof(FormationController) },
+			} },
+			{ "cardPowerUp", new[] {
+				new[] { typeof(PowerUpController) },
+			} },
+			{ "cardLimitBreak", new[] {
+				new[] { typeof(LimitBreakController) },
+			} },
+			{ "cardSell", new[] {
+				new[] { typeof(CardSellController) },
+			} },
+			{ "library", new[] {
+				new[] { typeof(LibraryController) },
+			} },
+		});
+
+		static Dictionary<string, Type[][]> WithCamera(Dictionary<string, Type[][]> table)
+		{
+			foreach (var name in new List<string>(table.Keys)) {
+				var roots = new List<Type[]>(table[name]);
+				roots.Add(new[] { typeof(UICamera) });
+				table[name] = roots.ToArray();
+			}
+			return table;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+public interface IndexedData
+{
+	long GetKey();
+}

@@ -1,0 +1,4 @@
+public interface JsonSerializable
+{
+	void Parse(System.Collections.IDictionary jsonObj);
+}

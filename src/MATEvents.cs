@@ -1,0 +1,4 @@
+public interface MATEvents
+{
+    void InitMAT();
+}

@@ -1,0 +1,6 @@
+public interface ProgressTask
+{
+	float GetProgress();
+
+	bool HasFinished();
+}

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass; there is no Java, so every call returns the default value.
+using System;
+
+namespace UnityEngine
+{
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public T GetStatic<T>(string fieldName) { return default(T); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}

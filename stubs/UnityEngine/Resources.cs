@@ -1,0 +1,62 @@
+// Stand-in for the Unity engine: Resources (text files, prefab files naming components, blank art).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		public static Object Load(string path, Type type)
+		{
+			string file = Path.Combine(Engine.ResourcesPath, path);
+			if (type.IsAssignableFrom(typeof(GameObject)) && File.Exists(file + ".prefab")) return Prefab(path, file + ".prefab");
+			if (type.IsAssignableFrom(typeof(TextAsset))) {
+				foreach (string ext in new[] { ".txt", ".json" })
+					if (File.Exists(file + ext)) return new TextAsset(File.ReadAllText(file + ext)) { name = Path.GetFileName(path) };
+				return null;
+			}
+			// Art and sound: a blank placeholder.
+			if (type != typeof(Object) && !type.IsAbstract && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) {
+				var asset = (Object)Activator.CreateInstance(type, true);
+				asset.name = Path.GetFileName(path);
+				return asset;
+			}
+			return null;
+		}
+
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			string dir = Path.Combine(Engine.ResourcesPath, path);
+			if (!Directory.Exists(dir)) return new T[0];
+			return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
+				.Select(n => Load<T>(path + "/" + n)).Where(o => o != null).ToArray();
+		}
+
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+
+		// A prefab file names the component types of its root, one a line; none makes a placeholder.
+		static GameObject Prefab(string path, string file)
+		{
+			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
+			var go = new GameObject(Path.GetFileName(path), false);
+			var made = Engine.BeginBatch();
+			foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0)) {
+				Type type = Engine.FindType(line);
+				if (type == null) Debug.LogError("Prefab " + path + ": no component type " + line);
+				else Engine.Create(go, type, 0);
+			}
+			Engine.EndBatch(made);
+			go.placeholder = go.components.Count == 1;
+			prefabs[path] = go;
+			return go;
+		}
+	}
+}

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class RequestErrorTests : IDisposable
+{
+	readonly GameServer.Server server = GameServer.Server.Start();
+	readonly string dataPath = Path.Combine(Path.GetTempPath(), "error-test-" + Guid.NewGuid().ToString("N"));
+
+	public void Dispose()
+	{
+		server.Dispose();
+	}
+
+	/// <summary>What the player sees: each active object with the text of its labels.</summary>
+	static string Screen()
+	{
+		var screen = new StringWriter();
+		new Device(screen).Show();
+		return screen.ToString();
+	}
+
+	static string[] Buttons()
+	{
+		return UnityEngine.Object.FindObjectsOfType<ErrorButton>().Select(b => b.GetComponentInChildren<UILabel>().text).ToArray();
+	}
+
+	[Fact]
+	public void NormalErrorShowsTheServersMessageWithoutButtons()
+	{
+		server.FailNext("login", "{\"normalError\":{\"normalErrorCode\":1001,\"normalErrorMessage\":\"このアカウントは停止されています\"}}");
+		Program.Boot(server, dataPath);
+		Engine.Run(30);
+
+		Assert.Contains("[このアカウントは停止されています]", Screen());
+		Assert.Empty(Buttons());
+		Assert.True(ErrorPanel.Instance.HasError());
+		Assert.Null(UnityEngine.Object.FindObjectOfType<TitleEffectController>());
+	}
+
+	[Fact]
+	public void NormalErrorWinsOverError()
+	{
+		server.FailNext("inspection", "{\"normalError\":{\"normalErrorCode\":1,\"normalErrorMessage\":\"お知らせ\"},\"error\":{\"errorCode\":304,\"errorMessage\":\"market://details\"}}");
+		Program.Boot(server, dataPath);
+		Engine.Run(5);
+
+		Assert.Contains("[お知らせ]", Screen());
+		Assert.Empty(Buttons());
+	}
+
+	[Fact]
+	public void Error304AsksForTheUpdateAndOpensTheStoreUrl()
+	{
+		server.FailNext("inspection", "{\"error\":{\"errorCode\":304,\"errorMessage\":\"market://details?id=com.example.eva\"}}");
+		Program.Boot(server, dataPath);
+		Engine.Run(5);
+
+		Assert.Contains("[対応バージョンのアプリではありません。\n更新してください。]", Screen());
+		Assert.Equal(new[] { "更新する" }, Buttons());
+
+		var log = new StringWriter();
+		var console = Console.Out;
+		Console.SetOut(log);
+		try {
+			Device.Click(UnityEngine.Object.FindObjectOfType<ErrorButton>().gameObject);
+		} finally {
+			Console.SetOut(console);
+		}
+		Assert.Contains("market://details?id=com.example.eva", log.ToString());
+		Assert.False(ErrorPanel.Instance.HasError());
+	}
+
+	[Fact]
+	public void Error305OpensTheMaintenanceNews()
+	{
+		server.FailNext("inspection", "{\"error\":{\"errorCode\":305,\"errorMessage\":\"maintenance\"}}");
+		Program.Boot(server, dataPath);
+		Engine.Run(5);
+
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<WebViewController>());
+		Assert.Empty(Buttons());
+		Assert.DoesNotContain("maintenance", Screen());
+	}
+
+	[Fact]
+	public void OtherErrorCodesShowASystemErrorInsteadOfTheServersText()
+	{
+		server.FailNext("master", "{\"error\":{\"errorCode\":500,\"errorMessage\":\"table m_card is locked\"}}");
+		Program.Boot(server, dataPath);
+		Engine.Run(30);
+
+		var screen = Screen();
+		Assert.Contains("[システムエラーが発生しました]", screen);
+		Assert.DoesNotContain("table m_card is locked", screen);
+		Assert.Empty(Buttons());
+		Assert.False(Master.MasterInitializer.Instance.initialized);
+	}
+}
