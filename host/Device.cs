@@ -27,8 +27,8 @@ namespace Host
 			}
 			try {
 				Command(words, line);
-			} catch (ArgumentException e) {
-				output.WriteLine(e.Message);
+			} catch (Exception e) {
+				output.WriteLine(line + ": " + (e.InnerException ?? e).Message);
 			}
 		}
 
@@ -81,12 +81,11 @@ namespace Host
 		static string Describe(Transform t)
 		{
 			var line = PathOf(t);
-			var label = t.GetComponent<UILabel>();
-			if (label != null) {
+			// GetComponents, since a blank object that the engine made would be given what GetComponent asks for.
+			foreach (var label in t.GetComponents<UILabel>()) {
 				line += " [" + label.text + "]";
 			}
-			var input = t.GetComponent<UIInput>();
-			if (input != null) {
+			foreach (var input in t.GetComponents<UIInput>()) {
 				line += " {" + input.value + "}";
 			}
 			return line;
@@ -139,7 +138,10 @@ namespace Host
 		/// <summary>The text goes into the input and is submitted.</summary>
 		public static void TypeText(GameObject go, string text)
 		{
-			var input = go.GetComponent<UIInput>();
+			var input = go.GetComponents<UIInput>().FirstOrDefault();
+			if (input == null) {
+				throw new ArgumentException("no UIInput on " + PathOf(go.transform));
+			}
 			input.value = text;
 			EventDelegate.Execute(input.onSubmit);
 			Engine.Frame();

@@ -1,6 +1,7 @@
 // Stand-in for the game's built scenes: each scene name with the component types that its root objects hold.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Host
 {
@@ -12,7 +13,8 @@ namespace Host
 		public const string First = "preTitle";
 
 		/// <summary>
-		/// Every scene also has a root with the UI camera, which delivers the device's taps.
+		/// Every scene also has the UI root "NGUIRoot" with the UI camera, which delivers the
+		/// device's taps; the tutorial scene's UI root has no such name (MenuButton.RootObject).
 		/// </summary>
 		public static readonly Dictionary<string, Type[][]> Table = WithCamera(new Dictionary<string, Type[][]>(StringComparer.OrdinalIgnoreCase) {
 			{ First, new[] {
@@ -40,6 +42,7 @@ namespace Host
 			} },
 			{ "tutorial", new[] {
 				new[] { typeof(TutorialManager) },
+				new[] { typeof(UIRoot), typeof(UICamera) },
 				new[] { typeof(ErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
@@ -92,8 +95,11 @@ namespace Host
 		static Dictionary<string, Type[][]> WithCamera(Dictionary<string, Type[][]> table)
 		{
 			foreach (var name in new List<string>(table.Keys)) {
+				if (table[name].Any(root => root.Contains(typeof(UICamera)))) {
+					continue;
+				}
 				var roots = new List<Type[]>(table[name]);
-				roots.Add(new[] { typeof(UICamera) });
+				roots.Add(new[] { typeof(NGUIRoot), typeof(UIRoot), typeof(UIRootScale), typeof(UICamera) });
 				table[name] = roots.ToArray();
 			}
 			return table;

@@ -13,6 +13,9 @@ public class BootTests : IDisposable
 	public void Dispose()
 	{
 		server.Dispose();
+		if (Directory.Exists(dataPath)) {
+			Directory.Delete(dataPath, true);
+		}
 	}
 
 	string[] Calls(int from = 0)

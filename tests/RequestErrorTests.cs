@@ -13,6 +13,9 @@ public class RequestErrorTests : IDisposable
 	public void Dispose()
 	{
 		server.Dispose();
+		if (Directory.Exists(dataPath)) {
+			Directory.Delete(dataPath, true);
+		}
 	}
 
 	/// <summary>What the player sees: each active object with the text of its labels.</summary>
@@ -25,7 +28,7 @@ public class RequestErrorTests : IDisposable
 
 	static string[] Buttons()
 	{
-		return UnityEngine.Object.FindObjectsOfType<ErrorButton>().Select(b => b.GetComponentInChildren<UILabel>().text).ToArray();
+		return UnityEngine.Object.FindObjectsOfType<ErrorButton>().SelectMany(b => b.GetComponentsInChildren<UILabel>()).Select(l => l.text).ToArray();
 	}
 
 	[Fact]
@@ -81,7 +84,10 @@ public class RequestErrorTests : IDisposable
 		Program.Boot(server, dataPath);
 		Engine.Run(5);
 
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType<WebViewController>());
+		var news = UnityEngine.Object.FindObjectOfType<WebViewObject>();
+		// Inspection failed, so the client still calls the first host.
+		Assert.StartsWith("http://" + Program.API_HOST + "/webview/news/list?", news.url);
+		Assert.True(news.visibility);
 		Assert.Empty(Buttons());
 		Assert.DoesNotContain("maintenance", Screen());
 	}

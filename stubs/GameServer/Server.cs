@@ -96,6 +96,7 @@ namespace GameServer
 				body = reader.ReadToEnd();
 			}
 			var form = ParseForm(body);
+			Console.WriteLine("GameServer: " + context.Request.HttpMethod + " " + path);
 			lock (Received) {
 				Received.Add(new KeyValuePair<string, Dictionary<string, string>>(path, form));
 			}

@@ -1,4 +1,4 @@
-// Stand-in for the web view plug-in: keeps its URL, visibility and margins and logs each call.
+// Stand-in for the web view plug-in: keeps its URL and visibility and logs each call.
 using UnityEngine;
 
 public class WebViewObject : MonoBehaviour

@@ -20,6 +20,7 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
-		public static bool HasProLicense() { return true; }
+		// The engine's own licence check: this stand-in holds no licence.
+		public static bool HasProLicense() { return false; }
 	}
 }

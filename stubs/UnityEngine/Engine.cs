@@ -187,12 +187,13 @@ namespace UnityEngine
 						.Where(m => m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1));
 				methods[(type, name)] = found = list.ToArray();
 			}
-			if (hasArg)
-				foreach (MethodInfo m in found) {
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) return m;
-				}
-			return found.FirstOrDefault(m => m.GetParameters().Length == 0) ?? found.FirstOrDefault();
+			MethodInfo none = found.FirstOrDefault(m => m.GetParameters().Length == 0);
+			if (!hasArg) return none ?? found.FirstOrDefault();
+			foreach (MethodInfo m in found) {
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) return m;
+			}
+			return none;
 		}
 
 		// Calls the method; what it returns is handed back (a coroutine is not started).
@@ -249,8 +250,11 @@ namespace UnityEngine
 			if (mb.enabled && Live(mb)) Send(mb, "OnEnable", null, false);
 		}
 
+		// A component comes with the components it requires, as the engine adds them.
 		internal static Component Create(GameObject go, Type type, int depth)
 		{
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (!go.components.Any(x => r.type.IsInstanceOfType(x)) && !r.type.IsAbstract) Create(go, r.type, depth);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = go;
 			go.components.Add(c);

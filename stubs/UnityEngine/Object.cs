@@ -71,8 +71,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
 		public static Object FindObjectOfType(Type type)
 		{
 			Object[] all = FindObjectsOfType(type);

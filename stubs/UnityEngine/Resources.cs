@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		public static Object Load(string path, Type type)
+		static Object Load(string path, Type type)
 		{
 			string file = Path.Combine(Engine.ResourcesPath, path);
 			if (type.IsAssignableFrom(typeof(GameObject)) && File.Exists(file + ".prefab")) return Prefab(path, file + ".prefab");
