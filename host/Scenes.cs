@@ -25,40 +25,40 @@ namespace Host
 				new[] { typeof(TitleController) },
 				new[] { typeof(VersionLabel) },
 				new[] { typeof(ClearCacheAndRestart) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 			} },
 			{ "titleEffect", new[] {
 				new[] { typeof(TitleEffectController), typeof(TOSButton) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 			} },
 			{ "loading", new[] {
 				new[] { typeof(LoadingController) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 			} },
 			{ "menuStage", new[] {
 				new[] { typeof(MainPageController) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "tutorial", new[] {
 				new[] { typeof(TutorialManager) },
 				new[] { typeof(UIRoot), typeof(UICamera) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "tutorialStage", new[] {
 				new[] { typeof(MainPageController) },
 				new[] { typeof(TutorialStageController) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "puzzle", new[] {
 				new[] { typeof(Puzzle.PuzzleController), typeof(Puzzle.LockManager) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 			} },
 			{ "ADV", new[] {
 				new[] { typeof(ScenarioPlayer) },
-				new[] { typeof(ErrorPanel) },
+				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 			} },
 			{ "gacha", new[] {
 				new[] { typeof(GachaEffectController) },
