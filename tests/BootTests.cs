@@ -5,19 +5,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-public class BootTests : IDisposable
+public class BootTests : HostRun
 {
-	readonly GameServer.Server server = GameServer.Server.Start();
-	readonly string dataPath = Path.Combine(Path.GetTempPath(), "boot-test-" + Guid.NewGuid().ToString("N"));
-
-	public void Dispose()
-	{
-		server.Dispose();
-		if (Directory.Exists(dataPath)) {
-			Directory.Delete(dataPath, true);
-		}
-	}
-
 	string[] Calls(int from = 0)
 	{
 		return server.Received.Skip(from).Select(r => r.Key).Where(api => !api.StartsWith("assets/")).ToArray();

@@ -5,19 +5,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-public class RequestErrorTests : IDisposable
+public class RequestErrorTests : HostRun
 {
-	readonly GameServer.Server server = GameServer.Server.Start();
-	readonly string dataPath = Path.Combine(Path.GetTempPath(), "error-test-" + Guid.NewGuid().ToString("N"));
-
-	public void Dispose()
-	{
-		server.Dispose();
-		if (Directory.Exists(dataPath)) {
-			Directory.Delete(dataPath, true);
-		}
-	}
-
 	/// <summary>What the player sees: each active object with the text of its labels.</summary>
 	static string Screen()
 	{
