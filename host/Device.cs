@@ -59,9 +59,16 @@ namespace Host
 			}
 		}
 
-		static GameObject Find(string path)
+		/// <summary>
+		/// An active object by the path that show prints: "/root/child", where "name#k" is the k-th
+		/// active child of that name.
+		/// </summary>
+		public static GameObject Find(string path)
 		{
-			var go = GameObject.Find(path);
+			var go = path.Contains('#') ? null : GameObject.Find(path);
+			if (go == null && path.StartsWith("/")) {
+				go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => PathOf(g.transform) == path);
+			}
 			if (go == null) {
 				throw new ArgumentException("no active object " + path);
 			}
@@ -82,6 +89,15 @@ namespace Host
 		{
 			var line = PathOf(t);
 			// GetComponents, since a blank object that the engine made would be given what GetComponent asks for.
+			foreach (var sprite in t.GetComponents<UISprite>().Where(s => s.spriteName != "")) {
+				line += " <" + sprite.spriteName + ">";
+			}
+			foreach (var texture in t.GetComponents<UITexture>().Where(x => x.mainTexture != null && x.mainTexture.name != "")) {
+				line += " <" + texture.mainTexture.name + ">";
+			}
+			foreach (var button in t.GetComponents<UIButton>().Where(b => !b.isEnabled)) {
+				line += " (disabled)";
+			}
 			foreach (var label in t.GetComponents<UILabel>()) {
 				line += " [" + label.text + "]";
 			}
@@ -91,9 +107,15 @@ namespace Host
 			return line;
 		}
 
+		/// <summary>The path of the object; the second and later active siblings of one name are "name#2", "name#3"...</summary>
 		public static string PathOf(Transform t)
 		{
-			return t.parent == null ? "/" + t.name : PathOf(t.parent) + "/" + t.name;
+			var siblings = t.parent == null
+				? UnityEngine.Object.FindObjectsOfType<Transform>().Where(s => s.parent == null)
+				: t.parent.Cast<Transform>().Where(s => s.gameObject.activeInHierarchy);
+			var k = siblings.TakeWhile(s => s != t).Count(s => s.name == t.name) + 1;
+			var name = k == 1 ? t.name : t.name + "#" + k;
+			return t.parent == null ? "/" + name : PathOf(t.parent) + "/" + name;
 		}
 
 		/// <summary>A tap: the finger goes down on the object in one frame and comes up in the next.</summary>

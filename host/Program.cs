@@ -12,7 +12,8 @@ namespace Host
 
 		public static void Main(string[] args)
 		{
-			using (var server = GameServer.Server.Start()) {
+			// One server for every data folder, as one server serves every phone.
+			using (var server = GameServer.Server.Start(Path.Combine(Path.GetTempPath(), "game-server"))) {
 				Boot(server, args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "game-data"));
 				var device = new Device(Console.Out);
 				string line;

@@ -36,17 +36,19 @@ namespace Host
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 			} },
 			{ "menuStage", new[] {
+				new[] { typeof(MenuScene) },
 				new[] { typeof(MainPageController) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "tutorial", new[] {
-				new[] { typeof(TutorialManager) },
+				new[] { typeof(TutorialManager), typeof(ClosedTutorialPanels) },
 				new[] { typeof(UIRoot), typeof(UICamera) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "tutorialStage", new[] {
+				new[] { typeof(MenuScene) },
 				new[] { typeof(MainPageController) },
 				new[] { typeof(TutorialStageController) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
@@ -58,7 +60,9 @@ namespace Host
 			} },
 			{ "ADV", new[] {
 				new[] { typeof(ScenarioPlayer) },
+				new[] { typeof(SkipTutorial) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
+				new[] { typeof(PopUpLoading) },
 			} },
 			{ "gacha", new[] {
 				new[] { typeof(GachaEffectController) },

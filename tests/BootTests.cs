@@ -5,11 +5,6 @@ using Xunit;
 
 public class BootTests : HostRun
 {
-	string[] Calls(int from = 0)
-	{
-		return server.Received.Skip(from).Select(r => r.Key).Where(api => !api.StartsWith("assets/")).ToArray();
-	}
-
 	[Fact]
 	public void FirstRunRegistersLoadsMasterAndLogsInToTheTitleEffect()
 	{
@@ -43,13 +38,7 @@ public class BootTests : HostRun
 	[Fact]
 	public void TapAfterTheTitleEffectPlaysTheFirstTutorialStory()
 	{
-		Program.Boot(server, dataPath);
-		Engine.Run(30);
-		var title = UnityEngine.Object.FindObjectOfType<TitleEffectController>().gameObject;
-
-		Device.Call(title, "FinishEffect", null);
-		Device.Click(title);
-		Engine.Run(3);
+		StartPastTheTitle(server, 3);
 
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ScenarioPlayer>());
 		Assert.Equal("Tutorial1", PlayerStatus.scenarioName);

@@ -1,17 +1,63 @@
 using System;
 using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
 
 /// <summary>A run of the game as the host starts it: the server stand-in and a fresh engine data folder.</summary>
 public abstract class HostRun : IDisposable
 {
-	protected readonly GameServer.Server server = GameServer.Server.Start();
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	protected readonly GameServer.Server server;
+
+	protected HostRun()
+	{
+		server = GameServer.Server.Start(dataPath + "-server");
+	}
 
 	public void Dispose()
 	{
 		server.Dispose();
-		if (Directory.Exists(dataPath)) {
-			Directory.Delete(dataPath, true);
+		foreach (var path in new[] { dataPath, dataPath + "-server" }) {
+			if (Directory.Exists(path)) {
+				Directory.Delete(path, true);
+			}
 		}
+	}
+
+	/// <summary>What the player sees: each active object with the text of its labels.</summary>
+	protected static string Screen()
+	{
+		var screen = new StringWriter();
+		new Device(screen).Show();
+		return screen.ToString();
+	}
+
+	/// <summary>The endpoints that the server received, from the request numbered from on.</summary>
+	protected string[] Calls(int from = 0)
+	{
+		return server.Received.Skip(from).Select(r => r.Key).Where(api => !api.StartsWith("assets/") && !api.StartsWith("images/")).ToArray();
+	}
+
+	/// <summary>The game started on that server with this data folder, past the title's tap, then run for the seconds given.</summary>
+	protected void StartPastTheTitle(GameServer.Server on, float seconds)
+	{
+		Program.Boot(on, dataPath);
+		Engine.Run(30);
+		var title = UnityEngine.Object.FindObjectOfType<TitleEffectController>().gameObject;
+		Device.Call(title, "FinishEffect", null);
+		Device.Click(title);
+		Engine.Run(seconds);
+	}
+
+	/// <summary>A player whose state the server was given (the userStatus values of the JSON), started again.</summary>
+	protected void StartAs(string userStatus)
+	{
+		// The page that a fresh process opens; the game's static state outlives a boot in one process.
+		PlayerStatus.pageStatus = PageStatus.Menu;
+		Program.Boot(server, dataPath);
+		Engine.Run(30);
+		server.SetUser(long.Parse(PlayerPrefs.GetString("evaUserId")), "{\"userStatus\":" + userStatus + "}");
+		StartPastTheTitle(server, 6);
 	}
 }

@@ -7,14 +7,6 @@ using Xunit;
 
 public class RequestErrorTests : HostRun
 {
-	/// <summary>What the player sees: each active object with the text of its labels.</summary>
-	static string Screen()
-	{
-		var screen = new StringWriter();
-		new Device(screen).Show();
-		return screen.ToString();
-	}
-
 	static string[] Buttons()
 	{
 		return UnityEngine.Object.FindObjectsOfType<ErrorButton>().SelectMany(b => b.GetComponentsInChildren<UILabel>()).Select(l => l.text).ToArray();
@@ -78,7 +70,7 @@ public class RequestErrorTests : HostRun
 		Assert.StartsWith("http://" + Program.API_HOST + "/webview/news/list?", news.url);
 		Assert.True(news.visibility);
 		Assert.Empty(Buttons());
-		Assert.DoesNotContain("maintenance", Screen());
+		Assert.DoesNotContain("[maintenance", Screen());
 	}
 
 	[Fact]

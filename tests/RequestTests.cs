@@ -28,7 +28,7 @@ namespace GameTests
 			var dataPath = Path.Combine(Path.GetTempPath(), "boot-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dataPath);
 			Engine.Start(dataPath);
-			server = GameServer.Server.Start();
+			server = GameServer.Server.Start(dataPath + "-server");
 			Engine.HostMap = new Dictionary<string, string> { ["api.game.example"] = "127.0.0.1:" + server.Port };
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the game server: answers the client's endpoints on a loopback port from data/ and the state that requests change, in memory.
+// Stand-in for the game server: answers the client's endpoints on a loopback port from data/ and the state that requests change, kept in a file of its state folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,8 +21,15 @@ namespace GameServer
 
 		static readonly JsonSerializerOptions JSON = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
+		// The starter cards of the tutorial's card step, by selectCardNo.
+		static readonly Dictionary<string, long> STARTER_CARDS = new Dictionary<string, long> { ["1"] = 43, ["2"] = 46, ["3"] = 50 };
+
+		// The keys of a user's state that the login answers; the rest is the server's own.
+		static readonly string[] LOGIN_KEYS = { "userStatus", "userCardList", "userDeckList", "chapterList" };
+
 		readonly HttpListener listener = new HttpListener();
 		readonly string dataPath;
+		readonly string statePath;
 		readonly Dictionary<long, JsonObject> users = new Dictionary<long, JsonObject>();
 		readonly Dictionary<string, JsonObject> failures = new Dictionary<string, JsonObject>();
 		long nextUserId = 100001;
@@ -33,16 +40,58 @@ namespace GameServer
 		/// <summary>Each request received, in order: the path without its leading slash and its form fields.</summary>
 		public List<KeyValuePair<string, Dictionary<string, string>>> Received { get; } = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
-		public static Server Start(string dataPath = null)
+		/// <summary>inspection's review flag: the app is in the store's review.</summary>
+		public bool Review { get; set; }
+
+		/// <summary>A server whose users live in the state folder given (made if missing), as an earlier run left them.</summary>
+		public static Server Start(string statePath, string dataPath = null)
 		{
-			var server = new Server(dataPath ?? Path.Combine(AppContext.BaseDirectory, "data"));
+			var server = new Server(statePath, dataPath ?? Path.Combine(AppContext.BaseDirectory, "data"));
 			server.Listen();
 			return server;
 		}
 
-		Server(string dataPath)
+		Server(string statePath, string dataPath)
 		{
 			this.dataPath = dataPath;
+			this.statePath = Path.Combine(statePath, "users.json");
+			Directory.CreateDirectory(statePath);
+			if (File.Exists(this.statePath)) {
+				foreach (var user in JsonNode.Parse(File.ReadAllText(this.statePath)).AsObject()) {
+					users[long.Parse(user.Key)] = user.Value.AsObject();
+					nextUserId = Math.Max(nextUserId, long.Parse(user.Key) + 1);
+				}
+			}
+		}
+
+		void Save()
+		{
+			var all = new JsonObject();
+			foreach (var user in users) {
+				all[user.Key.ToString()] = user.Value.DeepClone();
+			}
+			File.WriteAllText(statePath, all.ToJsonString(JSON));
+		}
+
+		/// <summary>
+		/// Sets values of a user's state, as a test arranges it: each key of the JSON object given
+		/// replaces that key of the user's state (userStatus's keys one by one).
+		/// </summary>
+		public void SetUser(long userId, string json)
+		{
+			lock (users) {
+				var user = users.ContainsKey(userId) ? users[userId] : NewUser(userId);
+				foreach (var pair in JsonNode.Parse(json).AsObject()) {
+					if (pair.Key == "userStatus") {
+						foreach (var value in pair.Value.AsObject()) {
+							Status(user)[value.Key] = value.Value?.DeepClone();
+						}
+					} else {
+						user[pair.Key] = pair.Value?.DeepClone();
+					}
+				}
+				Save();
+			}
 		}
 
 		void Listen()
@@ -102,7 +151,10 @@ namespace GameServer
 			}
 
 			string text;
-			if (path.StartsWith("assets/")) {
+			if (path.StartsWith("images/")) {
+				// Art: a blank image.
+				text = "";
+			} else if (path.StartsWith("assets/")) {
 				text = Bundle(path.Substring("assets/".Length).TrimStart('/'));
 				if (text == null) {
 					context.Response.StatusCode = 404;
@@ -139,25 +191,49 @@ namespace GameServer
 				}
 			}
 			lock (users) {
-				switch (api) {
-				case "inspection":
-					return new JsonObject { ["inspection"] = new JsonObject {
-						["url"] = Url,
-						["assetBundleUrl"] = Url + "assets",
-						["utageResourceUrl"] = Url + "utage/",
-						["review"] = false } };
-				case "setup/first":
-					return SetupFirst();
-				case "setup/comp":
-					return UserOf(form, "tpid") == null ? Error(401, "unknown user") : new JsonObject { ["setupComp"] = new JsonObject() };
-				case "master":
-					return Master();
-				case "login":
-					var user = UserOf(form, "pid");
-					return user == null ? Error(401, "unknown user") : new JsonObject { ["login"] = user.DeepClone() };
-				case "tutorial/result":
-					return TutorialResult(UserOf(form, "pid"));
-				}
+				var answer = UserApi(api, form);
+				Save();
+				return answer;
+			}
+		}
+
+		JsonObject UserApi(string api, Dictionary<string, string> form)
+		{
+			switch (api) {
+			case "inspection":
+				return new JsonObject { ["inspection"] = new JsonObject {
+					["url"] = Url,
+					["assetBundleUrl"] = Url + "assets",
+					["utageResourceUrl"] = Url + "utage/",
+					["review"] = Review } };
+			case "setup/first":
+				return SetupFirst();
+			case "setup/comp":
+				return UserOf(form, "tpid") == null ? Error(401, "unknown user") : new JsonObject { ["setupComp"] = new JsonObject() };
+			case "master":
+				return Master();
+			}
+			var user = UserOf(form, "pid");
+			if (user == null) {
+				return Error(401, "unknown user");
+			}
+			switch (api) {
+			case "login":
+				return new JsonObject { ["login"] = Login(user) };
+			case "tutorial/result":
+				// The step just finished moves the user on to the next one.
+				return TutorialStep(user, (long)Status(user)["tutorialId"] + 1);
+			case "tutorial/name":
+				return TutorialName(user, form);
+			case "tutorial/card":
+				return TutorialCard(user, form);
+			case "tutorial/invite":
+				return TutorialInvite(user, form);
+			case "tutorial/end":
+				Status(user)["tutorialId"] = 0;
+				return new JsonObject { ["tutorialEnd"] = new JsonObject() };
+			case "mypage":
+				return MyPage(user);
 			}
 			return Error(404, "unknown api " + api);
 		}
@@ -168,8 +244,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The user that the field names. State lives only as long as the server, so a user id
-		/// that an earlier server gave out starts again from data/user.json.
+		/// The user that the field names. A user id that the state folder does not know (another
+		/// server's) starts again from data/user.json.
 		/// </summary>
 		JsonObject UserOf(Dictionary<string, string> form, string key)
 		{
@@ -191,6 +267,58 @@ namespace GameServer
 			users[id] = user;
 			nextUserId = Math.Max(nextUserId, id + 1);
 			return user;
+		}
+
+		static JsonObject Status(JsonObject user)
+		{
+			return (JsonObject)user["userStatus"];
+		}
+
+		static JsonObject Login(JsonObject user)
+		{
+			var login = new JsonObject();
+			foreach (var key in LOGIN_KEYS) {
+				login[key] = user[key].DeepClone();
+			}
+			return login;
+		}
+
+		JsonArray Table(string name)
+		{
+			return JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, name + ".json"))).AsArray();
+		}
+
+		JsonObject Row(string table, string key, long id)
+		{
+			return Table(table).Select(r => r.AsObject()).FirstOrDefault(r => (long)r[key] == id);
+		}
+
+		/// <summary>A new card of that master row at level 1, its status the master's defaults, in the user's box.</summary>
+		JsonObject AddCard(JsonObject user, JsonObject master)
+		{
+			var cards = user["userCardList"].AsArray();
+			var card = new JsonObject {
+				["userCardId"] = cards.Select(c => (long)c["userCardId"]).DefaultIfEmpty(0).Max() + 1,
+				["cardId"] = (long)master["cardId"],
+				["rank"] = 1,
+				["level"] = 1,
+				["maxLevel"] = (long)Table("m_card_over_limit").First(r => (long)r["rank"] == 1 && (long)r["rarityId"] == (long)master["rarityId"])["maxLevel"],
+				["hp"] = (long)master["defaultHp"],
+				["atk"] = (long)master["defaultAttack"],
+				["def"] = (long)master["defaultDefence"],
+				["recovery"] = (long)master["defaultRecovery"],
+				["createTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+				["exp"] = 0,
+				["leaderSkillId"] = (long)master["leaderSkillId1"],
+				["memberSkillId"] = (long)master["memberSkillId1"] };
+			cards.Add(card);
+			return card;
+		}
+
+		static JsonObject TutorialStep(JsonObject user, long tutorialId)
+		{
+			Status(user)["tutorialId"] = tutorialId;
+			return new JsonObject { ["tutorialResult"] = new JsonObject { ["tutorial"] = new JsonObject { ["tutorialId"] = tutorialId } } };
 		}
 
 		/// <summary>A new user from data/user.json; its uuid goes back 3DES-CBC encrypted, as hex with the hex iv.</summary>
@@ -222,21 +350,101 @@ namespace GameServer
 			return new JsonObject { ["masterData"] = tables };
 		}
 
-		/// <summary>The step just finished moves the user on to the next one.</summary>
-		JsonObject TutorialResult(JsonObject user)
+		/// <summary>Step 7: the name, at most 12 characters once trimmed; then the card step.</summary>
+		static JsonObject TutorialName(JsonObject user, Dictionary<string, string> form)
 		{
-			if (user == null) {
-				return Error(401, "unknown user");
+			string name;
+			form.TryGetValue("userName", out name);
+			name = (name ?? "").Trim();
+			if (name.Length == 0 || name.Length > 12) {
+				return Error(400, "name of 1 to 12 characters");
 			}
-			var status = (JsonObject)user["userStatus"];
-			var next = (long)status["tutorialId"] + 1;
-			status["tutorialId"] = next;
-			return new JsonObject { ["tutorialResult"] = new JsonObject { ["tutorial"] = new JsonObject { ["tutorialId"] = next } } };
+			Status(user)["userName"] = name;
+			return TutorialStep(user, 8);
+		}
+
+		/// <summary>Step 8: the starter card chosen goes into the box and onto my page; then the invitation step.</summary>
+		JsonObject TutorialCard(JsonObject user, Dictionary<string, string> form)
+		{
+			string key;
+			long cardId;
+			if (!form.TryGetValue("selectCardNo", out key) || !STARTER_CARDS.TryGetValue(key, out cardId)) {
+				return Error(400, "no such starter card");
+			}
+			AddCard(user, Row("m_card", "cardId", cardId));
+			Status(user)["myPageCardId"] = cardId;
+			return TutorialStep(user, 9);
+		}
+
+		/// <summary>Step 9: skipped, or the invitation code of another user (a user's code is its id).</summary>
+		JsonObject TutorialInvite(JsonObject user, Dictionary<string, string> form)
+		{
+			string code;
+			long inviter;
+			if (form.GetValueOrDefault("skip") != "1") {
+				if (!form.TryGetValue("userCode", out code) || !long.TryParse(code.Trim(), out inviter) || !users.ContainsKey(inviter) || users[inviter] == user) {
+					return Error(400, "招待IDが見つかりません");
+				}
+				user["invitedBy"] = inviter;
+			}
+			return TutorialStep(user, 10);
+		}
+
+		/// <summary>
+		/// My page: the banners and news of data/mypage.json, the present count and, on the first
+		/// visit of a (UTC) day, the next day of the login bonus, whose reward goes to the presents.
+		/// </summary>
+		JsonObject MyPage(JsonObject user)
+		{
+			var page = JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "mypage.json"))).AsObject();
+			var banners = new JsonArray();
+			foreach (var banner in page["bannerList"].AsArray()) {
+				banners.Add(new JsonObject { ["imgPath"] = Url + "images/" + (string)banner["image"], ["bannerType"] = (long)banner["bannerType"] });
+			}
+			var loginBonus = new JsonArray();
+			var today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+			if ((string)user["loginBonusDate"] != today) {
+				var bonus = Table("m_login_bonus")[0];
+				var id = (long)bonus["loginBonusId"];
+				var day = (long?)user["loginBonusDay"] ?? 0;
+				day = day % (long)bonus["period"] + 1;
+				user["loginBonusDate"] = today;
+				user["loginBonusDay"] = day;
+				var detail = Table("m_login_bonus_detail").First(r => (long)r["loginBonusId"] == id && (long)r["bonusDay"] == day);
+				AddPresent(user, (long)detail["rewardType"], (long)detail["rewardId"], (long)detail["rewardNum"], (string)bonus["loginBonusName"] + " " + day + "日目");
+				loginBonus.Add(new JsonObject { ["loginBonusId"] = id, ["bonusDay"] = day });
+			}
+			return new JsonObject { ["myPage"] = new JsonObject {
+				["presentNum"] = Presents(user).Count,
+				["bannerList"] = banners,
+				["informationList"] = page["informationList"].DeepClone(),
+				["loginBonusList"] = loginBonus } };
+		}
+
+		static JsonArray Presents(JsonObject user)
+		{
+			if (user["presentList"] == null) {
+				user["presentList"] = new JsonArray();
+			}
+			return user["presentList"].AsArray();
+		}
+
+		static void AddPresent(JsonObject user, long type, long id, long num, string message)
+		{
+			var presents = Presents(user);
+			presents.Add(new JsonObject {
+				["userPresentId"] = presents.Select(p => (long)p["userPresentId"]).DefaultIfEmpty(0).Max() + 1,
+				["presentType"] = type,
+				["presentId"] = id,
+				["presentNum"] = num,
+				["message"] = message,
+				["situation"] = DateTime.UtcNow.ToString("yyyy/MM/dd") });
 		}
 
 		/// <summary>
 		/// The asset bundles: BMData holds the TextAsset BundleData, the list of bundles and the files
-		/// in each; a stand-in bundle is a JSON object of asset name to text.
+		/// in each; a stand-in bundle is a JSON object of asset name to text, or to the engine type of
+		/// a blank image or sound.
 		/// </summary>
 		string Bundle(string name)
 		{
@@ -253,7 +461,9 @@ namespace GameServer
 			}
 			var assets = new JsonObject();
 			foreach (var file in bundles[name.Substring(0, name.Length - ".assetBundle".Length)].AsArray()) {
-				assets[Path.GetFileNameWithoutExtension(file.GetValue<string>())] = "";
+				var ext = Path.GetExtension(file.GetValue<string>());
+				assets[Path.GetFileNameWithoutExtension(file.GetValue<string>())] = ext == ".png" ? new JsonObject { ["type"] = "Texture2D" }
+					: ext == ".ogg" ? new JsonObject { ["type"] = "AudioClip" } : "";
 			}
 			return assets.ToJsonString(JSON);
 		}

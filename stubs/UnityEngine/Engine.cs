@@ -28,7 +28,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> made;
 
 		const float FrameTime = 1f / 30f;
-		const int MaxDepth = 3;   // how deep serialized references are filled in
+		const int MaxDepth = 4;   // how deep serialized references are filled in
 		const int ArraySize = 8;  // elements given to a serialized array
 
 		internal class Invocation
@@ -376,9 +376,18 @@ namespace UnityEngine
 					value = array;
 				}
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-				else value = Make(ft, owner, f.Name, depth, false);
+				else value = Part(ft, owner, f.Name) ?? Make(ft, owner, f.Name, depth, false);
 				if (value != null) f.SetValue(target, value);
 			}
+		}
+
+		// The part of the field's name that the prefab already holds (a child of that name, with a component of the field's type).
+		static object Part(Type t, GameObject owner, string name)
+		{
+			Transform child = owner.transform.Find(name);
+			if (child == null) return null;
+			if (t == typeof(GameObject)) return child.gameObject;
+			return typeof(Component).IsAssignableFrom(t) ? child.gameObject.components.FirstOrDefault(c => t.IsInstanceOfType(c)) : null;
 		}
 
 		// A new value of that type, or null if the engine would invent none; probe only answers whether it would.

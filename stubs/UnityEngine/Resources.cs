@@ -43,20 +43,41 @@ namespace UnityEngine
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 
 		// A prefab file names the component types of its root, one a line; none makes a placeholder.
+		// A line "a/b Type..." ("./a Type..." for a child of the root) makes the child at that path
+		// (and the objects on the way, blank) with those components: the parts that the code finds
+		// by name or walks, and a part that a later component's serialized field of that name takes.
 		static GameObject Prefab(string path, string file)
 		{
 			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
 			var go = new GameObject(Path.GetFileName(path), false);
 			var made = Engine.BeginBatch();
 			foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0)) {
-				Type type = Engine.FindType(line);
-				if (type == null) Debug.LogError("Prefab " + path + ": no component type " + line);
-				else Engine.Create(go, type, 0);
+				string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				GameObject target = words[0].Contains('/') ? Child(go, words[0].TrimStart('.', '/')) : go;
+				foreach (string name in words[0].Contains('/') ? words.Skip(1) : words) {
+					Type type = Engine.FindType(name);
+					if (type == null) Debug.LogError("Prefab " + path + ": no component type " + name);
+					else Engine.Create(target, type, 0);
+				}
 			}
 			Engine.EndBatch(made);
-			go.placeholder = go.components.Count == 1;
+			go.placeholder = go.components.Count == 1 && go.transform.childCount == 0;
 			prefabs[path] = go;
 			return go;
+		}
+
+		static GameObject Child(GameObject root, string path)
+		{
+			Transform t = root.transform;
+			foreach (string name in path.Split('/')) {
+				Transform next = t.Find(name);
+				if (next == null) {
+					next = new GameObject(name, false).transform;
+					next.Attach(t);
+				}
+				t = next;
+			}
+			return t.gameObject;
 		}
 	}
 }

@@ -89,10 +89,17 @@ namespace UnityEngine
 
 		public bool Contains(string name) { return assets.ContainsKey(name); }
 
+		// Text as a TextAsset; art and sound, {"type": "Texture2D"}, as a blank asset of that engine type.
 		public Object Load(string name)
 		{
 			string text;
-			return assets.TryGetValue(name, out text) ? new TextAsset(text) { name = name } : null;
+			if (!assets.TryGetValue(name, out text)) return null;
+			if (text.StartsWith("{\"type\"")) {
+				var asset = (Object)Activator.CreateInstance(Type.GetType("UnityEngine." + JsonDocument.Parse(text).RootElement.GetProperty("type").GetString()));
+				asset.name = name;
+				return asset;
+			}
+			return new TextAsset(text) { name = name };
 		}
 
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = Load(name), isDone = true }; }
