@@ -14,7 +14,7 @@ using System.Threading;
 
 namespace GameServer
 {
-	public class Server : IDisposable
+	public partial class Server : IDisposable
 	{
 		// The key that the client decrypts the uuid with (EvaApiClient.TRIPLE_DES_KEY).
 		const string TRIPLE_DES_KEY = "YOUR_TRIPLE_DES_KEY_HERE";
@@ -217,25 +217,12 @@ namespace GameServer
 			if (user == null) {
 				return Error(401, "unknown user");
 			}
-			switch (api) {
-			case "login":
+			if (api == "login") {
 				return new JsonObject { ["login"] = Login(user) };
-			case "tutorial/result":
-				// The step just finished moves the user on to the next one.
-				return TutorialStep(user, (long)Status(user)["tutorialId"] + 1);
-			case "tutorial/name":
-				return TutorialName(user, form);
-			case "tutorial/card":
-				return TutorialCard(user, form);
-			case "tutorial/invite":
-				return TutorialInvite(user, form);
-			case "tutorial/end":
-				Status(user)["tutorialId"] = 0;
-				return new JsonObject { ["tutorialEnd"] = new JsonObject() };
-			case "mypage":
-				return MyPage(user);
 			}
-			return Error(404, "unknown api " + api);
+			// Each area's endpoints, in its own file; null when the area has no such endpoint.
+			return MenuApi(api, user, form) ?? MissionApi(api, user, form)
+				?? Error(404, "unknown api " + api);
 		}
 
 		static JsonObject Error(long code, string message)
@@ -297,8 +284,15 @@ namespace GameServer
 		JsonObject AddCard(JsonObject user, JsonObject master)
 		{
 			var cards = user["userCardList"].AsArray();
-			var card = new JsonObject {
-				["userCardId"] = cards.Select(c => (long)c["userCardId"]).DefaultIfEmpty(0).Max() + 1,
+			var card = NewCard(master, cards.Select(c => (long)c["userCardId"]).DefaultIfEmpty(0).Max() + 1);
+			cards.Add(card);
+			return card;
+		}
+
+		JsonObject NewCard(JsonObject master, long userCardId)
+		{
+			return new JsonObject {
+				["userCardId"] = userCardId,
 				["cardId"] = (long)master["cardId"],
 				["rank"] = 1,
 				["level"] = 1,
@@ -311,14 +305,6 @@ namespace GameServer
 				["exp"] = 0,
 				["leaderSkillId"] = (long)master["leaderSkillId1"],
 				["memberSkillId"] = (long)master["memberSkillId1"] };
-			cards.Add(card);
-			return card;
-		}
-
-		static JsonObject TutorialStep(JsonObject user, long tutorialId)
-		{
-			Status(user)["tutorialId"] = tutorialId;
-			return new JsonObject { ["tutorialResult"] = new JsonObject { ["tutorial"] = new JsonObject { ["tutorialId"] = tutorialId } } };
 		}
 
 		/// <summary>A new user from data/user.json; its uuid goes back 3DES-CBC encrypted, as hex with the hex iv.</summary>
@@ -350,75 +336,71 @@ namespace GameServer
 			return new JsonObject { ["masterData"] = tables };
 		}
 
-		/// <summary>Step 7: the name, at most 12 characters once trimmed; then the card step.</summary>
-		static JsonObject TutorialName(JsonObject user, Dictionary<string, string> form)
+		static long Now()
 		{
-			string name;
-			form.TryGetValue("userName", out name);
-			name = (name ?? "").Trim();
-			if (name.Length == 0 || name.Length > 12) {
-				return Error(400, "name of 1 to 12 characters");
-			}
-			Status(user)["userName"] = name;
-			return TutorialStep(user, 8);
+			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		/// <summary>Step 8: the starter card chosen goes into the box and onto my page; then the invitation step.</summary>
-		JsonObject TutorialCard(JsonObject user, Dictionary<string, string> form)
+		static long Long(Dictionary<string, string> form, string key)
 		{
-			string key;
-			long cardId;
-			if (!form.TryGetValue("selectCardNo", out key) || !STARTER_CARDS.TryGetValue(key, out cardId)) {
-				return Error(400, "no such starter card");
-			}
-			AddCard(user, Row("m_card", "cardId", cardId));
-			Status(user)["myPageCardId"] = cardId;
-			return TutorialStep(user, 9);
+			string value;
+			long number;
+			return form.TryGetValue(key, out value) && long.TryParse(value, out number) ? number : 0;
 		}
 
-		/// <summary>Step 9: skipped, or the invitation code of another user (a user's code is its id).</summary>
-		JsonObject TutorialInvite(JsonObject user, Dictionary<string, string> form)
+		/// <summary>The users that another user sees: the other players of this server and the users of data/others.json.</summary>
+		IEnumerable<JsonObject> Others(JsonObject user)
 		{
-			string code;
-			long inviter;
-			if (form.GetValueOrDefault("skip") != "1") {
-				if (!form.TryGetValue("userCode", out code) || !long.TryParse(code.Trim(), out inviter) || !users.ContainsKey(inviter) || users[inviter] == user) {
-					return Error(400, "招待IDが見つかりません");
+			foreach (var other in users.Where(u => u.Value != user && (long)Status(u.Value)["tutorialId"] == 0)) {
+				var status = Status(other.Value);
+				var card = other.Value["userCardList"].AsArray().Select(c => c.AsObject()).FirstOrDefault(c => (long)c["cardId"] == (long)status["myPageCardId"])
+					?? other.Value["userCardList"][0].AsObject();
+				yield return new JsonObject {
+					["userId"] = other.Key, ["userName"] = (string)status["userName"], ["level"] = (long)status["level"],
+					["comment"] = (string)status["comment"], ["loginSituation"] = "1時間以内", ["leaderCardStatus"] = card.DeepClone(),
+					["follows"] = Follows(other.Value).DeepClone() };
+			}
+			foreach (var other in JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "others.json"))).AsArray().Select(o => o.AsObject())) {
+				var card = NewCard(Row("m_card", "cardId", (long)other["leaderCardId"]), 1);
+				card["level"] = other["leaderCardLevel"].DeepClone();
+				other["leaderCardStatus"] = card;
+				yield return other;
+			}
+		}
+
+		static JsonArray Follows(JsonObject user)
+		{
+			if (user["follows"] == null) {
+				user["follows"] = new JsonArray();
+			}
+			return user["follows"].AsArray();
+		}
+
+		/// <summary>Friend 1 (both follow), Follow 2, Follower 3, Guest 4, as the user sees the other.</summary>
+		static long FriendStatus(JsonObject user, long userId, JsonObject other)
+		{
+			var follows = Follows(user).Any(f => (long)f == (long)other["userId"]);
+			var followed = other["follows"].AsArray().Any(f => (long)f == userId);
+			return follows ? (followed ? 1 : 2) : (followed ? 3 : 4);
+		}
+
+		long IdOf(JsonObject user)
+		{
+			return users.First(u => u.Value == user).Key;
+		}
+
+		/// <summary>A reward: a card into the box (and into the list given), money, friend points, exp or stones.</summary>
+		void Reward(JsonObject user, long type, long id, long num, JsonArray cards)
+		{
+			var status = Status(user);
+			var key = type == 3 ? "money" : type == 4 ? "friendPoint" : type == 5 ? "exp" : type == 6 ? "stone" : null;
+			if (type == 1) {
+				for (var i = 0; i < num; i++) {
+					cards.Add(AddCard(user, Row("m_card", "cardId", id)).DeepClone());
 				}
-				user["invitedBy"] = inviter;
+			} else if (key != null) {
+				status[key] = (long)status[key] + num;
 			}
-			return TutorialStep(user, 10);
-		}
-
-		/// <summary>
-		/// My page: the banners and news of data/mypage.json, the present count and, on the first
-		/// visit of a (UTC) day, the next day of the login bonus, whose reward goes to the presents.
-		/// </summary>
-		JsonObject MyPage(JsonObject user)
-		{
-			var page = JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "mypage.json"))).AsObject();
-			var banners = new JsonArray();
-			foreach (var banner in page["bannerList"].AsArray()) {
-				banners.Add(new JsonObject { ["imgPath"] = Url + "images/" + (string)banner["image"], ["bannerType"] = (long)banner["bannerType"] });
-			}
-			var loginBonus = new JsonArray();
-			var today = DateTime.UtcNow.ToString("yyyy-MM-dd");
-			if ((string)user["loginBonusDate"] != today) {
-				var bonus = Table("m_login_bonus")[0];
-				var id = (long)bonus["loginBonusId"];
-				var day = (long?)user["loginBonusDay"] ?? 0;
-				day = day % (long)bonus["period"] + 1;
-				user["loginBonusDate"] = today;
-				user["loginBonusDay"] = day;
-				var detail = Table("m_login_bonus_detail").First(r => (long)r["loginBonusId"] == id && (long)r["bonusDay"] == day);
-				AddPresent(user, (long)detail["rewardType"], (long)detail["rewardId"], (long)detail["rewardNum"], (string)bonus["loginBonusName"] + " " + day + "日目");
-				loginBonus.Add(new JsonObject { ["loginBonusId"] = id, ["bonusDay"] = day });
-			}
-			return new JsonObject { ["myPage"] = new JsonObject {
-				["presentNum"] = Presents(user).Count,
-				["bannerList"] = banners,
-				["informationList"] = page["informationList"].DeepClone(),
-				["loginBonusList"] = loginBonus } };
 		}
 
 		static JsonArray Presents(JsonObject user)
@@ -467,5 +449,6 @@ namespace GameServer
 			}
 			return assets.ToJsonString(JSON);
 		}
+
 	}
 }
