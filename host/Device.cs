@@ -42,20 +42,58 @@ namespace Host
 				Show();
 				break;
 			case "click":
-				Click(Find(words[1]));
+				Click(Find(string.Join(" ", words.Skip(1))));
 				break;
 			case "drag":
-				Drag(words.Skip(1).Select(Find).ToArray());
+				var path = new System.Collections.Generic.List<GameObject>();
+				for (var i = 1; i < words.Length;) {
+					path.Add(TakePath(words, ref i, true));
+				}
+				Drag(path.ToArray());
 				break;
 			case "call":
-				Call(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+				var at = 1;
+				var go = TakePath(words, ref at, false);
+				Call(go, words[at], words.Length > at + 1 ? string.Join(" ", words.Skip(at + 1)) : null);
 				break;
 			case "type":
-				TypeText(Find(words[1]), string.Join(" ", words.Skip(2)));
+				var next = 1;
+				var input = TakePath(words, ref next, false);
+				TypeText(input, string.Join(" ", words.Skip(next)));
 				break;
 			default:
 				output.WriteLine("unknown command: " + line);
 				break;
+			}
+		}
+
+		/// <summary>
+		/// The path that starts at words[at] (a name may hold spaces, as "UI Root" does): the
+		/// longest run of words that names an active object, ending before a word that starts
+		/// another path when paths follow; at moves past it.
+		/// </summary>
+		static GameObject TakePath(string[] words, ref int at, bool pathsFollow)
+		{
+			for (var end = words.Length; end > at + 1; end--) {
+				if (pathsFollow && end < words.Length && !words[end].StartsWith("/")) {
+					continue;
+				}
+				var path = string.Join(" ", words, at, end - at);
+				if (Exists(path)) {
+					at = end;
+					return Find(path);
+				}
+			}
+			return Find(words[at++]);
+		}
+
+		static bool Exists(string path)
+		{
+			try {
+				Find(path);
+				return true;
+			} catch (ArgumentException) {
+				return false;
 			}
 		}
 
@@ -140,11 +178,15 @@ namespace Host
 			Engine.Frame();
 		}
 
-		/// <summary>A public method of a component of the object, as a wired button or an animation event calls it.</summary>
+		/// <summary>
+		/// A method of a component of the object, as a wired button calls a public one or an
+		/// animation event reaches one of any access by its name.
+		/// </summary>
 		public static void Call(GameObject go, string method, string arg)
 		{
 			foreach (var component in go.GetComponents<Component>()) {
-				var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+				var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+					.OrderBy(m => !m.IsPublic)
 					.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
 				if (info == null) {
 					continue;
@@ -154,7 +196,7 @@ namespace Host
 				Engine.Frame();
 				return;
 			}
-			throw new ArgumentException("no public method " + method + " on " + PathOf(go.transform));
+			throw new ArgumentException("no method " + method + " on " + PathOf(go.transform));
 		}
 
 		/// <summary>The text goes into the input and is submitted.</summary>

@@ -22,9 +22,7 @@ public class MenuScene : MonoBehaviour
 		var menuPanel = header.transform.Find("menuPanel").gameObject;
 		menuPanel.AddComponent<MenuPanel>();
 		menuPanel.AddComponent<PopUpWindow>();
-		var sprite = new GameObject("Sprite");
-		sprite.transform.parent = menuPanel.transform.Find("menuButtonPrefab");
-		sprite.AddComponent<UISprite>();
+		Engine.Child(menuPanel.transform.Find("menuButtonPrefab").gameObject, "Sprite").AddComponent<UISprite>();
 		menuPanel.SetActive(false);
 	}
 }

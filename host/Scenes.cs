@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 namespace Host
 {
@@ -16,7 +17,7 @@ namespace Host
 		/// Every scene also has the UI root "NGUIRoot" with the UI camera, which delivers the
 		/// device's taps; the tutorial scene's UI root has no such name (MenuButton.RootObject).
 		/// </summary>
-		public static readonly Dictionary<string, Type[][]> Table = WithCamera(new Dictionary<string, Type[][]>(StringComparer.OrdinalIgnoreCase) {
+		public static readonly Dictionary<string, object[][]> Table = WithCamera(new Dictionary<string, object[][]>(StringComparer.OrdinalIgnoreCase) {
 			{ First, new[] {
 				new[] { typeof(PreTitleController) },
 				new[] { typeof(FoxSessionManager), typeof(SmartBeat.SmartBeatBehaviour), typeof(DontDestroy) },
@@ -55,8 +56,66 @@ namespace Host
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "puzzle", new[] {
+				new[] { typeof(PuzzleScene) },
 				new[] { typeof(Puzzle.PuzzleController), typeof(Puzzle.LockManager) },
+				new object[] { "UI Root", typeof(UIRoot), typeof(UIRootScale) },
+				new object[] { "UI Root/UICamera", typeof(Camera), typeof(UICamera), typeof(RayCaster), typeof(TweenPosition) },
+				new object[] { "EffectCamera", typeof(Camera) },
+				new object[] { "Fog" },
+				new object[] { "UI Root/FramePanel/PieceContainer", typeof(Puzzle.PieceContainer), typeof(Puzzle.LockManager) },
+				new object[] { "UI Root/FramePanel/LinkQueue/comboLabel", typeof(Puzzle.ComboLabel), typeof(UILabel) },
+				new object[] { "UI Root/FramePanel/LinkQueue", typeof(Puzzle.LinkQueue) },
+				new object[] { "UI Root/FramePanel/CardContainer", typeof(Puzzle.CardContainer) },
+				new object[] { "UI Root/FramePanel/HpGauge", typeof(Puzzle.HPGauge) },
+				new object[] { "UI Root/FramePanel/SynchroController/gauge/gauge", typeof(Puzzle.SPSliderGauge) },
+				new object[] { "UI Root/FramePanel/SynchroController/gauge", typeof(Puzzle.SynchroGauge) },
+				new object[] { "UI Root/FramePanel/SynchroController", typeof(Puzzle.SynchroController) },
+				new object[] { "UI Root/SideFrames", typeof(DisplayFrame) },
+				new object[] { "UI Root/PlayerDamageEffect", typeof(ParticleSystem) },
+				new object[] { "UI Root/HexAlert", typeof(HexAlert), typeof(UITexture), typeof(TweenAlpha) },
+				new object[] { "UI Root/HealEffect" },
+				new object[] { "UI Root/DamageLabels" },
+				new object[] { "UI Root/PauseButton", typeof(Puzzle.PauseButton) },
+				new object[] { "UI Root/eff_SkillATF" },
+				new object[] { "UI Root/WaveDisplayPanel", typeof(Puzzle.WaveDisplayPanel) },
+				new object[] { "UI Root/BackgroundPanel", typeof(Puzzle.BackgroundPanel) },
+				new object[] { "UI Root/Target", typeof(Puzzle.Target) },
+				new object[] { "UI Root/WarningTiles", typeof(Puzzle.WarningTiles) },
+				new object[] { "UI Root/MessageWindowNode", typeof(Puzzle.MessageWindowNode) },
+				new object[] { "UI Root/MessageWindowNode/prefab/windowTween", typeof(TweenScale) },
+				new object[] { "UI Root/MessageWindowNode/prefab/messageTween", typeof(TweenAlpha) },
+				new object[] { "UI Root/OverlayController", typeof(Puzzle.OverlayController) },
+				new object[] { "UI Root/OverlayController/PausePanelPrefab", typeof(HideAllParticle), typeof(Puzzle.PausePanel) },
+				new object[] { "UI Root/OverlayController/PausePanelPrefab/exitWindowPrefab", typeof(Puzzle.ExitConfirmWindow) },
+				new object[] { "UI Root/OverlayController/ContinuePanelPrefab", typeof(HideAllParticle), typeof(Puzzle.ContinuePanel) },
+				new object[] { "UI Root/OverlayController/ContinuePanelPrefab/continueWindowPrefab", typeof(Puzzle.Continue.ContinueConfirmWindow) },
+				new object[] { "UI Root/OverlayController/ContinuePanelPrefab/exitWindowPrefab", typeof(Puzzle.ExitConfirmWindow) },
+				new object[] { "UI Root/OverlayController/ContinuePanelPrefab/purchaseWindowPrefab", typeof(Puzzle.Continue.PurchaseConfirmWindow) },
+				new object[] { "UI Root/CenterDisplay", typeof(Puzzle.CenterDisplay) },
+				new[] { typeof(Puzzle.PhaseSequence) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/expLabel", typeof(Puzzle.Result.NumberLabel), typeof(UILabel) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/coinLabel", typeof(Puzzle.Result.NumberLabel), typeof(UILabel) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/card", typeof(Puzzle.Result.NumberLabel), typeof(UILabel) },
+				new object[] { "PhaseSequence/ResultPanelPrefab", typeof(HideAllParticle), typeof(Puzzle.ResultPanel), typeof(ResultAnimation) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/resultWindowPrefab", typeof(HideAllParticle), typeof(Puzzle.Result.Window) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/resultWindowPrefab/clearRankPrefab", typeof(Puzzle.Result.ClearRankPane) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/resultWindowPrefab/clearRankPrefab/rewardPrefab", typeof(Puzzle.Result.RewardRenderer), typeof(Puzzle.Result.RankStarRenderer) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/resultWindowPrefab/clearRankPrefab/rewardPrefab/starts/Star1", typeof(UISprite) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/resultWindowPrefab/clearRankPrefab/rewardPrefab/starts/Star2", typeof(UISprite) },
+				new object[] { "PhaseSequence/ResultPanelPrefab/resultWindowPrefab/clearRankPrefab/rewardPrefab/starts/Star3", typeof(UISprite) },
+				new[] { typeof(Puzzle.DeckController) },
+				new[] { typeof(Puzzle.HitPrefabNode) },
+				new[] { typeof(Puzzle.EnemyGaugeManager) },
+				new object[] { "EnemyGaugeManager/miniGaugePrefab/hp", typeof(Puzzle.HPGauge) },
+				new object[] { "EnemyGaugeManager/miniGaugePrefab/timer", typeof(EnemyTimer) },
+				new object[] { "EnemyGaugeManager/largeGaugePrefab/hp", typeof(Puzzle.HPGauge) },
+				new object[] { "EnemyGaugeManager/largeGaugePrefab/timer", typeof(EnemyTimer) },
+				new object[] { "UI Root/DropItem", typeof(Puzzle.DropItem) },
+				new[] { typeof(Puzzle.StageClearEffect) },
+				new[] { typeof(Puzzle.WaveClearDisplay) },
+				new[] { typeof(Puzzle.CutIn) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
+				new[] { typeof(PopUpLoading) },
 			} },
 			{ "ADV", new[] {
 				new[] { typeof(ScenarioPlayer) },
@@ -96,13 +155,13 @@ namespace Host
 			} },
 		});
 
-		static Dictionary<string, Type[][]> WithCamera(Dictionary<string, Type[][]> table)
+		static Dictionary<string, object[][]> WithCamera(Dictionary<string, object[][]> table)
 		{
 			foreach (var name in new List<string>(table.Keys)) {
 				if (table[name].Any(root => root.Contains(typeof(UICamera)))) {
 					continue;
 				}
-				var roots = new List<Type[]>(table[name]);
+				var roots = new List<object[]>(table[name]);
 				roots.Add(new[] { typeof(NGUIRoot), typeof(UIRoot), typeof(UIRootScale), typeof(UICamera) });
 				table[name] = roots.ToArray();
 			}

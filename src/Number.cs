@@ -11,6 +11,11 @@ public class Number : MonoBehaviour {
         sprite = GetComponent<UISprite>();
     }
 
+    // Taken when first needed too: a number made under a hidden pane is set before it wakes.
+    private UISprite Sprite {
+        get { return sprite ?? (sprite = GetComponent<UISprite>()); }
+    }
+
     public void SetSpriteNameFormat(string format) {
         filenameTemplate = format;
     }
@@ -20,7 +25,7 @@ public class Number : MonoBehaviour {
         if (v < 0 || v > 9) { return; }
 
         // filenameTemplate must contain "{0}"; a template like "num_{0}" gives "num_7" for 7.
-        sprite.spriteName = string.Format(filenameTemplate, v);
+        Sprite.spriteName = string.Format(filenameTemplate, v);
     }
 
     public void SetActive(bool flag) {
@@ -28,15 +33,15 @@ public class Number : MonoBehaviour {
     }
 
     public int GetWidth() {
-        return sprite.width;
+        return Sprite.width;
     }
 
     public int GetHeight() {
-        return sprite.height;
+        return Sprite.height;
     }
 
     public void SetDepth(int depth) {
-        sprite.depth = depth;
+        Sprite.depth = depth;
     }
 
 }

@@ -12,7 +12,7 @@ namespace Puzzle {
 
 		void Awake ()
 		{
-			// Counts down 3, 2, 1, then plays the ready tween again once the count reaches 0.
+			// Counts down 3, 2, 1, then plays the start tween once the count reaches 0.
 			this.count = 3;
 			this.numSprite = this.numObj.GetComponent<UISprite>();
 			this.numScale = this.numObj.GetComponent<TweenScale>();
@@ -20,7 +20,7 @@ namespace Puzzle {
 	
 		public void CountDown(){
 			if(count == 0){
-				this.ShowReady();
+				this.ShowStart();
 				return;
 			}
 			// The sprite name depends on count, so sprites must exist for 1 to 3.

@@ -12,6 +12,12 @@ public abstract class UITweener : MonoBehaviour
 	float factor;
 	float sign = 1f;
 	bool started;
+
+	// A tween waits until it is played (or enabled), as scenes keep the tweens that code plays.
+	protected UITweener()
+	{
+		on = false;
+	}
 	float delayLeft;
 	float lastTime;
 

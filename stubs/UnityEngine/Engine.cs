@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public static Dictionary<string, Type[][]> Scenes = new Dictionary<string, Type[][]>(StringComparer.OrdinalIgnoreCase);
+		public static Dictionary<string, object[][]> Scenes = new Dictionary<string, object[][]>(StringComparer.OrdinalIgnoreCase);
 		public static Dictionary<string, string> HostMap = new Dictionary<string, string>();
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		class Load
 		{
-			internal Type[][] roots;
+			internal object[][] roots;
 			internal bool additive;
 			internal AsyncOperation op;
 		}
@@ -165,14 +165,40 @@ namespace UnityEngine
 			if (!load.additive)
 				foreach (GameObject go in objects.ToArray())
 					if (go.transform.parentT == null && !go.keep) DestroyNow(go);
+			// An entry is a root object named after its first component, or, led by a path
+			// ("root/child"), the object of that name that the code finds by it.
 			var batch = BeginBatch();
-			foreach (Type[] types in load.roots) {
-				var go = new GameObject(types.Length > 0 ? types[0].Name : "GameObject", true);
+			var made = new List<GameObject>();
+			foreach (object[] entry in load.roots) {
+				Type[] types = entry.OfType<Type>().ToArray();
+				GameObject go;
+				if (entry.Length > 0 && entry[0] is string path) {
+					string[] names = path.Split(new[] { '/' }, 2);
+					go = made.FirstOrDefault(r => r.name == names[0]);
+					if (go == null) made.Add(go = new GameObject(names[0], true));
+					if (names.Length > 1) go = Child(go, names[1]);
+				}
+				else made.Add(go = new GameObject(types.Length > 0 ? types[0].Name : "GameObject", true));
 				foreach (Type type in types) Create(go, type, 0);
 			}
 			EndBatch(batch);
 			load.op.progress = 1f;
 			load.op.isDone = true;
+		}
+
+		// The object at that path below the root, made blank (and those on the way) if missing.
+		public static GameObject Child(GameObject root, string path)
+		{
+			Transform t = root.transform;
+			foreach (string name in path.Split('/')) {
+				Transform next = t.Find(name);
+				if (next == null) {
+					next = new GameObject(name, t.go.inScene).transform;
+					next.Attach(t);
+				}
+				t = next;
+			}
+			return t.gameObject;
 		}
 
 		// Messages, by reflection: the method of that name that takes no argument (or the one argument given).
@@ -370,15 +396,32 @@ namespace UnityEngine
 				object value;
 				if (ft.IsArray) {
 					Type et = ft.GetElementType();
-					if (Make(et, owner, null, depth, true) == null) continue;
-					var array = Array.CreateInstance(et, ArraySize);
-					for (int i = 0; i < ArraySize; i++) array.SetValue(Make(et, owner, f.Name + i, depth, false), i);
-					value = array;
+					// Plain values (colours, rectangles, numbers): the fixed number of default values.
+					if (et.IsValueType) value = Array.CreateInstance(et, ArraySize);
+					else if (Make(et, owner, null, depth, true) == null) continue;
+					else {
+						var array = Array.CreateInstance(et, ArraySize);
+						for (int i = 0; i < ArraySize; i++) array.SetValue(Make(et, owner, f.Name + i, depth, false), i);
+						value = array;
+					}
 				}
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
 				else value = Part(ft, owner, f.Name) ?? Make(ft, owner, f.Name, depth, false);
 				if (value != null) f.SetValue(target, value);
 			}
+		}
+
+		// A plain value that a saved scene holds (a count, a name format): the serialized field of that
+		// name, on the object's first component that has one, takes it.
+		public static void Value(GameObject owner, string name, object value)
+		{
+			foreach (Component c in owner.components) {
+				FieldInfo f = SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == name);
+				if (f == null) continue;
+				f.SetValue(c, value);
+				return;
+			}
+			Debug.LogError("Value: no serialized field " + name + " on " + owner.name);
 		}
 
 		// The part of the field's name that the prefab already holds (a child of that name, with a component of the field's type).
@@ -399,7 +442,9 @@ namespace UnityEngine
 			if (child) {
 				if (probe) return t;
 				if (depth >= MaxDepth) return null;
-				var go = new GameObject(name, owner.inScene);
+				// A GameObject field named as a prefab holds an asset: not in the scene, as its instances are.
+				bool prefab = t == typeof(GameObject) && name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+				var go = new GameObject(name, owner.inScene && !prefab) { prefab = prefab };
 				go.transform.Attach(owner.transform);
 				if (t == typeof(GameObject)) {
 					go.placeholder = true;
@@ -438,8 +483,9 @@ namespace UnityEngine
 
 		static GameObject Shell(GameObject original, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(original.name, true) { tag = original.tag, layer = original.layer };
+			var go = new GameObject(original.name, parent == null || (parent.go.inScene && !original.prefab)) { tag = original.tag, layer = original.layer };
 			go.placeholder = original.placeholder;
+			go.prefab = original.prefab && parent != null;
 			go.activeSelfFlag = original.activeSelfFlag;
 			map[original] = go;
 			map[original.transform] = go.transform;

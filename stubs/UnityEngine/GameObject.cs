@@ -13,7 +13,8 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal bool keep;         // DontDestroyOnLoad
 		internal bool placeholder;  // a blank object the engine made: asked for a component it lacks, it adds it
-		internal bool inScene;      // false for a prefab loaded by Resources
+		internal bool inScene;      // false for a prefab loaded by Resources or held by a field
+		internal bool prefab;       // a prefab that a serialized field holds (its copies keep it one)
 		readonly Transform t;
 
 		public string tag = "Untagged";

@@ -53,7 +53,7 @@ namespace UnityEngine
 			var made = Engine.BeginBatch();
 			foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0)) {
 				string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				GameObject target = words[0].Contains('/') ? Child(go, words[0].TrimStart('.', '/')) : go;
+				GameObject target = words[0].Contains('/') ? Engine.Child(go, words[0].TrimStart('.', '/')) : go;
 				foreach (string name in words[0].Contains('/') ? words.Skip(1) : words) {
 					Type type = Engine.FindType(name);
 					if (type == null) Debug.LogError("Prefab " + path + ": no component type " + name);
@@ -64,20 +64,6 @@ namespace UnityEngine
 			go.placeholder = go.components.Count == 1 && go.transform.childCount == 0;
 			prefabs[path] = go;
 			return go;
-		}
-
-		static GameObject Child(GameObject root, string path)
-		{
-			Transform t = root.transform;
-			foreach (string name in path.Split('/')) {
-				Transform next = t.Find(name);
-				if (next == null) {
-					next = new GameObject(name, false).transform;
-					next.Attach(t);
-				}
-				t = next;
-			}
-			return t.gameObject;
 		}
 	}
 }

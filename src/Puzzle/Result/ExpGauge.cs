@@ -43,6 +43,8 @@ namespace Puzzle.Result
     public override void Awake()
     {
       base.Awake();
+      // The gauge wakes with the panel, before SetValue: it starts at the player's level.
+      currentLevel = PlayerStatus.level;
       SetLevel();
       UpdateValue( currentValue );
     }

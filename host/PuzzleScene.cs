@@ -1,0 +1,125 @@
+// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP displays' digits, the overlays saved closed, the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
+using UnityEngine;
+using Puzzle;
+
+public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
+{
+	/// <summary>How long the scene's intro plays after the board is ready, in seconds.</summary>
+	const float INTRO_TIME = 1f;
+
+	/// <summary>The digits of the HP displays and their sprites.</summary>
+	const int HP_DIGITS = 5;
+	const string DIGIT_SPRITE = "battle_NO{0}";
+
+	// Runs first of the scene: the scene's first root.
+	void Awake()
+	{
+		EventNotifier.Instance.AddHandler(this);
+		var countDown = FindObjectOfType<CenterDisplay>().transform.Find("CountDownPrefab").gameObject;
+		countDown.AddComponent<CountDownEvents>();
+		FindObjectOfType<PieceContainer>().transform.Find("PiecePrefab").gameObject.AddComponent<PieceName>();
+		// The overlays are saved closed: Show opens them.
+		var overlays = FindObjectOfType<OverlayController>().transform;
+		var result = FindObjectOfType<PhaseSequence>().transform.Find("ResultPanelPrefab");
+		foreach (var panel in new[] { overlays.Find("PausePanelPrefab"), overlays.Find("ContinuePanelPrefab"), result.Find("stageSelectButton") }) {
+			panel.gameObject.SetActive(false);
+		}
+		var gauges = FindObjectOfType<EnemyGaugeManager>().transform;
+		foreach (var hp in new[] { gauges.Find("miniGaugePrefab/hp/current"), gauges.Find("largeGaugePrefab/hp/current"), GameObject.Find("UI Root/FramePanel/HpGauge/current").transform }) {
+			Engine.Value(hp.gameObject, "digit", HP_DIGITS);
+			Engine.Value(hp.Find("NumberPrefab").gameObject.AddComponent<Number>().gameObject, "filenameTemplate", DIGIT_SPRITE);
+		}
+	}
+
+	public void OnReady()
+	{
+		Invoke("StartBattle", INTRO_TIME);
+	}
+
+	void StartBattle()
+	{
+		EventNotifier.Instance.StartEvent();
+	}
+
+	public void OnStart() { }
+	public void OnAttack() { }
+	public void OnDamage() { }
+	public void OnFirstWave() { }
+	public void OnCutIn() { }
+}
+
+/// <summary>The countdown prefab's tweens: "ready" and each number count down, "start" starts the first wave.</summary>
+public class CountDownEvents : MonoBehaviour
+{
+	void Awake()
+	{
+		var display = GetComponent<CountDownDisplay>();
+		EventDelegate.Add(transform.Find("ready").GetComponent<TweenScale>().onFinished, display.CountDown);
+		EventDelegate.Add(transform.Find("numObj").GetComponent<TweenScale>().onFinished, display.CountDown);
+		EventDelegate.Add(transform.Find("start").GetComponent<TweenScale>().onFinished, display.StartGame);
+	}
+}
+
+/// <summary>A piece of the board, named after its column and row: "Piece32" is column 3, row 2 from the bottom.</summary>
+public class PieceName : MonoBehaviour
+{
+	void LateUpdate()
+	{
+		foreach (var piece in GetComponents<Piece>()) {
+			if (piece.point != null) {
+				name = "Piece" + piece.point.x + piece.point.y;
+			}
+		}
+	}
+}
+
+/// <summary>
+/// The result panel's animation, once the panel is shown (its label is added): on unscaled time,
+/// as the game stands still behind the panel, the time, the stars, the exp, the coins and the
+/// cards count up one after another, the cards show, and its last event opens the panel's pop-ups.
+/// </summary>
+public class ResultAnimation : MonoBehaviour
+{
+	const float STEP = 0.5f;
+
+	float shownAt = -1f;
+	int step;
+
+	void Update()
+	{
+		if (shownAt < 0f) {
+			if (transform.Find("labelPlaceholder").childCount > 0) {
+				shownAt = Time.realtimeSinceStartup;
+			}
+			return;
+		}
+		if (Time.realtimeSinceStartup - shownAt < STEP * (step + 1)) {
+			return;
+		}
+		switch (step++) {
+		case 0:
+			GetComponent<ResultPanel>().OnAlpha();
+			transform.Find("timeScore").GetComponent<Puzzle.Result.TimeScoreDisplay>().Play();
+			break;
+		case 1:
+			transform.Find("stars").GetComponent<Puzzle.Result.StarDisplay>().Play();
+			break;
+		case 2:
+			transform.Find("expLabel").GetComponent<Puzzle.Result.NumberLabel>().Play();
+			transform.Find("expGauge").GetComponent<Puzzle.Result.ExpGauge>().Play();
+			break;
+		case 3:
+			transform.Find("coinLabel").GetComponent<Puzzle.Result.NumberLabel>().Play();
+			break;
+		case 4:
+			transform.Find("card").GetComponent<Puzzle.Result.NumberLabel>().Play();
+			break;
+		case 5:
+			transform.Find("cardDisplay").GetComponent<Puzzle.Result.CardDisplay>().Display();
+			break;
+		case 6:
+			GetComponent<ResultPanel>().OnShow();
+			break;
+		}
+	}
+}
