@@ -17,7 +17,7 @@ namespace Host
 		}
 
 		/// <summary>
-		/// One command: wait S, show, click PATH, drag PATH PATH..., call PATH METHOD [ARG], type PATH TEXT.
+		/// One command: wait S, show, click PATH, drag PATH PATH..., call PATH METHOD [ARG...], type PATH TEXT.
 		/// </summary>
 		public void Run(string line)
 		{
@@ -144,12 +144,18 @@ namespace Host
 		public static void Call(GameObject go, string method, string arg)
 		{
 			foreach (var component in go.GetComponents<Component>()) {
-				var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-					.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
+				var methods = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method).ToArray();
+				// One argument is the rest of the line; a method of several takes a word each.
+				var words = arg == null ? new string[0] : new[] { arg };
+				var info = methods.FirstOrDefault(m => m.GetParameters().Length == words.Length);
+				if (info == null && arg != null) {
+					words = arg.Split(' ');
+					info = methods.FirstOrDefault(m => m.GetParameters().Length == words.Length);
+				}
 				if (info == null) {
 					continue;
 				}
-				var args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, info.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+				var args = info.GetParameters().Select((p, i) => Convert.ChangeType(words[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 				info.Invoke(component, args);
 				Engine.Frame();
 				return;

@@ -38,6 +38,7 @@ namespace Host
 			{ "menuStage", new[] {
 				new[] { typeof(MenuScene) },
 				new[] { typeof(MainPageController) },
+				new[] { typeof(CardIconGridController), typeof(CardIconHolder) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
@@ -68,30 +69,36 @@ namespace Host
 				new[] { typeof(GachaEffectController) },
 			} },
 			{ "cardDetailWindow", new[] {
-				new[] { typeof(CardDetailController) },
+				new[] { typeof(CardWindow), typeof(CardDetailController), typeof(UICamera) },
 			} },
 			{ "powerUpEffect", new[] {
-				new[] { typeof(PowerUpEffect) },
+				new[] { typeof(CardWindow), typeof(PowerUpEffect), typeof(UICamera) },
 			} },
 			{ "limitBreakEffect", new[] {
-				new[] { typeof(LimitBreakEffectController) },
+				new[] { typeof(CardWindow), typeof(LimitBreakEffectController), typeof(UICamera) },
 			} },
 			{ "CardList", new[] {
+				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(CardListController) },
 			} },
 			{ "CardFormation", new[] {
+				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(FormationController) },
 			} },
 			{ "cardPowerUp", new[] {
+				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(PowerUpController) },
 			} },
 			{ "cardLimitBreak", new[] {
+				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(LimitBreakController) },
 			} },
 			{ "cardSell", new[] {
+				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(CardSellController) },
 			} },
 			{ "library", new[] {
+				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(LibraryController) },
 			} },
 		});

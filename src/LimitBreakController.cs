@@ -218,6 +218,9 @@ public class LimitBreakController : CardListController {
   public void CancenButton () {
     if (currentState == State.ShowLimitbreakResult) {
       currentState = State.SelectBase;
+      // The next round picks its base again: the last one may have no copy left or be at rank 4.
+      baseCard = null;
+      decisionButton.isEnabled = false;
       stateExplainLabel.text = "限界突破ベースカード選択";
       ExchangeFixForNormal();
       ExecuteSort ();

@@ -177,7 +177,9 @@ namespace GameServer
 			foreach (var pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
 				var i = pair.IndexOf('=');
 				var key = WebUtility.UrlDecode(i < 0 ? pair : pair.Substring(0, i));
-				form[key] = i < 0 ? "" : WebUtility.UrlDecode(pair.Substring(i + 1));
+				var value = i < 0 ? "" : WebUtility.UrlDecode(pair.Substring(i + 1));
+				// A list field (key[]) comes once for each value: its values joined by commas.
+				form[key] = form.ContainsKey(key) ? form[key] + "," + value : value;
 			}
 			return form;
 		}
@@ -221,7 +223,7 @@ namespace GameServer
 				return new JsonObject { ["login"] = Login(user) };
 			}
 			// Each area's endpoints, in its own file; null when the area has no such endpoint.
-			return MenuApi(api, user, form) ?? MissionApi(api, user, form)
+			return MenuApi(api, user, form) ?? MissionApi(api, user, form) ?? CardsApi(api, user, form)
 				?? Error(404, "unknown api " + api);
 		}
 
@@ -294,15 +296,15 @@ namespace GameServer
 			return new JsonObject {
 				["userCardId"] = userCardId,
 				["cardId"] = (long)master["cardId"],
-				["rank"] = 1,
-				["level"] = 1,
+				["rank"] = 1L,
+				["level"] = 1L,
 				["maxLevel"] = (long)Table("m_card_over_limit").First(r => (long)r["rank"] == 1 && (long)r["rarityId"] == (long)master["rarityId"])["maxLevel"],
 				["hp"] = (long)master["defaultHp"],
 				["atk"] = (long)master["defaultAttack"],
 				["def"] = (long)master["defaultDefence"],
 				["recovery"] = (long)master["defaultRecovery"],
 				["createTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
-				["exp"] = 0,
+				["exp"] = 0L,
 				["leaderSkillId"] = (long)master["leaderSkillId1"],
 				["memberSkillId"] = (long)master["memberSkillId1"] };
 		}

@@ -1,0 +1,18 @@
+// Stand-in for the saved window reference of the card windows' scenes (cardDetailWindow, powerUpEffect, limitBreakEffect): the window that the scene's script closes when it is done is the scene's root object.
+using System.Linq;
+using UnityEngine;
+
+public class CardWindow : MonoBehaviour
+{
+	static readonly string[] WINDOW_FIELDS = { "windowRoot", "powerUpEffectWindow", "limitBreakWindowRoot" };
+
+	// The root's first component: runs before the window's script wakes.
+	void Awake()
+	{
+		foreach (var script in GetComponents<MonoBehaviour>()) {
+			foreach (var field in WINDOW_FIELDS.Where(f => script.GetType().GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null)) {
+				CardBackGround.Refer(script, field, gameObject);
+			}
+		}
+	}
+}
