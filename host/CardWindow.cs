@@ -1,5 +1,5 @@
 // Stand-in for the saved window reference of the card windows' scenes (cardDetailWindow, powerUpEffect, limitBreakEffect): the window that the scene's script closes when it is done is the scene's root object.
-using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public class CardWindow : MonoBehaviour
@@ -10,8 +10,10 @@ public class CardWindow : MonoBehaviour
 	void Awake()
 	{
 		foreach (var script in GetComponents<MonoBehaviour>()) {
-			foreach (var field in WINDOW_FIELDS.Where(f => script.GetType().GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null)) {
-				CardBackGround.Refer(script, field, gameObject);
+			foreach (var field in WINDOW_FIELDS) {
+				if (script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) != null) {
+					CardBackGround.Refer(script, field, gameObject);
+				}
 			}
 		}
 	}

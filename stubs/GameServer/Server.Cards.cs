@@ -61,7 +61,7 @@ namespace GameServer
 		}
 
 		/// <summary>The cards of those ids, each owned and in no deck, or the error that refuses them.</summary>
-		static JsonObject Materials(JsonObject user, List<long> userCardIds, List<JsonObject> cards)
+		static JsonObject Spendable(JsonObject user, List<long> userCardIds, List<JsonObject> cards)
 		{
 			if (userCardIds.Count == 0 || userCardIds.Distinct().Count() != userCardIds.Count) {
 				return Error(400, "no cards");
@@ -110,7 +110,7 @@ namespace GameServer
 			var materials = new List<JsonObject>();
 			var refusal = baseCard == null ? Error(400, "カードが見つかりません")
 				: userCardIds.Contains(baseUserCardId) || userCardIds.Count > MAX_MATERIAL_CARD_NUM ? Error(400, "素材が不正です")
-				: Materials(user, userCardIds, materials) ?? Pay(user, (long)baseCard["level"] * 100 * materials.Count);
+				: Spendable(user, userCardIds, materials) ?? Pay(user, (long)baseCard["level"] * 100 * materials.Count);
 			if (refusal != null) {
 				return refusal;
 			}
@@ -142,7 +142,7 @@ namespace GameServer
 			var materials = new List<JsonObject>();
 			var refusal = baseCard == null || baseUserCardId == useUserCardId ? Error(400, "カードが見つかりません")
 				: (long)baseCard["rank"] >= MAX_RANK ? Error(400, "これ以上限界突破できません")
-				: Materials(user, new List<long> { useUserCardId }, materials)
+				: Spendable(user, new List<long> { useUserCardId }, materials)
 				?? ((long)materials[0]["cardId"] != (long)baseCard["cardId"] ? Error(400, "同じカードではありません") : null)
 				?? Pay(user, ((long)baseCard["rank"] + 1) * 10000);
 			if (refusal != null) {
@@ -162,7 +162,7 @@ namespace GameServer
 		JsonObject Sale(JsonObject user, List<long> userCardIds)
 		{
 			var cards = new List<JsonObject>();
-			var refusal = Materials(user, userCardIds, cards);
+			var refusal = Spendable(user, userCardIds, cards);
 			if (refusal != null) {
 				return refusal;
 			}
