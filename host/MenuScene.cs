@@ -1,4 +1,4 @@
-// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, and its menu pop-up, closed, with the button prefab's sprite.
+// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, its menu pop-up, closed, with the button prefab's sprite; the UI camera that the gacha effect turns off while it plays, and the card icon pool (CardIconGridController), its grid under its camera, that the card screens and the card box expansion find.
 using UnityEngine;
 
 public class MenuScene : MonoBehaviour
@@ -26,5 +26,9 @@ public class MenuScene : MonoBehaviour
 		sprite.transform.parent = menuPanel.transform.Find("menuButtonPrefab");
 		sprite.AddComponent<UISprite>();
 		menuPanel.SetActive(false);
+
+		new GameObject("NGUICamera").AddComponent<Camera>();
+		var iconPool = new GameObject("CardIconGridController").AddComponent<CardIconHolder>().transform;
+		iconPool.Find("cardIconGrid").parent = iconPool.Find("cardIconCamera");
 	}
 }

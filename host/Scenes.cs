@@ -65,7 +65,7 @@ namespace Host
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "gacha", new[] {
-				new[] { typeof(GachaEffectController) },
+				new[] { typeof(GachaEffectController), typeof(UICamera), typeof(GachaScene) },
 			} },
 			{ "cardDetailWindow", new[] {
 				new[] { typeof(CardDetailController) },

@@ -133,5 +133,6 @@ public static class PlayerStatus
 		maxCardNum = (int)status.maxCardNum;
 		maxCardExtension = (int)status.maxCardExtension;
 		followNum = (int)status.followNum;
+		checkAge = status.checkAge;
 	}
 }

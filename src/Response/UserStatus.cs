@@ -38,6 +38,11 @@ namespace Response {
 		/// </summary>
 		[JsonField]
 		public long followNum { get; private set; }
+		/// <summary>
+		/// The shop asks the age bracket before the stone list (until the adult bracket is given).
+		/// </summary>
+		[JsonField]
+		public bool checkAge { get; private set; }
 
 		public IDictionary json { get; private set; }
 

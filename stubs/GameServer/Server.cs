@@ -221,7 +221,7 @@ namespace GameServer
 				return new JsonObject { ["login"] = Login(user) };
 			}
 			// Each area's endpoints, in its own file; null when the area has no such endpoint.
-			return MenuApi(api, user, form) ?? MissionApi(api, user, form)
+			return MenuApi(api, user, form) ?? MissionApi(api, user, form) ?? ShopApi(api, user, form)
 				?? Error(404, "unknown api " + api);
 		}
 

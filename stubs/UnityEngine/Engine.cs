@@ -381,6 +381,23 @@ namespace UnityEngine
 			}
 		}
 
+		// A reference that a saved scene or prefab holds: the serialized field of that name, on the
+		// owner's first component that has one, takes the target (the object, or its component of the
+		// field's type); the part that the engine made for the field goes.
+		public static void Link(GameObject owner, string name, GameObject target)
+		{
+			foreach (Component c in owner.components) {
+				FieldInfo f = SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == name);
+				if (f == null) continue;
+				object made = f.GetValue(c);
+				f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.components.FirstOrDefault(x => f.FieldType.IsInstanceOfType(x)));
+				GameObject part = made as GameObject ?? (made as Component)?.go;
+				if (part != null && part != target && part.name == name && part.transform.parentT == owner.transform) DestroyNow(part);
+				return;
+			}
+			Debug.LogError("Link: no serialized field " + name + " on " + owner.name);
+		}
+
 		// The part of the field's name that the prefab already holds (a child of that name, with a component of the field's type).
 		static object Part(Type t, GameObject owner, string name)
 		{

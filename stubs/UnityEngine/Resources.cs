@@ -46,13 +46,20 @@ namespace UnityEngine
 		// A line "a/b Type..." ("./a Type..." for a child of the root) makes the child at that path
 		// (and the objects on the way, blank) with those components: the parts that the code finds
 		// by name or walks, and a part that a later component's serialized field of that name takes.
+		// A line "a/b field = c/d" ("." for the root) is a reference that the prefab holds: that field
+		// of a/b's component takes c/d (Engine.Link), after every part is made.
 		static GameObject Prefab(string path, string file)
 		{
 			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
 			var go = new GameObject(Path.GetFileName(path), false);
 			var made = Engine.BeginBatch();
+			var links = new List<string[]>();
 			foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0)) {
 				string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 4 && words[2] == "=") {
+					links.Add(words);
+					continue;
+				}
 				GameObject target = words[0].Contains('/') ? Child(go, words[0].TrimStart('.', '/')) : go;
 				foreach (string name in words[0].Contains('/') ? words.Skip(1) : words) {
 					Type type = Engine.FindType(name);
@@ -60,6 +67,8 @@ namespace UnityEngine
 					else Engine.Create(target, type, 0);
 				}
 			}
+			foreach (string[] link in links)
+				Engine.Link(link[0] == "." ? go : Child(go, link[0].TrimStart('.', '/')), link[1], link[3] == "." ? go : Child(go, link[3].TrimStart('.', '/')));
 			Engine.EndBatch(made);
 			go.placeholder = go.components.Count == 1 && go.transform.childCount == 0;
 			prefabs[path] = go;
