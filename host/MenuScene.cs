@@ -1,4 +1,4 @@
-// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, its back button named "BackButton", and its menu pop-up, closed, with the button prefab's sprite.
+// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, its back button named "BackButton", and its menu pop-up, closed, with the button prefab's sprite; and the UI camera that the gacha effect turns off while it plays.
 using UnityEngine;
 
 public class MenuScene : MonoBehaviour
@@ -25,5 +25,7 @@ public class MenuScene : MonoBehaviour
 		menuPanel.AddComponent<PopUpWindow>();
 		Engine.Child(menuPanel.transform.Find("menuButtonPrefab").gameObject, "Sprite").AddComponent<UISprite>();
 		menuPanel.SetActive(false);
+
+		new GameObject("NGUICamera").AddComponent<Camera>();
 	}
 }

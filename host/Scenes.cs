@@ -125,7 +125,7 @@ namespace Host
 				new[] { typeof(PopUpLoading) },
 			} },
 			{ "gacha", new[] {
-				new[] { typeof(GachaEffectController) },
+				new[] { typeof(GachaEffectController), typeof(UICamera), typeof(GachaScene) },
 			} },
 			{ "cardDetailWindow", new[] {
 				new[] { typeof(CardWindow), typeof(CardDetailController), typeof(UICamera) },
