@@ -1,4 +1,4 @@
-// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, and its menu pop-up, closed, with the button prefab's sprite.
+// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its back button named "BackButton", its title's fade, and its menu pop-up, closed, with the button prefab's sprite.
 using UnityEngine;
 
 public class MenuScene : MonoBehaviour
@@ -18,6 +18,7 @@ public class MenuScene : MonoBehaviour
 
 		var header = FindObjectOfType<HeaderController>().gameObject;
 		header.AddComponent<HideAllParticle>();
+		header.transform.Find("backButton").name = "BackButton";
 		header.transform.Find("titleSprite").gameObject.AddComponent<TweenAlpha>();
 		var menuPanel = header.transform.Find("menuPanel").gameObject;
 		menuPanel.AddComponent<MenuPanel>();

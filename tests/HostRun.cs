@@ -50,14 +50,24 @@ public abstract class HostRun : IDisposable
 		Engine.Run(seconds);
 	}
 
-	/// <summary>A player whose state the server was given (the userStatus values of the JSON), started again.</summary>
-	protected void StartAs(string userStatus)
+	/// <summary>
+	/// A player whose state the server was given (the userStatus values of the JSON, then the other
+	/// keys of state), started again.
+	/// </summary>
+	protected void StartAs(string userStatus, string state = "{}")
 	{
 		// The page that a fresh process opens; the game's static state outlives a boot in one process.
 		PlayerStatus.pageStatus = PageStatus.Menu;
 		Program.Boot(server, dataPath);
 		Engine.Run(30);
-		server.SetUser(long.Parse(PlayerPrefs.GetString("evaUserId")), "{\"userStatus\":" + userStatus + "}");
+		server.SetUser(Me(), "{\"userStatus\":" + userStatus + "}");
+		server.SetUser(Me(), state);
 		StartPastTheTitle(server, 6);
+	}
+
+	/// <summary>The player's user id, as the client keeps it.</summary>
+	protected static long Me()
+	{
+		return long.Parse(PlayerPrefs.GetString("evaUserId"));
 	}
 }

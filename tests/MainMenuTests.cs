@@ -21,7 +21,7 @@ public class MainMenuTests : HostRun
 
 		var screen = Screen();
 		Assert.Contains(MENU + "/characterTexture <0050_bigcard>", screen);
-		Assert.Contains(MENU + "/presentButton/presentLabel [1]", screen);
+		Assert.Contains(MENU + "/presentButton/presentLabel [4]", screen);
 		Assert.Contains("/LoginBonusWindow(Clone)/message [ゴールド\n1000G]", screen);
 		Assert.Contains("/LoginBonusWindow(Clone)/itemContainer/Day1/itemIconPrefab(Clone)/stampEffect(Clone)", screen);
 		Assert.Contains("/LoginBonusWindow(Clone)/itemContainer/Day7/itemIconPrefab(Clone)/dayLabel [7日目]", screen);

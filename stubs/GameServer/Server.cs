@@ -177,7 +177,9 @@ namespace GameServer
 			foreach (var pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
 				var i = pair.IndexOf('=');
 				var key = WebUtility.UrlDecode(i < 0 ? pair : pair.Substring(0, i));
-				form[key] = i < 0 ? "" : WebUtility.UrlDecode(pair.Substring(i + 1));
+				var value = i < 0 ? "" : WebUtility.UrlDecode(pair.Substring(i + 1));
+				// A list's field (name[]) comes once for each element: its values joined with commas.
+				form[key] = form.ContainsKey(key) ? form[key] + "," + value : value;
 			}
 			return form;
 		}
@@ -221,7 +223,7 @@ namespace GameServer
 				return new JsonObject { ["login"] = Login(user) };
 			}
 			// Each area's endpoints, in its own file; null when the area has no such endpoint.
-			return MenuApi(api, user, form) ?? MissionApi(api, user, form)
+			return MenuApi(api, user, form) ?? MissionApi(api, user, form) ?? FriendsApi(api, user, form)
 				?? Error(404, "unknown api " + api);
 		}
 
