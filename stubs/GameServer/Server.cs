@@ -224,6 +224,7 @@ namespace GameServer
 			}
 			// Each area's endpoints, in its own file; null when the area has no such endpoint.
 			return MenuApi(api, user, form) ?? MissionApi(api, user, form) ?? CardsApi(api, user, form) ?? ShopApi(api, user, form)
+				?? FriendsApi(api, user, form)
 				?? Error(404, "unknown api " + api);
 		}
 
