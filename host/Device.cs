@@ -140,12 +140,15 @@ namespace Host
 			Engine.Frame();
 		}
 
-		/// <summary>A public method of a component of the object, as a wired button or an animation event calls it.</summary>
+		/// <summary>
+		/// A public method of a component of the object, as a wired button or an animation event calls
+		/// it, or the app's pause or resume (OnApplicationPause), as the phone sends it.
+		/// </summary>
 		public static void Call(GameObject go, string method, string arg)
 		{
 			foreach (var component in go.GetComponents<Component>()) {
-				var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-					.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
+				var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+					.FirstOrDefault(m => m.Name == method && (m.IsPublic || method == "OnApplicationPause") && m.GetParameters().Length == (arg == null ? 0 : 1));
 				if (info == null) {
 					continue;
 				}

@@ -39,10 +39,13 @@ public abstract class HostRun : IDisposable
 		return server.Received.Skip(from).Select(r => r.Key).Where(api => !api.StartsWith("assets/") && !api.StartsWith("images/")).ToArray();
 	}
 
-	/// <summary>The game started on that server with this data folder, past the title's tap, then run for the seconds given.</summary>
-	protected void StartPastTheTitle(GameServer.Server on, float seconds)
+	/// <summary>A second phone's data folder.</summary>
+	protected string SecondPhone { get { return Path.Combine(dataPath, "second-phone"); } }
+
+	/// <summary>The game started on that server with this data folder (or the phone's given), past the title's tap, then run for the seconds given.</summary>
+	protected void StartPastTheTitle(GameServer.Server on, float seconds, string phone = null)
 	{
-		Program.Boot(on, dataPath);
+		Program.Boot(on, phone ?? dataPath);
 		Engine.Run(30);
 		var title = UnityEngine.Object.FindObjectOfType<TitleEffectController>().gameObject;
 		Device.Call(title, "FinishEffect", null);
@@ -51,13 +54,13 @@ public abstract class HostRun : IDisposable
 	}
 
 	/// <summary>A player whose state the server was given (the userStatus values of the JSON), started again.</summary>
-	protected void StartAs(string userStatus)
+	protected void StartAs(string userStatus, string phone = null)
 	{
 		// The page that a fresh process opens; the game's static state outlives a boot in one process.
 		PlayerStatus.pageStatus = PageStatus.Menu;
-		Program.Boot(server, dataPath);
+		Program.Boot(server, phone ?? dataPath);
 		Engine.Run(30);
 		server.SetUser(long.Parse(PlayerPrefs.GetString("evaUserId")), "{\"userStatus\":" + userStatus + "}");
-		StartPastTheTitle(server, 6);
+		StartPastTheTitle(server, 6, phone);
 	}
 }

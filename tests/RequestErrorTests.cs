@@ -70,7 +70,10 @@ public class RequestErrorTests : HostRun
 		Assert.StartsWith("http://" + Program.API_HOST + "/webview/news/list?", news.url);
 		Assert.True(news.visibility);
 		Assert.Empty(Buttons());
-		Assert.DoesNotContain("[maintenance", Screen());
+		var screen = Screen();
+		Assert.DoesNotContain("[maintenance", screen);
+		Assert.Contains("/WebViewPrefab(Clone)/BGTop/Title <index_maintenance>", screen);
+		Assert.DoesNotContain("/CloseButton", screen);
 	}
 
 	[Fact]

@@ -103,5 +103,15 @@ namespace GameTests
 			var message = "baseUserCardId=2&deviceKind=2&rev=1&ts=" + ts + "&useUserCardId=[\"3\",\"4\"]&ver=1.0";
 			Assert.Equal("sig=" + Sign(BinaryHash, message), query.Single(q => q.StartsWith("sig=")));
 		}
+
+		[Fact]
+		public void WebViewUrlIsTheEndpointWithItsParamsSortedByKeySigAmongThem()
+		{
+			var url = NetworkUtil.GetClient().MakeRequest("webview/tos", false).GetURL();
+
+			var ts = url.Substring(url.IndexOf("&ts=") + 4, url.IndexOf("&ver=") - url.IndexOf("&ts=") - 4);
+			var sig = Sign(BinaryHash, "deviceKind=2&rev=1&ts=" + ts + "&ver=1.0");
+			Assert.Equal("http://api.game.example/webview/tos?deviceKind=2&rev=1&sig=" + sig + "&ts=" + ts + "&ver=1.0", url);
+		}
 	}
 }

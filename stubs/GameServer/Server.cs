@@ -184,6 +184,10 @@ namespace GameServer
 
 		JsonObject Api(string api, Dictionary<string, string> form)
 		{
+			// The operator's maintenance: a file named maintenance in the state folder.
+			if (File.Exists(Path.Combine(Path.GetDirectoryName(statePath), "maintenance"))) {
+				return Error(305, "maintenance");
+			}
 			lock (failures) {
 				JsonObject failure;
 				if (failures.Remove(api, out failure)) {
@@ -221,7 +225,7 @@ namespace GameServer
 				return new JsonObject { ["login"] = Login(user) };
 			}
 			// Each area's endpoints, in its own file; null when the area has no such endpoint.
-			return MenuApi(api, user, form) ?? MissionApi(api, user, form)
+			return MenuApi(api, user, form) ?? MissionApi(api, user, form) ?? SettingsApi(api, user, form)
 				?? Error(404, "unknown api " + api);
 		}
 
@@ -307,21 +311,26 @@ namespace GameServer
 				["memberSkillId"] = (long)master["memberSkillId1"] };
 		}
 
-		/// <summary>A new user from data/user.json; its uuid goes back 3DES-CBC encrypted, as hex with the hex iv.</summary>
+		/// <summary>A new user from data/user.json, with its credentials.</summary>
 		JsonObject SetupFirst()
 		{
 			var id = nextUserId;
 			NewUser(id);
+			return new JsonObject { ["firstSetup"] = Credentials("tpid", id) };
+		}
 
+		/// <summary>The user's id under the key given and a new uuid, 3DES-CBC encrypted, as hex with the hex iv.</summary>
+		static JsonObject Credentials(string idKey, long id)
+		{
 			var tdes = TripleDES.Create();
 			tdes.Key = Encoding.ASCII.GetBytes(TRIPLE_DES_KEY);
 			tdes.GenerateIV();
 			var uuid = Encoding.ASCII.GetBytes(Guid.NewGuid().ToString());
 			var eud = tdes.EncryptCbc(uuid, tdes.IV, PaddingMode.PKCS7);
-			return new JsonObject { ["firstSetup"] = new JsonObject {
-				["tpid"] = id,
+			return new JsonObject {
+				[idKey] = id,
 				["eud"] = Convert.ToHexString(eud),
-				["ivs"] = Convert.ToHexString(tdes.IV) } };
+				["ivs"] = Convert.ToHexString(tdes.IV) };
 		}
 
 		/// <summary>Every data/m_*.json file, named by its file name.</summary>
