@@ -1,4 +1,4 @@
-// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, and its menu pop-up, closed, with the button prefab's sprite.
+// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons under footerButtons, the header's particle hider, its title's fade, and its menu pop-up, closed, with the button prefab's sprite; the loading pop-up, closed.
 using UnityEngine;
 
 public class MenuScene : MonoBehaviour
@@ -26,5 +26,6 @@ public class MenuScene : MonoBehaviour
 		sprite.transform.parent = menuPanel.transform.Find("menuButtonPrefab");
 		sprite.AddComponent<UISprite>();
 		menuPanel.SetActive(false);
+		FindObjectOfType<PopUpLoading>().Hide();
 	}
 }

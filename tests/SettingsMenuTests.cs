@@ -258,6 +258,8 @@ public class SettingsMenuTests : HostRun
 		Engine.Run(6);
 
 		Assert.Equal(first, PlayerPrefs.GetString("evaUserId"));
-		Assert.Contains("/headerController/playerName [Rei]", Screen());
+		var screen = Screen();
+		Assert.Contains("/headerController/playerName [Rei]", screen);
+		Assert.DoesNotContain("/PopUpLoading/root", screen);
 	}
 }
