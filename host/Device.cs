@@ -180,7 +180,8 @@ namespace Host
 
 		/// <summary>
 		/// A method of a component of the object, as a wired button calls a public one or an
-		/// animation event reaches one of any access by its name.
+		/// animation event reaches one of any access by its name; or the app's pause or resume
+		/// (OnApplicationPause), as the phone sends it.
 		/// </summary>
 		public static void Call(GameObject go, string method, string arg)
 		{
