@@ -1,4 +1,4 @@
-// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP displays' digits, the overlays saved closed, the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
+// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP and SP displays' digits, the overlays saved closed, the leader skill cut-in's tween, the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
 using UnityEngine;
 using Puzzle;
 
@@ -7,8 +7,9 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 	/// <summary>How long the scene's intro plays after the board is ready, in seconds.</summary>
 	const float INTRO_TIME = 1f;
 
-	/// <summary>The digits of the HP displays and their sprites.</summary>
+	/// <summary>The digits of the HP and SP displays and their sprites.</summary>
 	const int HP_DIGITS = 5;
+	const int SP_DIGITS = 3;
 	const string DIGIT_SPRITE = "battle_NO{0}";
 
 	// Runs first of the scene: the scene's first root.
@@ -21,14 +22,27 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 		// The overlays are saved closed: Show opens them.
 		var overlays = FindObjectOfType<OverlayController>().transform;
 		var result = FindObjectOfType<PhaseSequence>().transform.Find("ResultPanelPrefab");
-		foreach (var panel in new[] { overlays.Find("PausePanelPrefab"), overlays.Find("ContinuePanelPrefab"), result.Find("stageSelectButton") }) {
+		var debug = FindObjectOfType<DebugButton>().transform.Find("debugPanelPrefab");
+		foreach (var panel in new[] { overlays.Find("PausePanelPrefab"), overlays.Find("ContinuePanelPrefab"), debug, result.Find("stageSelectButton") }) {
 			panel.gameObject.SetActive(false);
 		}
+		// The leader skill's cut-in: its tween plays the node, and ends the cut-in.
+		var cutIn = FindObjectOfType<CutIn>();
+		cutIn.GetComponent<UIPlayTween>().resetOnPlay = true;
+		var node = cutIn.transform.Find("cutinNode");
+		EventDelegate.Add(node.GetComponent<TweenScale>().onFinished, cutIn.OnEnd);
+		node.gameObject.SetActive(false);
 		var gauges = FindObjectOfType<EnemyGaugeManager>().transform;
 		foreach (var hp in new[] { gauges.Find("miniGaugePrefab/hp/current"), gauges.Find("largeGaugePrefab/hp/current"), GameObject.Find("UI Root/FramePanel/HpGauge/current").transform }) {
-			Engine.Value(hp.gameObject, "digit", HP_DIGITS);
-			Engine.Value(hp.Find("NumberPrefab").gameObject.AddComponent<Number>().gameObject, "filenameTemplate", DIGIT_SPRITE);
+			Digits(hp, HP_DIGITS);
 		}
+		Digits(GameObject.Find("UI Root/FramePanel/SynchroController/gauge/display").transform, SP_DIGITS);
+	}
+
+	static void Digits(Transform display, int digits)
+	{
+		Engine.Value(display.gameObject, "digit", digits);
+		Engine.Value(display.Find("NumberPrefab").gameObject.AddComponent<Number>().gameObject, "filenameTemplate", DIGIT_SPRITE);
 	}
 
 	public void OnReady()

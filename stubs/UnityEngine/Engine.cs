@@ -186,14 +186,16 @@ namespace UnityEngine
 			load.op.isDone = true;
 		}
 
-		// The object at that path below the root, made blank (and those on the way) if missing.
+		// The object at that path below the root, made blank (and those on the way) if missing; one
+		// named as a prefab is a prefab, out of the scene.
 		public static GameObject Child(GameObject root, string path)
 		{
 			Transform t = root.transform;
 			foreach (string name in path.Split('/')) {
 				Transform next = t.Find(name);
 				if (next == null) {
-					next = new GameObject(name, t.go.inScene).transform;
+					bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+					next = new GameObject(name, t.go.inScene && !prefab) { prefab = prefab }.transform;
 					next.Attach(t);
 				}
 				t = next;
