@@ -92,12 +92,16 @@ namespace GameServer
 			return new JsonObject { ["mission"] = battle };
 		}
 
-		/// <summary>The mission's stamina cost, less its bonus's discount while the bonus runs (m_mission_bonus).</summary>
+		/// <summary>
+		/// The mission's stamina cost, less the discount of its bonus while the bonus runs
+		/// (m_mission_bonus: its weekday, from startTime to endTime seconds of the local day).
+		/// </summary>
 		long StaminaCost(JsonObject mission)
 		{
-			var seconds = Now() % 86400;
+			var now = DateTime.Now;
+			var seconds = (long)now.TimeOfDay.TotalSeconds;
 			var bonus = Table("m_mission_bonus").Select(b => b.AsObject()).FirstOrDefault(b => (long)b["missionId"] == (long)mission["missionId"]
-				&& (long)b["startTime"] <= seconds && seconds <= (long)b["endTime"]);
+				&& (long)b["emergeWeek"] == (long)now.DayOfWeek && (long)b["startTime"] <= seconds && seconds <= (long)b["endTime"]);
 			return (long)((long)mission["staminaCost"] * (1 - (bonus == null ? 0 : (double)bonus["staminaDownRate"])));
 		}
 

@@ -70,7 +70,12 @@ namespace GameServer
 			foreach (var user in users) {
 				all[user.Key.ToString()] = user.Value.DeepClone();
 			}
-			File.WriteAllText(statePath, all.ToJsonString(JSON));
+			var text = all.ToJsonString(JSON);
+			File.WriteAllText(statePath, text);
+			// Read back as a later start reads it, so that numbers are the JSON's own.
+			foreach (var user in JsonNode.Parse(text).AsObject()) {
+				users[long.Parse(user.Key)] = user.Value.AsObject();
+			}
 		}
 
 		/// <summary>

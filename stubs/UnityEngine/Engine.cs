@@ -400,7 +400,8 @@ namespace UnityEngine
 					Type et = ft.GetElementType();
 					// Plain values (colours, rectangles, numbers): the fixed number of default values.
 					if (et.IsValueType) value = Array.CreateInstance(et, ArraySize);
-					else if (Make(et, owner, null, depth, true) == null) continue;
+					// Elements that the engine would invent none of: an empty array, as a scene saves one.
+					else if (Make(et, owner, null, depth, true) == null) value = Array.CreateInstance(et, 0);
 					else {
 						var array = Array.CreateInstance(et, ArraySize);
 						for (int i = 0; i < ArraySize; i++) array.SetValue(Make(et, owner, f.Name + i, depth, false), i);

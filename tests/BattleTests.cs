@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using Puzzle;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : HostRun
+{
+	const string FINISHED = "{\"tutorialId\":0,\"userName\":\"Rei\"}";
+	const string DETAIL = "/NGUIRoot/MissionDetailPrefab(Clone)";
+	const string RESULT = "/UI Root/ResultPanelPrefab(Clone)";
+	const string OVERLAY = "/UI Root/OverlayController/";
+
+	/// <summary>The main menu, then stage select, the first mission, the first helper and the start; the battle after its countdown.</summary>
+	void StartBattle(string status = FINISHED)
+	{
+		StartAs(status);
+		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
+		Engine.Run(2);
+		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
+		Engine.Run(2);
+		Device.Call(Device.Find(DETAIL + "/friendSelectPanel/friendScrollView/friendMenuButtonPrefab(Clone)"), "SelectButton", null);
+		Device.Call(Device.Find(DETAIL), "Attack", null);
+		Engine.Run(16);
+	}
+
+	/// <summary>
+	/// A drag over the longest run of linked pieces (at most 6) of the deck's elements, purple and
+	/// the helper's red; of any colour when they have none.
+	/// </summary>
+	static void Link()
+	{
+		var best = new List<Piece>();
+		foreach (var piece in Object.FindObjectsOfType<Piece>().OrderBy(p => p.type == Piece.Type.Purple || p.type == Piece.Type.Red ? 0 : 1)) {
+			if (best.Count < 2 || piece.type == Piece.Type.Purple || piece.type == Piece.Type.Red) {
+				Longest(new List<Piece> { piece }, ref best);
+			}
+		}
+		Device.Drag(best.Select(p => p.gameObject).ToArray());
+		Engine.Run(3);
+	}
+
+	static void Longest(List<Piece> path, ref List<Piece> best)
+	{
+		if (path.Count > best.Count) {
+			best = path;
+		}
+		if (path.Count == 6) {
+			return;
+		}
+		foreach (var next in path.Last().GetLinkablePieces().Where(p => !path.Contains(p))) {
+			Longest(new List<Piece>(path) { next }, ref best);
+		}
+	}
+
+	/// <summary>Links until the result shows its button, each of its panes passed on.</summary>
+	static void Win()
+	{
+		for (var i = 0; i < 40 && GameObject.Find(RESULT + "/stageSelectButton") == null; i++) {
+			var pane = Object.FindObjectsOfType<Puzzle.Result.DefaultPane>().FirstOrDefault();
+			if (pane != null) {
+				Device.Call(pane.gameObject, "Next", null);
+			} else if (Object.FindObjectOfType<Piece>() != null) {
+				Link();
+			} else {
+				Engine.Run(1);
+			}
+		}
+	}
+
+	static void AttackUntilTheContinuePanel()
+	{
+		var enemy = Object.FindObjectOfType<AttackEventReceiver>().gameObject;
+		while (GameObject.Find(OVERLAY + "ContinuePanelPrefab(Clone)") == null) {
+			Device.Call(enemy, "OnAttack", null);
+			Engine.Run(0.5f);
+		}
+		Engine.Run(1);
+	}
+
+	Dictionary<string, string> Last(string api)
+	{
+		return server.Received.Last(r => r.Key == api).Value;
+	}
+
+	[Fact]
+	public void MissionSelectStartsTheBattleWithTheDeckAndHelper()
+	{
+		StartBattle();
+
+		var pre = Last("mission/pre");
+		Assert.Equal(("1", "101", "1", "90001"), (pre["chapterId"], pre["missionId"], pre["mainDeckNo"], pre["friendId"]));
+		Assert.Equal(32, Object.FindObjectsOfType<Piece>().Length);
+		Assert.Single(Object.FindObjectsOfType<Enemy>());
+		var screen = Screen();
+		Assert.Contains("/UI Root/FramePanel/HpGauge/maxLabel [/00900]", screen);
+		Assert.Contains("/UI Root/FramePanel/PieceContainer/Piece33/pieceSprite <battle_panel_", screen);
+	}
+
+	[Fact]
+	public void WonBattlePostsTheClearAndTheMenuShowsTheUpdatedPlayer()
+	{
+		StartBattle();
+		Link();
+		Assert.True(Object.FindObjectOfType<Enemy>().Hp < 3000);
+
+		Win();
+		Device.Call(Device.Find(RESULT), "MoveToStageScene", null);
+		Engine.Run(8);
+
+		var post = Last("mission/post");
+		Assert.Equal(("1", "1", "0"), (post["result"], post["clearWave"], post["follow"]));
+		Assert.Equal((2, 10, 30100), (PlayerStatus.level, PlayerStatus.exp, PlayerStatus.money));
+		Assert.True(Response.Mission.all[101].clearFlg);
+		Assert.Contains(Response.Chapter.normals.Single().missions, m => m.missionId == 102);
+		Assert.Contains("/MainPageController/headerController/staminaLabel [5/11]", Screen());
+	}
+
+	[Fact]
+	public void ContinueOffersTheShopBelowTwoStonesAndTakesTwoStones()
+	{
+		StartBattle();
+		AttackUntilTheContinuePanel();
+		var panel = Device.Find(OVERLAY + "ContinuePanelPrefab(Clone)");
+
+		Device.Call(panel, "ConfirmContinu", null);
+		Device.Call(Device.Find(OVERLAY + "ContinuePanelPrefab(Clone)/purchaseWindowPrefab(Clone)"), "Execute", null);
+		Assert.NotNull(Object.FindObjectOfType<BuyStoneWindowScript>());
+
+		server.SetUser(Me(), "{\"userStatus\":{\"stone\":2}}");
+		PlayerStatus.stone = 2;
+		Device.Call(panel, "ConfirmContinu", null);
+		Device.Call(Device.Find(OVERLAY + "ContinuePanelPrefab(Clone)/continueWindowPrefab(Clone)"), "Execute", null);
+		Engine.Run(1);
+
+		Assert.Equal("101", Last("mission/continue")["missionId"]);
+		Assert.Equal(0, PlayerStatus.stone);
+		Assert.Equal(900, SingletonMonoBehaviour<BattleSerializeData>.Instance.status.playerHp);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void ExitFromThePausePostsTheWavesClearedAsNotCleared()
+	{
+		StartBattle();
+		Device.Click(Device.Find("/UI Root/PauseButton"));
+		var pause = Device.Find(OVERLAY + "PausePanelPrefab(Clone)");
+
+		Device.Call(pause, "ConfirmExit", null);
+		Device.Call(Device.Find(OVERLAY + "PausePanelPrefab(Clone)/exitWindowPrefab(Clone)"), "Execute", null);
+		Engine.Run(8);
+
+		var post = Last("mission/post");
+		Assert.Equal(("2", "0"), (post["result"], post["clearWave"]));
+		Assert.False(Response.Mission.all[101].clearFlg);
+		Assert.NotNull(Object.FindObjectOfType<Menu.Mission.MissionSelectController>());
+	}
+
+	[Fact]
+	public void ResultSavedBeforeItsPostIsSentAtTheNextStartAndDroppedWhenItFails()
+	{
+		StartBattle();
+		Win();
+		Assert.NotEqual("", PlayerPrefs.GetString("BattleResult"));
+
+		// The app closes on the result: the next start sends it before the menu.
+		StartPastTheTitle(server, 6);
+		Assert.Equal("1", Last("mission/post")["result"]);
+		Assert.Equal("", PlayerPrefs.GetString("BattleResult"));
+		Assert.Equal(2, PlayerStatus.level);
+
+		StartBattle();
+		Win();
+		server.FailNext("mission/post", "{\"error\":{\"errorCode\":500,\"errorMessage\":\"busy\"}}");
+		StartPastTheTitle(server, 6);
+		Device.Click(Device.Find("/ErrorPanel/buttonRoot/errorButtonPrefab(Clone)"));
+		Engine.Run(2);
+		Assert.Equal("", PlayerPrefs.GetString("BattleResult"));
+	}
+
+	[Fact]
+	public void PiecesLinkOnlyToAdjacentPiecesOfTheirTypeAndChainsDamageTheEnemyByElement()
+	{
+		StartBattle();
+		var pieces = UnityEngine.Object.FindObjectsOfType<Piece>();
+		var a = pieces.First(p => pieces.Any(q => q.point.Adjoined(p.point) && q.type == p.type));
+		var b = pieces.First(q => q.point.Adjoined(a.point) && q.type == a.type);
+
+		Assert.True(b.IsLinkable(a));
+		Assert.False(pieces.First(q => q.point.Adjoined(a.point) && q.type != a.type).IsLinkable(a));
+		Assert.False(pieces.First(q => !q.point.Adjoined(a.point) && q != a && q.type == a.type).IsLinkable(a));
+		var link = UnityEngine.Object.FindObjectOfType<LinkQueue>().GetCurrentLink();
+		link.ProcessTouchedPiece(a);
+		Assert.False(link.CanAttack());
+		link.ProcessTouchedPiece(b);
+		Assert.True(link.CanAttack());
+		link.ProcessTouchedPiece(a);
+		Assert.Equal(1, link.Count);
+		link.Cancel();
+		// Half the attack for the first two pieces, then 5% more by (i - 1)^1.2.
+		link.pieces.AddRange(new[] { a, b, a, b });
+		Assert.Equal(50 + 50 + 52 + 55, link.Damage(100));
+		link.pieces.Clear();
+
+		// Enemy 1 (def 10) is weak to purple and resists orange.
+		var enemy = UnityEngine.Object.FindObjectOfType<Enemy>();
+		enemy.AddDamage(110, Piece.Type.Purple);
+		enemy.AddDamage(110, Piece.Type.Orange);
+		enemy.AddDamage(110, Piece.Type.Red);
+		enemy.AddDamage(5, Piece.Type.Red);
+		Assert.Equal(new[] { 200, 50, 100, 1 }, new[] { enemy.SyncHP(), enemy.SyncHP(), enemy.SyncHP(), enemy.SyncHP() });
+		Assert.Equal(3000 - 351, enemy.Hp);
+	}
+}
