@@ -5,7 +5,7 @@ public class MenuScene : MonoBehaviour
 {
 	static readonly string[] FOOTER_BUTTONS = { "menuButton", "stageSelectButton", "cardButton", "shopButton", "gachaButton", "friendButton" };
 
-	// Runs before the header and footer wake: the scene's first root.
+	// Runs before the header and footer wake: the scene's first root after its AudioManager.
 	void Awake()
 	{
 		var footer = FindObjectOfType<FooterButtonController>().transform;

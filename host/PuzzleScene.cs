@@ -12,7 +12,7 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 	const int SP_DIGITS = 3;
 	const string DIGIT_SPRITE = "battle_NO{0}";
 
-	// Runs first of the scene: the scene's first root.
+	// Runs before the battle's parts wake: the scene's first root after its AudioManager.
 	void Awake()
 	{
 		EventNotifier.Instance.AddHandler(this);

@@ -14,10 +14,11 @@ namespace Host
 		public const string First = "preTitle";
 
 		/// <summary>
-		/// Every scene also has the UI root "NGUIRoot" with the UI camera, which delivers the
+		/// Each main scene also has its AudioManager with its sound list (SceneSounds). Every scene
+		/// also has the UI root "NGUIRoot" with the UI camera, which delivers the
 		/// device's taps; the tutorial scene's UI root has no such name (MenuButton.RootObject).
 		/// </summary>
-		public static readonly Dictionary<string, object[][]> Table = WithCamera(new Dictionary<string, object[][]>(StringComparer.OrdinalIgnoreCase) {
+		public static readonly Dictionary<string, object[][]> Table = WithParts(new Dictionary<string, object[][]>(StringComparer.OrdinalIgnoreCase) {
 			{ First, new[] {
 				new[] { typeof(PreTitleController) },
 				new[] { typeof(FoxSessionManager), typeof(SmartBeat.SmartBeatBehaviour), typeof(DontDestroy) },
@@ -169,8 +170,13 @@ namespace Host
 			} },
 		});
 
-		static Dictionary<string, object[][]> WithCamera(Dictionary<string, object[][]> table)
+		static Dictionary<string, object[][]> WithParts(Dictionary<string, object[][]> table)
 		{
+			// The scenes that the game loads in place of the last one: each has its AudioManager, which
+			// wakes first.
+			foreach (var name in new[] { First, "title", "titleEffect", "loading", "menuStage", "tutorial", "tutorialStage", "puzzle", "ADV" }) {
+				table[name] = table[name].Prepend(new object[] { "AudioManager", typeof(SceneSounds), typeof(AudioManager) }).ToArray();
+			}
 			foreach (var name in new List<string>(table.Keys)) {
 				if (table[name].Any(root => root.Contains(typeof(UICamera)))) {
 					continue;
