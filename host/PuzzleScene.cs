@@ -1,4 +1,4 @@
-// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP and SP displays' digits, the overlays saved closed, the leader skill cut-in's tween, the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
+// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP and SP displays' digits, the SP gauge's five bars, the overlays saved closed, the leader skill cut-in's tween, the leader's skill icon named "LeaderIcon", the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
 using UnityEngine;
 using Puzzle;
 
@@ -10,6 +10,8 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 	/// <summary>The digits of the HP and SP displays and their sprites.</summary>
 	const int HP_DIGITS = 5;
 	const int SP_DIGITS = 3;
+	/// <summary>The SP gauge's bars, one each 100 points.</summary>
+	const int SP_BARS = 5;
 	const string DIGIT_SPRITE = "battle_NO{0}";
 
 	// Runs before the battle's parts wake: the scene's first root after its AudioManager.
@@ -37,6 +39,13 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 			Digits(hp, HP_DIGITS);
 		}
 		Digits(GameObject.Find("UI Root/FramePanel/SynchroController/gauge/display").transform, SP_DIGITS);
+		GameObject.Find("UI Root/FramePanel/CardContainer/leader").name = "LeaderIcon";
+		var sp = GameObject.Find("UI Root/FramePanel/SynchroController/gauge/gauge").transform;
+		foreach (var bars in new[] { sp.Find("foreObject"), sp.Find("backObject") }) {
+			for (int i = 1; i <= SP_BARS; i++) {
+				Engine.Child(bars.gameObject, "bar" + i).AddComponent<UISprite>();
+			}
+		}
 	}
 
 	static void Digits(Transform display, int digits)
