@@ -84,6 +84,8 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			// A call between frames (the device's) belongs to the last frame, as the routines that it starts do.
+			Loads();
 			touchTarget = nextTouchTarget;
 			touchPhase = nextTouchPhase;
 			nextTouchTarget = null;
@@ -118,12 +120,18 @@ namespace UnityEngine
 					destroyQueue.Remove(pair);
 					DestroyNow(pair.Key);
 				}
+			Loads();
+			touchTarget = null;
+		}
+
+		// Scenes load at the end of the frame in which they were asked for.
+		static void Loads()
+		{
 			foreach (Load load in loads.ToArray()) {
 				if (!load.op.allowSceneActivation) { load.op.progress = 0.9f; continue; }
 				loads.Remove(load);
 				LoadScene(load);
 			}
-			touchTarget = null;
 		}
 
 		static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.go.activeInHierarchy; }
