@@ -1,4 +1,4 @@
-// Stand-in for the card screens' scenes (CardList, cardPowerUp, cardLimitBreak, cardSell, CardFormation, library): their background root "CardBackGround" with its camera and box, and the saved parts of their "UI" root that the serialized fields do not make: windows inside their pop-ups, icon grids, the five decks and the references between parts.
+// Stand-in for the card screens' scenes (CardList, cardPowerUp, cardLimitBreak, cardSell, CardFormation, library): their background root "CardBackGround" with its camera and box, and the saved parts of their "UI" root that the serialized fields do not make: windows inside their pop-ups, the power-up lesson's exit button hidden, icon grids, the five decks and the references between parts.
 using System.Reflection;
 using UnityEngine;
 
@@ -40,6 +40,8 @@ public class CardBackGround : MonoBehaviour
 			Part(ui, "confirmWindow/confirmWindowController/baseCardDetail/levelBar/expectionBar").AddComponent<TweenAlpha>();
 			Refer(window, "levelBar", Part(ui, "confirmWindow/confirmWindowController/baseCardDetail/levelBar").GetComponent<CardLevelBar>());
 			Refer(window, "footerInfo", ((PowerUpController)controller).footerInfo);
+			// The lesson's exit button shows only at its end.
+			Part(ui, "confirmWindow/confirmWindowController/ShitoButton").SetActive(false);
 			Part(ui, "alertController").AddComponent<PopUpWindow>();
 			Icons(Part(ui, "alertController/materialGrid"));
 			Part(ui, "alertController").SetActive(false);

@@ -41,6 +41,10 @@ namespace Host
 				new[] { typeof(MenuScene) },
 				new[] { typeof(MainPageController) },
 				new[] { typeof(CardIconGridController), typeof(CardIconHolder) },
+				new[] { typeof(TutorialMenuController), typeof(TutorialMenu) },
+				new object[] { "TutorialMenuController/messageWindowPrefab/windowTween", typeof(TweenScale) },
+				new object[] { "TutorialMenuController/messageWindowPrefab/messageTween", typeof(TweenAlpha) },
+				new object[] { "TutorialMenuController/messageWindowPrefab", typeof(Puzzle.MessageWindow) },
 				new[] { typeof(ErrorPanel), typeof(ClosedErrorPanel) },
 				new[] { typeof(PopUpLoading) },
 			} },
@@ -155,6 +159,10 @@ namespace Host
 			{ "cardPowerUp", new[] {
 				new[] { typeof(CardBackGround), typeof(UICamera) },
 				new[] { typeof(PowerUpController) },
+				new object[] { "PowerUpController/SortSprite", typeof(UIButton) },
+				new object[] { "PowerUpController/MessageWindowPanel/MessageWindow/windowTween", typeof(TweenScale) },
+				new object[] { "PowerUpController/MessageWindowPanel/MessageWindow/messageTween", typeof(TweenAlpha) },
+				new object[] { "PowerUpController/MessageWindowPanel/MessageWindow", typeof(Puzzle.MessageWindow), typeof(Footer) },
 			} },
 			{ "cardLimitBreak", new[] {
 				new[] { typeof(CardBackGround), typeof(UICamera) },

@@ -282,9 +282,9 @@ public class CardScreenTests : HostRun
 		Open("Library", FINISHED, "{\"libraryCardIds\":[50]}");
 
 		Assert.Contains("library/main", Calls());
-		Assert.Contains("/UI/posessionCardNum [6/10]", Screen());
+		Assert.Contains("/UI/posessionCardNum [6/11]", Screen());
 		Assert.Equal(new long[] { 1, 2, 3, 4 }, ListedCardIds());
-		Assert.Equal(10, Device.Find(GRID).transform.childCount);
+		Assert.Equal(11, Device.Find(GRID).transform.childCount);
 	}
 
 	[Fact]
