@@ -122,6 +122,8 @@ namespace Host
 				new object[] { "EnemyGaugeManager/miniGaugePrefab/timer", typeof(EnemyTimer) },
 				new object[] { "EnemyGaugeManager/largeGaugePrefab/hp", typeof(Puzzle.HPGauge) },
 				new object[] { "EnemyGaugeManager/largeGaugePrefab/timer", typeof(EnemyTimer) },
+				new object[] { "UI Root/DropItem/card", typeof(CountNumberLabel), typeof(UILabel) },
+				new object[] { "UI Root/DropItem/coin", typeof(CountNumberLabel), typeof(UILabel) },
 				new object[] { "UI Root/DropItem", typeof(Puzzle.DropItem) },
 				new[] { typeof(Puzzle.StageClearEffect) },
 				new[] { typeof(Puzzle.WaveClearDisplay) },

@@ -41,19 +41,6 @@ public class BattleTests : HostRun
 		Engine.Run(3);
 	}
 
-	static void Longest(List<Piece> path, ref List<Piece> best)
-	{
-		if (path.Count > best.Count) {
-			best = path;
-		}
-		if (path.Count == 6) {
-			return;
-		}
-		foreach (var next in path.Last().GetLinkablePieces().Where(p => !path.Contains(p))) {
-			Longest(new List<Piece>(path) { next }, ref best);
-		}
-	}
-
 	/// <summary>Links until the result shows its button, each of its panes passed on.</summary>
 	static void Win()
 	{
@@ -184,7 +171,7 @@ public class BattleTests : HostRun
 	{
 		StartBattle();
 		var pieces = UnityEngine.Object.FindObjectsOfType<Piece>();
-		var a = pieces.First(p => pieces.Any(q => q.point.Adjoined(p.point) && q.type == p.type));
+		var a = pieces.First(p => pieces.Any(q => q.point.Adjoined(p.point) && q.type == p.type) && pieces.Any(q => q.point.Adjoined(p.point) && q.type != p.type));
 		var b = pieces.First(q => q.point.Adjoined(a.point) && q.type == a.type);
 
 		Assert.True(b.IsLinkable(a));

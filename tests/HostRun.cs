@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Host;
@@ -66,6 +67,20 @@ public abstract class HostRun : IDisposable
 		server.SetUser(Me(), "{\"userStatus\":" + userStatus + "}");
 		server.SetUser(Me(), state);
 		StartPastTheTitle(server, 6, phone);
+	}
+
+	/// <summary>The longest run of linked pieces (at most 6) from the path's last piece on.</summary>
+	protected static void Longest(List<Puzzle.Piece> path, ref List<Puzzle.Piece> best)
+	{
+		if (path.Count > best.Count) {
+			best = path;
+		}
+		if (path.Count == 6) {
+			return;
+		}
+		foreach (var next in path.Last().GetLinkablePieces().Where(p => !path.Contains(p))) {
+			Longest(new List<Puzzle.Piece>(path) { next }, ref best);
+		}
 	}
 
 	/// <summary>The player's user id, as the client keeps it.</summary>
