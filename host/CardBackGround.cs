@@ -1,5 +1,4 @@
 // Stand-in for the card screens' scenes (CardList, cardPowerUp, cardLimitBreak, cardSell, CardFormation, library): their background root "CardBackGround" with its camera and box, and the saved parts of their "UI" root that the serialized fields do not make: windows inside their pop-ups, the power-up lesson's exit button hidden, icon grids, the five decks and the references between parts.
-using System.Reflection;
 using UnityEngine;
 
 public class CardBackGround : MonoBehaviour
@@ -25,7 +24,7 @@ public class CardBackGround : MonoBehaviour
 		Part(ui, "dragCameraSprite").AddComponent<UIDragCamera>();
 		Part(ui, "scrollBarSprite").AddComponent<UIScrollBar>();
 		// The sort window sorts the screen's own list; it and the alerts are saved closed.
-		Refer(Part(ui, "sortWindow").GetComponent<SortWindowController>(), "cardListController", controller);
+		Engine.Link(Part(ui, "sortWindow"), "cardListController", ui);
 		Part(ui, "sortWindow/window").SetActive(false);
 
 		if (controller is CardSellController) {
@@ -35,11 +34,11 @@ public class CardBackGround : MonoBehaviour
 			Icons(Part(ui, "sellAlertControlller/sellCardGrid"));
 			Part(ui, "sellAlertControlller").SetActive(false);
 		} else if (controller is PowerUpController) {
-			var window = InWindow(ui, "confirmWindowController", "confirmWindow").GetComponent<PowerUpConfirmWindowController>();
+			var window = InWindow(ui, "confirmWindowController", "confirmWindow");
 			Icons(Part(ui, "confirmWindow/confirmWindowController/materialGrid"));
 			Part(ui, "confirmWindow/confirmWindowController/baseCardDetail/levelBar/expectionBar").AddComponent<TweenAlpha>();
-			Refer(window, "levelBar", Part(ui, "confirmWindow/confirmWindowController/baseCardDetail/levelBar").GetComponent<CardLevelBar>());
-			Refer(window, "footerInfo", ((PowerUpController)controller).footerInfo);
+			Engine.Link(window, "levelBar", Part(ui, "confirmWindow/confirmWindowController/baseCardDetail/levelBar"));
+			Engine.Link(window, "footerInfo", ((PowerUpController)controller).footerInfo.gameObject);
 			// The lesson's exit button shows only at its end.
 			Part(ui, "confirmWindow/confirmWindowController/ShitoButton").SetActive(false);
 			Part(ui, "alertController").AddComponent<PopUpWindow>();
@@ -51,10 +50,11 @@ public class CardBackGround : MonoBehaviour
 			// The deck scroll view centres one of its five decks, each of five slots.
 			var decks = Part(ui, "deckScrollView");
 			decks.name = "DeckScrollView";
-			Refer(controller, "deckCenterOnChild", decks.AddComponent<UICenterOnChild>());
+			decks.AddComponent<UICenterOnChild>();
+			Engine.Link(ui, "deckCenterOnChild", decks);
 			// Nothing is selected when the screen opens.
-			Refer(controller, "selectedCard", null);
-			Refer(controller, "selectedDeckIcon", null);
+			Engine.Link(ui, "selectedCard", null);
+			Engine.Link(ui, "selectedDeckIcon", null);
 			for (int deckNo = 1; deckNo <= 5; deckNo++) {
 				var deck = new GameObject("Deck" + deckNo);
 				deck.transform.parent = decks.transform;
@@ -88,17 +88,5 @@ public class CardBackGround : MonoBehaviour
 			icon.transform.parent = grid.transform;
 			icon.AddComponent<SimpleCardIcon>();
 		}
-	}
-
-	/// <summary>A saved reference to another part of the scene, in place of the part that the engine made for it.</summary>
-	public static void Refer(Component owner, string field, Object part)
-	{
-		var info = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		var made = info.GetValue(owner);
-		var go = made is Component ? ((Component)made).gameObject : made as GameObject;
-		if (go != null) {
-			DestroyImmediate(go);
-		}
-		info.SetValue(owner, part);
 	}
 }

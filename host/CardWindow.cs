@@ -1,4 +1,5 @@
 // Stand-in for the saved window reference of the card windows' scenes (cardDetailWindow, powerUpEffect, limitBreakEffect): the window that the scene's script closes when it is done is the scene's root object.
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -9,11 +10,9 @@ public class CardWindow : MonoBehaviour
 	// The root's first component: runs before the window's script wakes.
 	void Awake()
 	{
-		foreach (var script in GetComponents<MonoBehaviour>()) {
-			foreach (var field in WINDOW_FIELDS) {
-				if (script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) != null) {
-					CardBackGround.Refer(script, field, gameObject);
-				}
+		foreach (var field in WINDOW_FIELDS) {
+			if (GetComponents<MonoBehaviour>().Any(script => script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) != null)) {
+				Engine.Link(gameObject, field, gameObject);
 			}
 		}
 	}

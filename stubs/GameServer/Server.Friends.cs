@@ -25,7 +25,7 @@ namespace GameServer
 			case "friend/follower/release":
 				return FollowerRelease(user, Long(form, "followerUserId"));
 			case "present/list":
-				return new JsonObject { ["presentMain"] = new JsonObject { ["userPresentList"] = Presents(user).DeepClone() } };
+				return new JsonObject { ["presentMain"] = new JsonObject { ["userPresentList"] = UserArray(user, "presentList").DeepClone() } };
 			case "present/result":
 				return PresentResult(user, form);
 			case "mission/ranking/world":
@@ -89,7 +89,7 @@ namespace GameServer
 
 		JsonObject FollowEntry(JsonObject user, long userId)
 		{
-			var follows = Follows(user);
+			var follows = UserArray(user, "follows");
 			if (!Others(user).Any(o => (long)o["userId"] == userId)) {
 				return Error(400, "ユーザーが見つかりません");
 			}
@@ -106,7 +106,7 @@ namespace GameServer
 
 		JsonObject FollowRelease(JsonObject user, long userId)
 		{
-			var follows = Follows(user);
+			var follows = UserArray(user, "follows");
 			var follow = follows.FirstOrDefault(f => (long)f == userId);
 			if (follow == null) {
 				return Error(400, "フォローしていません");
@@ -120,12 +120,12 @@ namespace GameServer
 		JsonObject FollowerRelease(JsonObject user, long userId)
 		{
 			JsonObject follower;
-			var follow = users.TryGetValue(userId, out follower) && follower != user ? Follows(follower).FirstOrDefault(f => (long)f == IdOf(user)) : null;
+			var follow = users.TryGetValue(userId, out follower) && follower != user ? UserArray(follower, "follows").FirstOrDefault(f => (long)f == IdOf(user)) : null;
 			if (follow == null) {
 				return Error(400, "フォロワーではありません");
 			}
-			Follows(follower).Remove(follow);
-			Status(follower)["followNum"] = Follows(follower).Count;
+			UserArray(follower, "follows").Remove(follow);
+			Status(follower)["followNum"] = UserArray(follower, "follows").Count;
 			return new JsonObject { ["friendFollowerRelease"] = new JsonObject { ["userStatus"] = Status(user).DeepClone() } };
 		}
 
@@ -140,13 +140,13 @@ namespace GameServer
 			var cards = new JsonArray();
 			var granted = new JsonArray();
 			var full = 0;
-			foreach (var present in Presents(user).Where(p => ids.Contains((long)p["userPresentId"])).ToList()) {
+			foreach (var present in UserArray(user, "presentList").Where(p => ids.Contains((long)p["userPresentId"])).ToList()) {
 				if ((long)present["presentType"] == 1 && user["userCardList"].AsArray().Count + (long)present["presentNum"] > (long)status["maxCardNum"]) {
 					full++;
 					continue;
 				}
 				Reward(user, (long)present["presentType"], (long)present["presentId"], (long)present["presentNum"], cards);
-				Presents(user).Remove(present);
+				UserArray(user, "presentList").Remove(present);
 				granted.Add(new JsonObject { ["userPresentId"] = (long)present["userPresentId"] });
 			}
 			status["level"] = Table("m_user_level").Where(l => (long)l["accumulateExp"] <= (long)status["exp"]).Max(l => (long)l["level"]);

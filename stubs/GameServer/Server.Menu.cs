@@ -101,7 +101,7 @@ namespace GameServer
 				loginBonus.Add(new JsonObject { ["loginBonusId"] = id, ["bonusDay"] = day });
 			}
 			return new JsonObject { ["myPage"] = new JsonObject {
-				["presentNum"] = Presents(user).Count,
+				["presentNum"] = UserArray(user, "presentList").Count,
 				["bannerList"] = banners,
 				["informationList"] = page["informationList"].DeepClone(),
 				["loginBonusList"] = loginBonus } };

@@ -143,9 +143,9 @@ namespace GameServer
 			var record = Record(user, (long)battle["chapterId"], missionId);
 			var answer = new JsonObject { ["bestTime"] = (long)record["bestTime"], ["rank"] = (long)record["rank"] };
 			var helper = Others(user).FirstOrDefault(o => (long)o["userId"] == Long(form, "friendId"));
-			if (Long(form, "follow") == 1 && helper != null && !Follows(user).Any(f => (long)f == (long)helper["userId"])) {
-				Follows(user).Add((long)helper["userId"]);
-				status["followNum"] = Follows(user).Count;
+			if (Long(form, "follow") == 1 && helper != null && !UserArray(user, "follows").Any(f => (long)f == (long)helper["userId"])) {
+				UserArray(user, "follows").Add((long)helper["userId"]);
+				status["followNum"] = UserArray(user, "follows").Count;
 			}
 			if (Long(form, "result") == 1) {
 				var waves = battle["mission"]["wave"].AsArray();

@@ -62,10 +62,7 @@ namespace GameServer
 			if (users.Values.Any(u => u["serialCodes"] != null && u["serialCodes"].AsArray().Any(c => (string)c == code))) {
 				return Error(409, "serial code already used");
 			}
-			if (user["serialCodes"] == null) {
-				user["serialCodes"] = new JsonArray();
-			}
-			user["serialCodes"].AsArray().Add(code);
+			UserArray(user, "serialCodes").Add(code);
 			AddPresent(user, (long)campaign["rewardType"], (long)campaign["rewardId"], (long)campaign["rewardNum"], (string)campaign["title"]);
 			return new JsonObject { ["campaignResult"] = new JsonObject {
 				["rewardType"] = (long)campaign["rewardType"], ["rewardId"] = (long)campaign["rewardId"], ["rewardNum"] = (long)campaign["rewardNum"] } };

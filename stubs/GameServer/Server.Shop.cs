@@ -43,14 +43,6 @@ namespace GameServer
 			return new JsonObject { ["normalError"] = new JsonObject { ["normalErrorCode"] = code, ["normalErrorMessage"] = message } };
 		}
 
-		/// <summary>The gachas that the user has drawn once (their first-draw prices are spent).</summary>
-		static JsonArray Drawn(JsonObject user)
-		{
-			if (user["gachaDrawn"] == null) {
-				user["gachaDrawn"] = new JsonArray();
-			}
-			return user["gachaDrawn"].AsArray();
-		}
 
 		/// <summary>Each gacha's lots: the weight of each rarity and the cards that its page recommends (data/gacha.json).</summary>
 		JsonObject Lots(long gachaId)
@@ -70,7 +62,7 @@ namespace GameServer
 				}
 				list.Add(new JsonObject {
 					["gachaId"] = id,
-					["isFirst"] = !Drawn(user).Any(d => (long)d == id),
+					["isFirst"] = !UserArray(user, "gachaDrawn").Any(d => (long)d == id),
 					["recommendCardList"] = recommends });
 			}
 			return new JsonObject { ["gachaMain"] = new JsonObject { ["gachaList"] = list } };
@@ -92,7 +84,7 @@ namespace GameServer
 			var status = Status(user);
 			var byStone = (long)gacha["paymentType"] == 2;
 			var key = byStone ? "stone" : "friendPoint";
-			var first = !Drawn(user).Any(d => (long)d == gachaId);
+			var first = !UserArray(user, "gachaDrawn").Any(d => (long)d == gachaId);
 			var price = first && (long)gacha["firstSalePoint"] > 0 ? (long)gacha["firstSalePoint"] : (long)gacha["usePrice"];
 			var num = (long)gacha["gachaCardNum"];
 			var free = (long)status["maxCardNum"] - user["userCardList"].AsArray().Count;
@@ -108,7 +100,7 @@ namespace GameServer
 			}
 			status[key] = (long)status[key] - price;
 			if (first) {
-				Drawn(user).Add(gachaId);
+				UserArray(user, "gachaDrawn").Add(gachaId);
 			}
 
 			var weights = Lots(gachaId)["rarityWeights"].AsObject();

@@ -375,7 +375,7 @@ namespace GameServer
 				yield return new JsonObject {
 					["userId"] = other.Key, ["userName"] = (string)status["userName"], ["level"] = (long)status["level"],
 					["comment"] = (string)status["comment"], ["loginSituation"] = "1時間以内", ["leaderCardStatus"] = card.DeepClone(),
-					["follows"] = Follows(other.Value).DeepClone() };
+					["follows"] = UserArray(other.Value, "follows").DeepClone() };
 			}
 			foreach (var other in JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "others.json"))).AsArray().Select(o => o.AsObject())) {
 				var card = NewCard(Row("m_card", "cardId", (long)other["leaderCardId"]), 1);
@@ -385,18 +385,20 @@ namespace GameServer
 			}
 		}
 
-		static JsonArray Follows(JsonObject user)
+
+		/// <summary>The list that the user's state keeps under the key (follows, presentList, gachaDrawn, serialCodes), made when missing.</summary>
+		static JsonArray UserArray(JsonObject user, string key)
 		{
-			if (user["follows"] == null) {
-				user["follows"] = new JsonArray();
+			if (user[key] == null) {
+				user[key] = new JsonArray();
 			}
-			return user["follows"].AsArray();
+			return user[key].AsArray();
 		}
 
 		/// <summary>Friend 1 (both follow), Follow 2, Follower 3, Guest 4, as the user sees the other.</summary>
 		static long FriendStatus(JsonObject user, long userId, JsonObject other)
 		{
-			var follows = Follows(user).Any(f => (long)f == (long)other["userId"]);
+			var follows = UserArray(user, "follows").Any(f => (long)f == (long)other["userId"]);
 			var followed = other["follows"].AsArray().Any(f => (long)f == userId);
 			return follows ? (followed ? 1 : 2) : (followed ? 3 : 4);
 		}
@@ -420,17 +422,10 @@ namespace GameServer
 			}
 		}
 
-		static JsonArray Presents(JsonObject user)
-		{
-			if (user["presentList"] == null) {
-				user["presentList"] = new JsonArray();
-			}
-			return user["presentList"].AsArray();
-		}
 
 		static void AddPresent(JsonObject user, long type, long id, long num, string message)
 		{
-			var presents = Presents(user);
+			var presents = UserArray(user, "presentList");
 			presents.Add(new JsonObject {
 				["userPresentId"] = presents.Select(p => (long)p["userPresentId"]).DefaultIfEmpty(0).Max() + 1,
 				["presentType"] = type,

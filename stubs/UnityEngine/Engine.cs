@@ -436,15 +436,15 @@ namespace UnityEngine
 		}
 
 		// A reference that a saved scene or prefab holds: the serialized field of that name, on the
-		// owner's first component that has one, takes the target (the object, or its component of the
-		// field's type); the part that the engine made for the field goes.
+		// owner's first component that has one, takes the target (the object, its component of the
+		// field's type, or none); the part that the engine made for the field goes.
 		public static void Link(GameObject owner, string name, GameObject target)
 		{
 			foreach (Component c in owner.components) {
 				FieldInfo f = SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == name);
 				if (f == null) continue;
 				object made = f.GetValue(c);
-				f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.components.FirstOrDefault(x => f.FieldType.IsInstanceOfType(x)));
+				f.SetValue(c, target == null || f.FieldType == typeof(GameObject) ? target : (object)target.components.FirstOrDefault(x => f.FieldType.IsInstanceOfType(x)));
 				GameObject part = made as GameObject ?? (made as Component)?.go;
 				if (part != null && part != target && part.name == name && part.transform.parentT == owner.transform) DestroyNow(part);
 				return;
