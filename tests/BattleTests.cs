@@ -8,7 +8,6 @@ using Xunit;
 public class BattleTests : HostRun
 {
 	const string FINISHED = "{\"tutorialId\":0,\"userName\":\"Rei\"}";
-	const string DETAIL = "/NGUIRoot/MissionDetailPrefab(Clone)";
 	const string RESULT = "/UI Root/ResultPanelPrefab(Clone)";
 	const string OVERLAY = "/UI Root/OverlayController/";
 
@@ -18,11 +17,7 @@ public class BattleTests : HostRun
 		StartAs(status);
 		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
 		Engine.Run(2);
-		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
-		Engine.Run(2);
-		Device.Call(Device.Find(DETAIL + "/friendSelectPanel/friendScrollView/friendMenuButtonPrefab(Clone)"), "SelectButton", null);
-		Device.Call(Device.Find(DETAIL), "Attack", null);
-		Engine.Run(16);
+		StartTheFirstMission();
 	}
 
 	/// <summary>

@@ -69,6 +69,16 @@ public abstract class HostRun : IDisposable
 		StartPastTheTitle(server, 6, phone);
 	}
 
+	/// <summary>The first mission of the stage select shown, from its detail with the first helper, and the battle after its countdown.</summary>
+	protected static void StartTheFirstMission()
+	{
+		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
+		Engine.Run(2);
+		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)/friendSelectPanel/friendScrollView/friendMenuButtonPrefab(Clone)"), "SelectButton", null);
+		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)"), "Attack", null);
+		Engine.Run(16);
+	}
+
 	/// <summary>The longest run of linked pieces (at most 6) from the path's last piece on.</summary>
 	protected static void Longest(List<Puzzle.Piece> path, ref List<Puzzle.Piece> best)
 	{

@@ -44,16 +44,6 @@ public class TutorialBattleTests : HostRun
 		}
 	}
 
-	/// <summary>The tutorial stage's only mission, started from its detail with the bundled helper.</summary>
-	static void StartTheStageMission()
-	{
-		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
-		Engine.Run(2);
-		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)/friendSelectPanel/friendScrollView/friendMenuButtonPrefab(Clone)"), "SelectButton", null);
-		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)"), "Attack", null);
-		Engine.Run(16);
-	}
-
 	[Fact]
 	public void FirstBattleFromTheStorysEndToTheWinReportsTheStep()
 	{
@@ -85,7 +75,7 @@ public class TutorialBattleTests : HostRun
 		StartAs("{\"tutorialId\":6}");
 		Assert.Contains("/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)/missionName [訓練4]", Screen());
 		var before = server.Received.Count;
-		StartTheStageMission();
+		StartTheFirstMission();
 		Assert.Equal(999904L, BattleSerializeData.Instance.stage.missionId);
 		Win();
 		Device.Call(Device.Find(RESULT), "MoveToStageScene", null);
@@ -110,7 +100,7 @@ public class TutorialBattleTests : HostRun
 	{
 		StartAs("{\"tutorialId\":" + step + "}");
 		if (step > 2) {
-			StartTheStageMission();
+			StartTheFirstMission();
 		} else {
 			Engine.Run(10);
 		}
