@@ -1,4 +1,4 @@
-// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons (sprite and collider) under footerButtons, the header's particle hider, its title's fade, its back button named "BackButton", and its menu pop-up, closed, with the button prefab's sprite; the loading pop-up, closed; and the UI camera that the gacha effect turns off while it plays.
+// Stand-in for the saved parts of the menu scenes' header and footer that their serialized fields do not make: the footer named "FooterFrame" with its page buttons (sprite and collider) under footerButtons, the header's particle hider, its title's fade, its back button named "BackButton", and its menu pop-up, closed, with the button prefab's sprite; and the UI camera that the gacha effect turns off while it plays.
 using UnityEngine;
 
 public class MenuScene : MonoBehaviour
@@ -28,6 +28,5 @@ public class MenuScene : MonoBehaviour
 		menuPanel.SetActive(false);
 
 		new GameObject("NGUICamera").AddComponent<Camera>();
-		FindObjectOfType<PopUpLoading>().Hide();
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP and SP displays' digits, the SP gauge's five bars, the overlays saved closed, the leader skill cut-in's tween, the leader's skill icon named "LeaderIcon", the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
+// Stand-in for the puzzle scene's saved parts that no serialized field makes: the intro that starts the battle once the board is ready, the countdown prefab's tween events, the HP and SP displays' digits and the result's time digits, the SP gauge's five bars, the overlays and the result panel saved closed, the leader skill cut-in's tween, the leader's skill icon named "LeaderIcon", the result panel's animation, and each board piece named after its place ("Piece" column row) as the player sees it.
 using UnityEngine;
 using Puzzle;
 
@@ -25,7 +25,7 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 		var overlays = FindObjectOfType<OverlayController>().transform;
 		var result = FindObjectOfType<PhaseSequence>().transform.Find("ResultPanelPrefab");
 		var debug = FindObjectOfType<DebugButton>().transform.Find("debugPanelPrefab");
-		foreach (var panel in new[] { overlays.Find("PausePanelPrefab"), overlays.Find("ContinuePanelPrefab"), debug, result.Find("stageSelectButton") }) {
+		foreach (var panel in new[] { overlays.Find("PausePanelPrefab"), overlays.Find("ContinuePanelPrefab"), debug, result, result.Find("stageSelectButton") }) {
 			panel.gameObject.SetActive(false);
 		}
 		// The leader skill's cut-in: its tween plays the node, and ends the cut-in.
@@ -39,6 +39,10 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 			Digits(hp, HP_DIGITS);
 		}
 		Digits(GameObject.Find("UI Root/FramePanel/SynchroController/gauge/display").transform, SP_DIGITS);
+		// The result's clear time and best time.
+		foreach (var time in new[] { result.Find("timeScore/display"), result.Find("resultWindowPrefab/clearRankPrefab/display") }) {
+			Digit(time.Find("NumberPrefab"));
+		}
 		GameObject.Find("UI Root/FramePanel/CardContainer/leader").name = "LeaderIcon";
 		var sp = GameObject.Find("UI Root/FramePanel/SynchroController/gauge/gauge").transform;
 		foreach (var bars in new[] { sp.Find("foreObject"), sp.Find("backObject") }) {
@@ -51,7 +55,12 @@ public class PuzzleScene : MonoBehaviour, EventNotifier.Handler
 	static void Digits(Transform display, int digits)
 	{
 		Engine.Value(display.gameObject, "digit", digits);
-		Engine.Value(display.Find("NumberPrefab").gameObject.AddComponent<Number>().gameObject, "filenameTemplate", DIGIT_SPRITE);
+		Digit(display.Find("NumberPrefab"));
+	}
+
+	static void Digit(Transform number)
+	{
+		Engine.Value(number.gameObject.AddComponent<Number>().gameObject, "filenameTemplate", DIGIT_SPRITE);
 	}
 
 	public void OnReady()

@@ -11,11 +11,6 @@ public class Number : MonoBehaviour {
         sprite = GetComponent<UISprite>();
     }
 
-    // Taken when first needed too: a number made under a hidden pane is set before it wakes.
-    private UISprite Sprite {
-        get { return sprite ?? (sprite = GetComponent<UISprite>()); }
-    }
-
     public void SetSpriteNameFormat(string format) {
         filenameTemplate = format;
     }
@@ -25,7 +20,7 @@ public class Number : MonoBehaviour {
         if (v < 0 || v > 9) { return; }
 
         // filenameTemplate must contain "{0}"; a template like "num_{0}" gives "num_7" for 7.
-        Sprite.spriteName = string.Format(filenameTemplate, v);
+        sprite.spriteName = string.Format(filenameTemplate, v);
     }
 
     public void SetActive(bool flag) {
@@ -33,15 +28,15 @@ public class Number : MonoBehaviour {
     }
 
     public int GetWidth() {
-        return Sprite.width;
+        return sprite.width;
     }
 
     public int GetHeight() {
-        return Sprite.height;
+        return sprite.height;
     }
 
     public void SetDepth(int depth) {
-        Sprite.depth = depth;
+        sprite.depth = depth;
     }
 
 }

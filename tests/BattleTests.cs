@@ -12,9 +12,9 @@ public class BattleTests : HostRun
 	const string OVERLAY = "/UI Root/OverlayController/";
 
 	/// <summary>The main menu, then stage select, the first mission, the first helper and the start; the battle after its countdown.</summary>
-	void StartBattle(string status = FINISHED)
+	void StartBattle(string status = FINISHED, string phone = null)
 	{
-		StartAs(status);
+		StartAs(status, phone: phone);
 		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
 		Engine.Run(2);
 		StartTheFirstMission();
@@ -51,11 +51,10 @@ public class BattleTests : HostRun
 		}
 	}
 
-	static void AttackUntilTheContinuePanel()
+	/// <summary>The enemy attacks by itself each time its timer runs out, until the player has no HP left.</summary>
+	static void WaitForTheContinuePanel()
 	{
-		var enemy = Object.FindObjectOfType<AttackEventReceiver>().gameObject;
-		while (GameObject.Find(OVERLAY + "ContinuePanelPrefab(Clone)") == null) {
-			Device.Call(enemy, "OnAttack", null);
+		for (var i = 0; i < 240 && GameObject.Find(OVERLAY + "ContinuePanelPrefab(Clone)") == null; i++) {
 			Engine.Run(0.5f);
 		}
 		Engine.Run(1);
@@ -81,29 +80,41 @@ public class BattleTests : HostRun
 	}
 
 	[Fact]
-	public void WonBattlePostsTheClearAndTheMenuShowsTheUpdatedPlayer()
+	public void WonBattleCountsTheResultPostsTheClearAndTheMenuShowsTheUpdatedPlayerAndTheFirstClearReward()
 	{
 		StartBattle();
 		Link();
 		Assert.True(Object.FindObjectOfType<Enemy>().Hp < 3000);
 
 		Win();
+		var result = Screen();
 		Device.Call(Device.Find(RESULT), "MoveToStageScene", null);
 		Engine.Run(8);
 
 		var post = Last("mission/post");
 		Assert.Equal(("1", "1", "0"), (post["result"], post["clearWave"], post["follow"]));
+		foreach (var counted in new[] { "expLabel [10]", "coinLabel [100]", "card [0]" }) {
+			Assert.Contains(RESULT + "/" + counted, result);
+		}
+		var time = int.Parse(post["clearTime"]);
+		var digits = (time / 60000) + (time % 60000).ToString("00000");
+		for (var i = 0; i < 5; i++) {
+			Assert.Contains(RESULT + "/timeScore/display/NumberPrefab(Clone)" + (i == 0 ? "" : "#" + (i + 1)) + " <battle_NO" + digits[i] + ">", result);
+		}
 		Assert.Equal((2, 10, 30100), (PlayerStatus.level, PlayerStatus.exp, PlayerStatus.money));
 		Assert.True(Response.Mission.all[101].clearFlg);
 		Assert.Contains(Response.Chapter.normals.Single().missions, m => m.missionId == 102);
 		Assert.Contains("/MainPageController/headerController/staminaLabel [5/11]", Screen());
+		Device.Call(Device.Find("/MainPageController"), "MoveToPresent", null);
+		Engine.Run(2);
+		Assert.Contains("presentName [カード1]", Screen());
 	}
 
 	[Fact]
 	public void ContinueOffersTheShopBelowTwoStonesAndTakesTwoStones()
 	{
 		StartBattle();
-		AttackUntilTheContinuePanel();
+		WaitForTheContinuePanel();
 		var panel = Device.Find(OVERLAY + "ContinuePanelPrefab(Clone)");
 
 		Device.Call(panel, "ConfirmContinu", null);
@@ -152,10 +163,11 @@ public class BattleTests : HostRun
 		Assert.Equal("", PlayerPrefs.GetString("BattleResult"));
 		Assert.Equal(2, PlayerStatus.level);
 
-		StartBattle();
+		// A second player's first mission.
+		StartBattle(phone: SecondPhone);
 		Win();
 		server.FailNext("mission/post", "{\"error\":{\"errorCode\":500,\"errorMessage\":\"busy\"}}");
-		StartPastTheTitle(server, 6);
+		StartPastTheTitle(server, 6, SecondPhone);
 		Device.Click(Device.Find("/ErrorPanel/buttonRoot/errorButtonPrefab(Clone)"));
 		Engine.Run(2);
 		Assert.Equal("", PlayerPrefs.GetString("BattleResult"));

@@ -4,26 +4,34 @@ using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
+using Xunit;
 
 /// <summary>A run of the game as the host starts it: the server stand-in and a fresh engine data folder.</summary>
 public abstract class HostRun : IDisposable
 {
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	protected readonly GameServer.Server server;
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter log = new StringWriter();
 
 	protected HostRun()
 	{
 		server = GameServer.Server.Start(dataPath + "-server");
+		Console.SetOut(TextWriter.Synchronized(log));
 	}
 
+	/// <summary>A test fails when the run threw: the engine logs what a script throws and goes on.</summary>
 	public void Dispose()
 	{
+		Console.SetOut(console);
 		server.Dispose();
 		foreach (var path in new[] { dataPath, dataPath + "-server" }) {
 			if (Directory.Exists(path)) {
 				Directory.Delete(path, true);
 			}
 		}
+		var thrown = log.ToString().Split('\n').Where(line => line.StartsWith("Error: ") && line.Contains("Exception")).ToArray();
+		Assert.True(thrown.Length == 0, string.Join("\n", thrown));
 	}
 
 	/// <summary>What the player sees: each active object with the text of its labels.</summary>

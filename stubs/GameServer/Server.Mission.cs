@@ -61,8 +61,8 @@ namespace GameServer
 
 		/// <summary>
 		/// mission/pre: the mission's waves (data/mission_waves.json, each wave an m_wave row with
-		/// its m_enemy_party rows and drops); its stamina is taken, and the battle is kept until
-		/// its mission/post.
+		/// its m_enemy_party rows and drops); its stamina is taken, the deck that it is played with
+		/// becomes the main deck, and the battle is kept until its mission/post.
 		/// </summary>
 		JsonObject MissionPre(JsonObject user, Dictionary<string, string> form)
 		{
@@ -83,6 +83,7 @@ namespace GameServer
 				status["staminaRecoveryTime"] = Now();
 			}
 			status["stamina"] = (long)status["stamina"] - cost;
+			status["mainDeckNo"] = Long(form, "mainDeckNo");
 			var battle = new JsonObject {
 				["missionRewardId"] = Now() * 1000 + missionId % 1000,
 				["useStamina"] = cost,
@@ -128,8 +129,8 @@ namespace GameServer
 		/// <summary>
 		/// mission/post: the battle's result. A clear gives the waves' exp, coins and dropped cards,
 		/// the helper's friend points, the clear rank by time (m_mission_clear_rank, whose newly
-		/// reached rewards go to the presents), and the next mission of the chapter; follow 1 follows
-		/// the helper.
+		/// reached rewards go to the presents, as the first clear's reward of m_mission_clear_reward does),
+		/// and the next mission of the chapter; follow 1 follows the helper.
 		/// </summary>
 		JsonObject MissionPost(JsonObject user, Dictionary<string, string> form)
 		{
@@ -143,6 +144,8 @@ namespace GameServer
 			var record = Record(user, (long)battle["chapterId"], missionId);
 			var answer = new JsonObject { ["bestTime"] = (long)record["bestTime"], ["rank"] = (long)record["rank"] };
 			var helper = Others(user).FirstOrDefault(o => (long)o["userId"] == Long(form, "friendId"));
+			// The helper's friend points go by the state that the helper was chosen in, before a follow from the result.
+			var helperStatus = helper == null ? 0 : FriendStatus(user, IdOf(user), helper);
 			if (Long(form, "follow") == 1 && helper != null && !UserArray(user, "follows").Any(f => (long)f == (long)helper["userId"])) {
 				UserArray(user, "follows").Add((long)helper["userId"]);
 				status["followNum"] = UserArray(user, "follows").Count;
@@ -156,7 +159,7 @@ namespace GameServer
 				status["exp"] = (long)status["exp"] + waves.Sum(w => (long)w["getExp"]);
 				status["level"] = Table("m_user_level").Where(l => (long)l["accumulateExp"] <= (long)status["exp"]).Max(l => (long)l["level"]);
 				if (helper != null) {
-					status["friendPoint"] = (long)status["friendPoint"] + new[] { 0L, 20, 10, 10, 5 }[FriendStatus(user, IdOf(user), helper)];
+					status["friendPoint"] = (long)status["friendPoint"] + new[] { 0L, 20, 10, 10, 5 }[helperStatus];
 				}
 				var clearTime = Long(form, "clearTime");
 				var ranks = Table("m_mission_clear_rank").Where(r => (long)r["missionId"] == missionId && clearTime < (long)r["clearTime"] * 1000).ToList();
@@ -172,6 +175,10 @@ namespace GameServer
 				answer["userCard"] = cards;
 				if (!(bool)record["clearFlg"]) {
 					record["clearFlg"] = true;
+					var reward = Row("m_mission_clear_reward", "missionId", missionId);
+					if (reward != null) {
+						AddPresent(user, (long)reward["rewardType"], (long)reward["rewardId"], (long)reward["rewardNum"], "初回クリア報酬");
+					}
 					var next = NextMission(user, (long)battle["chapterId"], missionId);
 					if (next != null) {
 						answer["chapter"] = next;

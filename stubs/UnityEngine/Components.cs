@@ -1,4 +1,8 @@
-// Stand-in for the Unity engine: built-in components (colliders, camera, renderers, particles, animator, audio); they keep values and record Play/Stop.
+// Stand-in for the Unity engine: built-in components (colliders, camera, renderers, particles, animator, audio); they keep values and record Play/Stop, and the animator plays its clips' events.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -85,14 +89,41 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		string state;
-		internal string lastTrigger;
+		float clock, stateEnd;
 		internal bool playback;
+		// The animation events of the saved clips: the state whose clip holds one, its time in the
+		// clip and the method that it sends to this object (a prefab file names them).
+		internal List<(string state, float time, string method)> events = new List<(string, float, string)>();
+		List<(float at, string method)> due = new List<(float, string)>();
 
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-		public void SetTrigger(string name) { lastTrigger = name; }
+		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName); }
+		public void SetTrigger(string name) { Enter(name); }
 		public void StartPlayback() { playback = true; }
 		public void StopPlayback() { playback = false; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = state }; }
+
+		// The state's clip starts: its events fall due when the clip reaches them, and it ends with its last.
+		void Enter(string name)
+		{
+			state = name;
+			stateEnd = clock;
+			foreach (var e in events.Where(e => e.state == name)) {
+				due.Add((clock + e.time, e.method));
+				stateEnd = Math.Max(stateEnd, clock + e.time);
+			}
+		}
+
+		// The clips play on simulated time, after the scripts' Update, and stand still in playback.
+		internal void Advance(float deltaTime)
+		{
+			if (playback) return;
+			clock += deltaTime;
+			foreach (var e in due.Where(e => e.at <= clock).ToArray()) {
+				due.Remove(e);
+				gameObject.SendMessage(e.method, null, SendMessageOptions.DontRequireReceiver);
+			}
+			if (clock >= stateEnd) state = null;
+		}
 	}
 
 	public class AudioSource : Behaviour

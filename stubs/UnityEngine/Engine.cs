@@ -110,6 +110,10 @@ namespace UnityEngine
 			}
 			foreach (Coroutine co in coroutines.ToArray())
 				if (Alive(co) && co.Ready) co.Step();
+			foreach (GameObject go in objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Animator a in go.components.OfType<Animator>().ToArray())
+						if (a.enabled) a.Advance(Time.deltaTime);
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.started && mb.enabled && Live(mb)) Send(mb, "LateUpdate", null, false);
 			foreach (Coroutine co in coroutines.ToArray())

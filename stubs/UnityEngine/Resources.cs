@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources (text files, prefab files naming components, blank art).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -47,7 +48,8 @@ namespace UnityEngine
 		// (and the objects on the way, blank) with those components: the parts that the code finds
 		// by name or walks, and a part that a later component's serialized field of that name takes.
 		// A line "a/b field = c/d" ("." for the root) is a reference that the prefab holds: that field
-		// of a/b's component takes c/d (Engine.Link), after every part is made.
+		// of a/b's component takes c/d (Engine.Link), after every part is made. A line "a/b State 0.5
+		// Method" is an animation event of a/b's Animator: its State clip sends Method to a/b at 0.5 s.
 		static GameObject Prefab(string path, string file)
 		{
 			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
@@ -61,6 +63,10 @@ namespace UnityEngine
 					continue;
 				}
 				GameObject target = words[0].Contains('/') ? Engine.Child(go, words[0].TrimStart('.', '/')) : go;
+				if (words.Length == 4 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float time)) {
+					target.GetComponent<Animator>().events.Add((words[1], time, words[3]));
+					continue;
+				}
 				foreach (string name in words[0].Contains('/') ? words.Skip(1) : words) {
 					Type type = Engine.FindType(name);
 					if (type == null) Debug.LogError("Prefab " + path + ": no component type " + name);
