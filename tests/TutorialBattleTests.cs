@@ -119,6 +119,20 @@ public class TutorialBattleTests : HostRun
 		Assert.StartsWith(next, Message());
 	}
 
+	[Fact]
+	public void TheHealLessonStartsWhenTheEnemyAttacksByItself()
+	{
+		StartAs("{\"tutorialId\":4}");
+		StartTheFirstMission();
+		Drag((2, 3));
+		Tap();
+		for (var i = 0; i < 40 && !Message().StartsWith("ダメージを受けてしまったわね"); i++) {
+			Engine.Run(0.5f);
+		}
+
+		Assert.StartsWith("ダメージを受けてしまったわね", Message());
+	}
+
 	static (int x, int y)[] Points(int[] coordinates)
 	{
 		return Enumerable.Range(0, coordinates.Length / 2).Select(i => (coordinates[2 * i], coordinates[2 * i + 1])).ToArray();
