@@ -227,6 +227,7 @@ public class LimitBreakController : CardListController {
       UpdateUnderExplanationLabel();
     }
     confirmWindow.Hide();
+    UpdatePosessionCardNum();
   }
 
   public IEnumerator InitResultWindow () {

@@ -94,7 +94,8 @@ public static class PlayerStatus
 		UpdateByJson(status);
 		tutorialId = (int)(long)status["tutorialId"];
 		mainDeckNo = (int)(long)status["mainDeckNo"];
-		myPageCardId = (int)(long)status["myPageCardId"];
+		// The card that the player set on my page is kept on the device; else the server's (the tutorial's starter card).
+		myPageCardId = UnityEngine.PlayerPrefs.GetInt("myPageCardId", (int)(long)status["myPageCardId"]);
 		lastPlayChapter = (long)status["lastPlayChapter"];
 		tosVersion = (long)status["tosVersion"];
 		agreedtosVersion = (long)status["agreedTosVersion"];

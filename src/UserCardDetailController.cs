@@ -21,6 +21,7 @@ public class UserCardDetailController : AbstractDetailController
 	public override void SetCardToMyPage()
 	{
 		PlayerStatus.myPageCardId = (int)cardId;
+		PlayerPrefs.SetInt("myPageCardId", (int)cardId);
 		controller.alert.ShowAndAutoHide(1.5f);
 	}
 	

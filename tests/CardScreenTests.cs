@@ -89,7 +89,7 @@ public class CardScreenTests : HostRun
 	}
 
 	[Fact]
-	public void HoldOnACardShowsItsDetailAndSetsItToMyPageButAHelpersCardHasNoSuchButton()
+	public void HoldOnACardShowsItsDetailAndSetsItToMyPageAlsoAfterARestartButAHelpersCardHasNoSuchButton()
 	{
 		Open("CardList");
 
@@ -118,10 +118,14 @@ public class CardScreenTests : HostRun
 		Engine.Run(1);
 		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardName [カード3]", Screen());
 		Assert.False(Device.Find("/CardWindow").transform.Find("setMyPageButton").gameObject.activeSelf);
+
+		PlayerStatus.pageStatus = PageStatus.Menu;
+		StartPastTheTitle(server, 6);
+		Assert.Contains("/MainPageController/uiRoot/MenuPrefab(Clone)/characterTexture <0004_bigcard>", Screen());
 	}
 
 	[Fact]
-	public void PowerUpAddsTheMaterialsExpToTheBaseAfterTheRareAlertAndTakesItsGold()
+	public void PowerUpAddsTheMaterialsExpToTheBaseAndRaisesItsStatusAfterTheRareAlertAndTakesItsGold()
 	{
 		Open("PowerUp");
 
