@@ -76,7 +76,8 @@ public class BattleTests : HostRun
 		Assert.Equal(32, Object.FindObjectsOfType<Piece>().Length);
 		Assert.Single(Object.FindObjectsOfType<Enemy>());
 		var screen = Screen();
-		Assert.Contains("/UI Root/FramePanel/HpGauge/maxLabel [/00900]", screen);
+		// Card 1's HP 300 and the helper's card 113 at Lv 10, 818.
+		Assert.Contains("/UI Root/FramePanel/HpGauge/maxLabel [/01118]", screen);
 		Assert.Contains("/UI Root/FramePanel/PieceContainer/Piece33/pieceSprite <battle_panel_", screen);
 	}
 
@@ -118,7 +119,7 @@ public class BattleTests : HostRun
 
 		Assert.Equal("101", Last("mission/continue")["missionId"]);
 		Assert.Equal(0, PlayerStatus.stone);
-		Assert.Equal(900, SingletonMonoBehaviour<BattleSerializeData>.Instance.status.playerHp);
+		Assert.Equal(1118, SingletonMonoBehaviour<BattleSerializeData>.Instance.status.playerHp);
 		Assert.Equal(1f, Time.timeScale);
 	}
 

@@ -152,7 +152,10 @@ public class CardScreenTests : HostRun
 		Assert.Null(Owned(2));
 		Assert.Null(Owned(5));
 		Assert.Equal(29800, PlayerStatus.money);
-		Assert.Contains("/UI/confirmWindow/confirmWindowController/baseCardDetail/statusRenderer/cardLevel [Lv 2/20]", Screen());
+		// Card 1's master row: HP 300 to 1200, ATK 200 to 800, DEF 100 to 400, REC 30 to 90 over the N rarity's levels 1 to 35.
+		var status = "/UI/confirmWindow/confirmWindowController/baseCardDetail/statusRenderer/";
+		Assert.Contains(status + "cardLevel [Lv 2/20]", Screen());
+		Assert.Equal(new[] { "326", "217", "108", "31" }, new[] { "cardHP", "cardAttack", "cardDeffence", "cardRecovery" }.Select(l => Device.Find(status + l).GetComponent<UILabel>().text));
 	}
 
 	[Fact]
@@ -281,14 +284,16 @@ public class CardScreenTests : HostRun
 	}
 
 	[Fact]
-	public void LibraryShowsTheCardsEverOwnedAmongTheMastersCards()
+	public void LibraryShowsEachCardEverOwnedInTheSlotOfItsId()
 	{
 		Open("Library", FINISHED, "{\"libraryCardIds\":[50]}");
 
 		Assert.Contains("library/main", Calls());
-		Assert.Contains("/UI/posessionCardNum [6/11]", Screen());
-		Assert.Equal(new long[] { 1, 2, 3, 4 }, ListedCardIds());
-		Assert.Equal(11, Device.Find(GRID).transform.childCount);
+		Assert.Contains("/UI/posessionCardNum [6/120]", Screen());
+		var grid = Device.Find(GRID).transform;
+		Assert.Equal(120, grid.childCount);
+		Assert.Equal(new long[] { 1, 2, 3, 4, 50, 113 }, ListedCardIds());
+		Assert.Equal(new long[] { 50, 113 }, new[] { 49, 112 }.Select(i => grid.GetChild(i).GetComponent<CardListIcon>().card.cardId));
 	}
 
 	[Fact]

@@ -101,8 +101,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Power-up: each material gives basicExp × level (× 1.5 of the base's element), as
-		/// PowerUpController.CalcExp shows; the base's level follows its exp in m_card_level up to
-		/// its maxLevel; the cost is base level × 100 for each material.
+		/// PowerUpController.CalcExp shows; the base's level, and with it its status, follows its exp
+		/// in m_card_level up to its maxLevel; the cost is base level × 100 for each material.
 		/// </summary>
 		JsonObject Composition(JsonObject user, long baseUserCardId, List<long> userCardIds)
 		{
@@ -124,7 +124,7 @@ namespace GameServer
 			var levels = Table("m_card_level").Select(r => r.AsObject()).Where(r => (long)r["rarityId"] == (long)baseMaster["rarityId"] && (long)r["level"] <= (long)baseCard["maxLevel"]).ToList();
 			exp = Math.Min((long)baseCard["exp"] + exp, levels.Max(r => (long)r["accumulateExp"]));
 			baseCard["exp"] = exp;
-			baseCard["level"] = levels.Where(r => (long)r["accumulateExp"] <= exp).Max(r => (long)r["level"]);
+			SetLevel(baseCard, baseMaster, levels.Where(r => (long)r["accumulateExp"] <= exp).Max(r => (long)r["level"]));
 			RemoveCards(user, materials);
 			return new JsonObject { ["compositionResult"] = new JsonObject {
 				["successType"] = 1,
@@ -209,14 +209,17 @@ namespace GameServer
 			return new JsonObject { ["deckEdit"] = new JsonObject { ["userDeckList"] = decks.DeepClone() } };
 		}
 
-		/// <summary>The library: the card ids that the user has ever owned, and the master's card count.</summary>
+		/// <summary>
+		/// The library: the card ids that the user has ever owned, and the highest master card id, as
+		/// the library's grid has a slot for each id from 1 up.
+		/// </summary>
 		JsonObject LibraryMain(JsonObject user)
 		{
 			var library = Library(user);
 			return new JsonObject { ["libraryMain"] = new JsonObject {
 				["libraryCardList"] = new JsonArray(library.Select(id => (JsonNode)new JsonObject { ["cardId"] = (long)id }).ToArray()),
 				["userLibraryNum"] = library.Count,
-				["totalLibraryNum"] = Table("m_card").Count } };
+				["totalLibraryNum"] = Table("m_card").Max(c => (long)c["cardId"]) } };
 		}
 	}
 }

@@ -24,6 +24,9 @@ namespace GameServer
 		// The starter cards of the tutorial's card step, by selectCardNo.
 		static readonly Dictionary<string, long> STARTER_CARDS = new Dictionary<string, long> { ["1"] = 43, ["2"] = 46, ["3"] = 50 };
 
+		// A user card's status keys, each with its master row's keys default... and max...
+		static readonly Dictionary<string, string> STATS = new Dictionary<string, string> { ["hp"] = "Hp", ["atk"] = "Attack", ["def"] = "Defence", ["recovery"] = "Recovery" };
+
 		// The keys of a user's state that the login answers; the rest is the server's own.
 		static readonly string[] LOGIN_KEYS = { "userStatus", "userCardList", "userDeckList", "chapterList" };
 
@@ -303,20 +306,32 @@ namespace GameServer
 
 		JsonObject NewCard(JsonObject master, long userCardId)
 		{
-			return new JsonObject {
+			var card = new JsonObject {
 				["userCardId"] = userCardId,
 				["cardId"] = (long)master["cardId"],
 				["rank"] = 1L,
-				["level"] = 1L,
 				["maxLevel"] = (long)Table("m_card_over_limit").First(r => (long)r["rank"] == 1 && (long)r["rarityId"] == (long)master["rarityId"])["maxLevel"],
-				["hp"] = (long)master["defaultHp"],
-				["atk"] = (long)master["defaultAttack"],
-				["def"] = (long)master["defaultDefence"],
-				["recovery"] = (long)master["defaultRecovery"],
 				["createTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
 				["exp"] = 0L,
 				["leaderSkillId"] = (long)master["leaderSkillId1"],
 				["memberSkillId"] = (long)master["memberSkillId1"] };
+			SetLevel(card, master, 1);
+			return card;
+		}
+
+		/// <summary>
+		/// The card's level, and its HP, ATK, DEF and REC from its master row: each in a straight line
+		/// (the plainest curve, for every grow type) from its default at level 1 to its max at the last
+		/// level of the card's rarity in m_card_level.
+		/// </summary>
+		void SetLevel(JsonObject card, JsonObject master, long level)
+		{
+			var last = Table("m_card_level").Where(r => (long)r["rarityId"] == (long)master["rarityId"]).Max(r => (long)r["level"]);
+			card["level"] = level;
+			foreach (var stat in STATS) {
+				var from = (long)master["default" + stat.Value];
+				card[stat.Key] = from + ((long)master["max" + stat.Value] - from) * (level - 1) / Math.Max(last - 1, 1);
+			}
 		}
 
 		/// <summary>A new user from data/user.json, with its credentials.</summary>
@@ -378,8 +393,9 @@ namespace GameServer
 					["follows"] = UserArray(other.Value, "follows").DeepClone() };
 			}
 			foreach (var other in JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "others.json"))).AsArray().Select(o => o.AsObject())) {
-				var card = NewCard(Row("m_card", "cardId", (long)other["leaderCardId"]), 1);
-				card["level"] = other["leaderCardLevel"].DeepClone();
+				var master = Row("m_card", "cardId", (long)other["leaderCardId"]);
+				var card = NewCard(master, 1);
+				SetLevel(card, master, (long)other["leaderCardLevel"]);
 				other["leaderCardStatus"] = card;
 				yield return other;
 			}
