@@ -68,7 +68,7 @@ public class ShopTests : HostRun
 	}
 
 	[Fact]
-	public void APurchaseThatTheStorePaysAddsItsStones()
+	public void APurchaseThatTheStorePaysAddsItsStonesOnceAndAForgedOrUsedReceiptNone()
 	{
 		OpenShop("{\"tutorialId\":0,\"stone\":3}");
 		OpenStoneList();
@@ -80,12 +80,22 @@ public class ShopTests : HostRun
 		} finally {
 			Store.SetPaid(false);
 		}
-		Assert.Equal("com.example.eva.stone25", server.Received.Last(r => r.Key == "payment/result").Value["receipt"]);
+		var receipt = server.Received.Last(r => r.Key == "payment/result").Value["receipt"];
 		Assert.Equal(28, PlayerStatus.stone);
 		var screen = Screen();
 		Assert.Contains("/MainPageController/headerController/stoneNumberLabel [28]", screen);
 		Assert.Contains("/AlertPanel/alertLabel [エヴァストーンを増やしました]", screen);
 		Assert.False(PurchaseDataHolder.InPurchase());
+
+		// The paid receipt again, then the product's id, put into the phone's prefs: each is sent at the next start and refused.
+		foreach (var held in new[] { receipt, "com.example.eva.stone25" }) {
+			PlayerPrefs.SetString("purchaseReceipt", held);
+			var before = server.Received.Count;
+			Restart();
+			Assert.Contains("payment/result", Calls(before));
+			Assert.Equal(28, PlayerStatus.stone);
+			Assert.True(PurchaseDataHolder.InPurchase());
+		}
 	}
 
 	[Fact]

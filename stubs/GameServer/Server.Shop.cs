@@ -147,13 +147,24 @@ namespace GameServer
 			return new JsonObject { ["shopStoneMain"] = new JsonObject { ["shopStoneList"] = list } };
 		}
 
-		/// <summary>A paid purchase: the store's receipt names the product, whose stones the user gets.</summary>
+		/// <summary>
+		/// A paid purchase: a receipt that the store issued (Store.ProductOf names its product) and that
+		/// no user has sent before gives the user the product's stones, while the pack's purchaseLimitNum
+		/// (0 for none) allows another; any other receipt is refused.
+		/// </summary>
 		JsonObject PaymentResult(JsonObject user, Dictionary<string, string> form)
 		{
-			var stone = Table("m_shop_stone").FirstOrDefault(s => (string)s["productId"] == form.GetValueOrDefault("receipt"));
-			if (stone == null) {
+			var receipt = form.GetValueOrDefault("receipt");
+			var productId = Store.ProductOf(receipt);
+			var stone = Table("m_shop_stone").FirstOrDefault(s => (string)s["productId"] == productId);
+			if (stone == null || AnyUserHolds("receipts", r => (string)r["receipt"] == receipt)) {
 				return Error(400, "invalid receipt");
 			}
+			var limit = (long)stone["purchaseLimitNum"];
+			if (limit > 0 && UserArray(user, "receipts").Count(r => (string)r["productId"] == productId) >= limit) {
+				return NormalError(400, "この商品は購入回数の上限に達しています");
+			}
+			UserArray(user, "receipts").Add(new JsonObject { ["receipt"] = receipt, ["productId"] = productId });
 			var status = Status(user);
 			status["stone"] = (long)status["stone"] + (long)stone["saleStoneNum"];
 			return new JsonObject { ["verifyReceiptResult"] = new JsonObject { ["userStatus"] = status.DeepClone() } };

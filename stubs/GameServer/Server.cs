@@ -402,13 +402,19 @@ namespace GameServer
 		}
 
 
-		/// <summary>The list that the user's state keeps under the key (follows, presentList, gachaDrawn, serialCodes), made when missing.</summary>
+		/// <summary>The list that the user's state keeps under the key (follows, presentList, gachaDrawn, serialCodes, receipts), made when missing.</summary>
 		static JsonArray UserArray(JsonObject user, string key)
 		{
 			if (user[key] == null) {
 				user[key] = new JsonArray();
 			}
 			return user[key].AsArray();
+		}
+
+		/// <summary>Whether any user's list under the key (serialCodes, receipts) holds an entry that matches.</summary>
+		bool AnyUserHolds(string key, Func<JsonNode, bool> match)
+		{
+			return users.Values.Any(u => u[key] != null && u[key].AsArray().Any(match));
 		}
 
 		/// <summary>Friend 1 (both follow), Follow 2, Follower 3, Guest 4, as the user sees the other.</summary>
