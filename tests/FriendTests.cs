@@ -82,11 +82,11 @@ public class FriendTests : HostRun
 		Assert.Equal("mission_icon_friend", Tap("FollowButton"));
 		Assert.Equal("mission_icon_follow", Tap("BlockFollowerButton"));
 
-		// Level 1 follows 10 users at the most (m_user_level): the 11th is refused with an error and nothing changes.
+		// Level 1 follows 10 users at the most (m_user_level): the 11th is refused with the reason and nothing changes.
 		Assert.Equal("mission_icon_guest", Tap("FollowButton"));
 		server.SetUser(Me(), "{\"follows\":[1,2,3,4,5,6,7,8,9,10]}");
 		Assert.Equal("mission_icon_guest", Tap("FollowButton"));
-		Assert.Contains("/ErrorPanel/errorMessage [システムエラーが発生しました]", Screen());
+		Assert.Contains("/ErrorPanel/errorMessage [フォロー数が上限に達しています]", Screen());
 	}
 
 	/// <summary>Whether the previous and the next page button of that window show.</summary>

@@ -125,7 +125,7 @@ public class SettingsMenuTests : HostRun
 	}
 
 	[Fact]
-	public void SerialCodeOfARunningCampaignGoesToThePresentsOnceAndWrongOrUsedCodesAreErrors()
+	public void SerialCodeOfARunningCampaignGoesToThePresentsOnceAndWrongOrUsedCodesAreRefusedWithTheReason()
 	{
 		StartAs(FINISHED);
 		Menu(4);
@@ -138,12 +138,12 @@ public class SettingsMenuTests : HostRun
 		var input = Device.Find(page + "/inputController/input");
 		var inputController = Device.Find(page + "/inputController");
 
-		foreach (var code in new[] { "WRONG", " A7K2M9Q4 ", "A7K2M9Q4" }) {
+		foreach (var (code, reason) in new[] { ("WRONG", "シリアルコードが正しくありません"), (" A7K2M9Q4 ", null), ("A7K2M9Q4", "このシリアルコードは使用済みです") }) {
 			ErrorPanel.Instance.Hide();
 			Device.TypeText(input, code);
 			Device.Call(inputController, "SubmitCode", null);
 			Engine.Run(1);
-			Assert.Equal(code == " A7K2M9Q4 ", !ErrorPanel.Instance.HasError());
+			Assert.Equal(reason, ErrorPanel.Instance.HasError() ? Device.Find("/ErrorPanel/errorMessage").GetComponent<UILabel>().text : null);
 		}
 		Assert.Contains("/AlertPanel/alertLabel [プレゼントに送りました]", Screen());
 

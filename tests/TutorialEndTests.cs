@@ -95,7 +95,7 @@ public class TutorialEndTests : HostRun
 		Device.Call(Find("/TutorialManager/inviteTutorial"), "DecisionButton", null);
 		Engine.Run(1);
 
-		Assert.Contains("[システムエラーが発生しました]", Screen());
+		Assert.Contains("/ErrorPanel/errorMessage [招待IDが見つかりません]", Screen());
 		Assert.DoesNotContain("tutorial/end", Calls());
 	}
 }

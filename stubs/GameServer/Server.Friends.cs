@@ -97,7 +97,7 @@ namespace GameServer
 				return Error(400, "既にフォローしています");
 			}
 			if (follows.Count >= MaxFollow(user)) {
-				return Error(400, "フォロー数が上限に達しています");
+				return NormalError(400, "フォロー数が上限に達しています");
 			}
 			follows.Add(userId);
 			Status(user)["followNum"] = follows.Count;

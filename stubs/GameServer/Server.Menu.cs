@@ -43,7 +43,7 @@ namespace GameServer
 			form.TryGetValue("userName", out name);
 			name = (name ?? "").Trim();
 			if (name.Length == 0 || name.Length > 12) {
-				return Error(400, "name of 1 to 12 characters");
+				return LengthRefusal("userName", 1, 12);
 			}
 			Status(user)["userName"] = name;
 			return TutorialStep(user, 8);
@@ -69,7 +69,7 @@ namespace GameServer
 			long inviter;
 			if (form.GetValueOrDefault("skip") != "1") {
 				if (!form.TryGetValue("userCode", out code) || !long.TryParse(code.Trim(), out inviter) || !users.ContainsKey(inviter) || users[inviter] == user) {
-					return Error(400, "招待IDが見つかりません");
+					return NormalError(400, "招待IDが見つかりません");
 				}
 				user["invitedBy"] = inviter;
 			}

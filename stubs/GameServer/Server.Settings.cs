@@ -38,29 +38,42 @@ namespace GameServer
 		{
 			var value = form.GetValueOrDefault(key, "").Trim();
 			if (value.Length < min || value.Length > max) {
-				return Error(400, key + " of " + min + " to " + max + " characters");
+				return LengthRefusal(key, min, max);
 			}
 			Status(user)[key] = value;
 			return new JsonObject { ["option"] = new JsonObject { [key] = value } };
 		}
 
-		/// <summary>The campaigns of data/campaigns.json running now.</summary>
-		IEnumerable<JsonObject> Campaigns()
+		/// <summary>The refusal of a name (userName) or comment whose length is out of min to max characters.</summary>
+		static JsonObject LengthRefusal(string key, int min, int max)
 		{
-			return JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "campaigns.json"))).AsArray().Select(c => c.AsObject())
-				.Where(c => (long)c["startTime"] <= Now() && Now() <= (long)c["endTime"]);
+			return NormalError(400, (key == "userName" ? "名前" : "コメント") + "は" + (min > 0 ? min + "文字以上" : "") + max + "文字以内で入力してください");
 		}
 
-		/// <summary>A code of a running campaign that no user has used yet puts the campaign's reward into the presents.</summary>
+		/// <summary>The campaigns of data/campaigns.json running now, or all of them.</summary>
+		IEnumerable<JsonObject> Campaigns(bool all = false)
+		{
+			return JsonNode.Parse(File.ReadAllText(Path.Combine(dataPath, "campaigns.json"))).AsArray().Select(c => c.AsObject())
+				.Where(c => all || (long)c["startTime"] <= Now() && Now() <= (long)c["endTime"]);
+		}
+
+		/// <summary>
+		/// A code of a running campaign that no user has used yet puts the campaign's reward into the
+		/// presents; an unknown or used code, or one of another campaign, is refused with what was wrong.
+		/// </summary>
 		JsonObject CampaignResult(JsonObject user, Dictionary<string, string> form)
 		{
 			var campaign = Campaigns().FirstOrDefault(c => (long)c["campaignId"] == Long(form, "campaignId"));
 			var code = form.GetValueOrDefault("code", "").Trim();
-			if (campaign == null || !campaign["codes"].AsArray().Any(c => (string)c == code)) {
-				return Error(400, "no such serial code");
+			if (campaign == null) {
+				return Error(400, "no such campaign");
 			}
-			if (users.Values.Any(u => u["serialCodes"] != null && u["serialCodes"].AsArray().Any(c => (string)c == code))) {
-				return Error(409, "serial code already used");
+			if (!campaign["codes"].AsArray().Any(c => (string)c == code)) {
+				var another = Campaigns(true).Any(c => c["codes"].AsArray().Any(k => (string)k == code));
+				return NormalError(400, another ? "このキャンペーンのシリアルコードではありません" : "シリアルコードが正しくありません");
+			}
+			if (AnyUserHolds("serialCodes", c => (string)c == code)) {
+				return NormalError(409, "このシリアルコードは使用済みです");
 			}
 			UserArray(user, "serialCodes").Add(code);
 			AddPresent(user, (long)campaign["rewardType"], (long)campaign["rewardId"], (long)campaign["rewardNum"], (string)campaign["title"]);

@@ -37,13 +37,6 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>A refusal that the player is told as it is written (Request.ParseError shows a normalError's text).</summary>
-		static JsonObject NormalError(long code, string message)
-		{
-			return new JsonObject { ["normalError"] = new JsonObject { ["normalErrorCode"] = code, ["normalErrorMessage"] = message } };
-		}
-
-
 		/// <summary>Each gacha's lots: the weight of each rarity and the cards that its page recommends (data/gacha.json).</summary>
 		JsonObject Lots(long gachaId)
 		{

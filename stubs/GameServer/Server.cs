@@ -245,6 +245,12 @@ namespace GameServer
 			return new JsonObject { ["error"] = new JsonObject { ["errorCode"] = code, ["errorMessage"] = message } };
 		}
 
+		/// <summary>A refusal that the player is told as it is written (Request.ParseError shows a normalError's text).</summary>
+		static JsonObject NormalError(long code, string message)
+		{
+			return new JsonObject { ["normalError"] = new JsonObject { ["normalErrorCode"] = code, ["normalErrorMessage"] = message } };
+		}
+
 		/// <summary>
 		/// The user that the field names. A user id that the state folder does not know (another
 		/// server's) starts again from data/user.json.
