@@ -29,9 +29,9 @@ namespace GameServer
 			case "present/result":
 				return PresentResult(user, form);
 			case "mission/ranking/world":
-				return Ranking(user, form, "weekBestTime", false);
+				return Ranking(user, form, WeekBestTime, false);
 			case "mission/ranking/friend":
-				return Ranking(user, form, "bestTime", true);
+				return Ranking(user, form, r => (long)r["bestTime"], true);
 			}
 			return null;
 		}
@@ -159,10 +159,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The mission's times (the key given, as mission/post recorded them) of the user and the other
-		/// users, or of the user and its friends, fastest first; the user's place, 0 without a time.
+		/// The mission's times (the time given of each record that mission/post kept) of the user and
+		/// the other users, or of the user and its friends, fastest first; the user's place, 0 without a time.
 		/// </summary>
-		JsonObject Ranking(JsonObject user, Dictionary<string, string> form, string key, bool friends)
+		JsonObject Ranking(JsonObject user, Dictionary<string, string> form, Func<JsonObject, long> time, bool friends)
 		{
 			var id = IdOf(user);
 			var status = Status(user);
@@ -173,13 +173,13 @@ namespace GameServer
 			}
 			var rows = new List<JsonObject> { new JsonObject {
 				["userId"] = id, ["userName"] = (string)status["userName"], ["level"] = (long)status["level"],
-				["leaderCardId"] = (long)status["myPageCardId"], ["bestTime"] = (long?)Record(user, chapterId, missionId)?[key] ?? 0 } };
+				["leaderCardId"] = (long)status["myPageCardId"], ["bestTime"] = TimeOf(Record(user, chapterId, missionId), time) } };
 			foreach (var other in Others(user).Where(o => !friends || FriendStatus(user, id, o) == 1)) {
 				JsonObject player;
 				var record = Record(users.TryGetValue((long)other["userId"], out player) ? player : other, chapterId, missionId);
 				rows.Add(new JsonObject {
 					["userId"] = (long)other["userId"], ["userName"] = (string)other["userName"], ["level"] = (long)other["level"],
-					["leaderCardId"] = (long)other["leaderCardStatus"]["cardId"], ["bestTime"] = (long?)record?[key] ?? 0 });
+					["leaderCardId"] = (long)other["leaderCardStatus"]["cardId"], ["bestTime"] = TimeOf(record, time) });
 			}
 			var ranked = rows.Where(r => (long)r["bestTime"] > 0).OrderBy(r => (long)r["bestTime"]).ToList();
 			foreach (var row in ranked) {
@@ -189,6 +189,12 @@ namespace GameServer
 			var page = Page(ranked, Long(form, "page"), out nowPage, out maxPage);
 			return new JsonObject { ["ranking"] = new JsonObject {
 				["myRankingNum"] = (long?)rows[0]["ranking"] ?? 0, ["totalPageNum"] = maxPage, ["rankingUserList"] = page } };
+		}
+
+		/// <summary>The record's time, 0 without a record.</summary>
+		static long TimeOf(JsonObject record, Func<JsonObject, long> time)
+		{
+			return record == null ? 0 : time(record);
 		}
 	}
 }

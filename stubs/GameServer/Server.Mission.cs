@@ -111,6 +111,23 @@ namespace GameServer
 			return chapter?["missionList"].AsArray().Select(m => m.AsObject()).FirstOrDefault(m => (long)m["missionId"] == missionId);
 		}
 
+		/// <summary>The week now, named by the date of its Monday (UTC).</summary>
+		static string ThisWeek()
+		{
+			var today = DateTime.UtcNow.Date;
+			return today.AddDays(-(((int)today.DayOfWeek + 6) % 7)).ToString("yyyy-MM-dd");
+		}
+
+		/// <summary>
+		/// The record's best time of this week: its weekBestTime while the week that it was set in
+		/// (week) is this one, else 0, as each week starts empty. A record that names no week (the
+		/// users of data/others.json) is taken as this week's.
+		/// </summary>
+		static long WeekBestTime(JsonObject record)
+		{
+			return record["week"] == null || (string)record["week"] == ThisWeek() ? (long)record["weekBestTime"] : 0;
+		}
+
 		/// <summary>mission/continue: 2 stones for a continue of the battle under way.</summary>
 		JsonObject MissionContinue(JsonObject user)
 		{
@@ -166,7 +183,9 @@ namespace GameServer
 				}
 				record["rank"] = Math.Max(rank, (long)record["rank"]);
 				record["bestTime"] = (long)record["bestTime"] == 0 ? clearTime : Math.Min(clearTime, (long)record["bestTime"]);
-				record["weekBestTime"] = (long)record["weekBestTime"] == 0 ? clearTime : Math.Min(clearTime, (long)record["weekBestTime"]);
+				var weekBestTime = WeekBestTime(record);
+				record["weekBestTime"] = weekBestTime == 0 ? clearTime : Math.Min(clearTime, weekBestTime);
+				record["week"] = ThisWeek();
 				answer["rank"] = rank;
 				answer["bestTime"] = (long)record["bestTime"];
 				answer["userCard"] = cards;

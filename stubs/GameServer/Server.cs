@@ -288,6 +288,9 @@ namespace GameServer
 			foreach (var key in LOGIN_KEYS) {
 				login[key] = user[key].DeepClone();
 			}
+			foreach (var mission in login["chapterList"].AsArray().SelectMany(c => c["missionList"].AsArray()).Select(m => m.AsObject())) {
+				mission["weekBestTime"] = WeekBestTime(mission);
+			}
 			return login;
 		}
 
