@@ -17,8 +17,6 @@ public class CardScreenTests : HostRun
 	/// <summary>The card page's screen that the button of that name opens, for a user whose state the server was given.</summary>
 	void Open(string screen, string userStatus = FINISHED, string userState = null)
 	{
-		// As a fresh process has it: no detail window open.
-		CardDetailController.isShow = false;
 		StartAs(userStatus);
 		if (userState != null) {
 			server.SetUser(long.Parse(PlayerPrefs.GetString("evaUserId")), userState);

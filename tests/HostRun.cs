@@ -60,8 +60,9 @@ public abstract class HostRun : IDisposable
 	/// </summary>
 	protected void StartAs(string userStatus, string state = "{}", string phone = null)
 	{
-		// The page that a fresh process opens; the game's static state outlives a boot in one process.
+		// The page that a fresh process opens, with no card detail open; the game's static state outlives a boot in one process.
 		PlayerStatus.pageStatus = PageStatus.Menu;
+		CardDetailController.isShow = false;
 		Program.Boot(server, phone ?? dataPath);
 		Engine.Run(30);
 		server.SetUser(Me(), "{\"userStatus\":" + userStatus + "}");
