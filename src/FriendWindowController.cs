@@ -94,7 +94,7 @@ public class FriendWindowController : MonoBehaviour
 		UIPanel panel = friendScrollView.GetComponent<UIPanel> ();
 		// 640 is the fixed design width. Only the height follows the screen.
 		panel.SetRect (0, 0, 640, panel.height + hosei);
-		friendScrollView.transform.localPosition += Vector3.up * (hosei / 2);
+		friendScrollView.transform.Translate (0, hosei / 2, 0);
 		scrollSprite.height += hosei;
 		scrollSprite.transform.localPosition += Vector3.up * (hosei / 2);
 	}

@@ -74,7 +74,7 @@ public class NumberDisplay : MonoBehaviour {
 		
         // 数字を適用
         for (int i = 0; i < maxDigit; i++) {
-            int v = (value == 0) ? valList[i] : 9;
+            int v = (valList.Count <= maxDigit) ? valList[i] : 9;
             // Without fillDigit, leading zeros above the significant digits are hidden; with it,
             // they show as 0.
             if (!fillDigit && d <= i) {

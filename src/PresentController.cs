@@ -63,8 +63,8 @@ public class PresentController : SubMenuController {
 		presentBGCenter.transform.localPosition += Vector3.up * half;
 		UIPanel scrollPanel = presentScrollView.GetComponent<UIPanel>();
 		scrollPanel.SetRect(0f, 0f, 640f, scrollPanel.height + diff);
-		presentScrollView.transform.localPosition += Vector3.up * half;
-		presentGrid.transform.localPosition += Vector3.up * half;
+		presentScrollView.transform.Translate(0, half, 0f);
+		presentGrid.transform.position += Vector3.up * half;
 		
 	}
 
@@ -128,7 +128,6 @@ public class PresentController : SubMenuController {
 	{
 		// The unit is kept so the success handler can animate and remove that row.
 		this.puController = puController;
-		this.getAllItem = false;
 		var presentIds = new List<long>();
 		presentIds.Add(puController.id);
 		StartCoroutine(PresentResult(presentIds));
@@ -197,7 +196,7 @@ public class PresentController : SubMenuController {
 				if (pIdList.Contains (pId))
 				{
 					GameObject.Destroy(t.gameObject);
-					presentList.RemoveAll (p => p.userPresentId == pId);
+					presentList.RemoveAll (p => p.presentId == pId);
 				}
 			}
 

@@ -100,6 +100,8 @@ public class SimpleCardIcon : CardIconBase
 
 	private void ShowUserCardDetail()
 	{
+		// The sound plays twice, here and in SetDetail.
+		DecisionSound.PlaySE();
 		Application.LoadLevelAdditive("cardDetailWindow");
 		SetDetail(new UserCardDetailController(card, card.cardId));
 	}

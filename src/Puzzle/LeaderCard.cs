@@ -75,8 +75,8 @@ public class LeaderCard : MemberCard
 
     public void ResumeSkillTime()
     {
-        // A skill with effect 0, or one not running, stays inactive when resumed.
-        if (card.leaderSkill.effect == 0 || skillLeftTime <= 0.0f) {
+        // A skill with effect 0 stays inactive when resumed.
+        if (card.leaderSkill.effect == 0) {
             return;
         }
         activating = true;
