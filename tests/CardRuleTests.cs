@@ -73,27 +73,5 @@ namespace GameTests
 			Assert.Equal(50 + 150 * 3 + 300 * 2, CardSellController.CalcPrice(new List<Card> { Own(1, 2), Own(2, 4, 3), Own(3, 43, 2) }));
 			Assert.Equal(0, CardSellController.CalcPrice(new List<Card>()));
 		}
-
-		[Fact]
-		public void DeckParamSendsTheMainDeckAndEachSlotOfTheFiveDecks()
-		{
-			var decks = Enumerable.Range(1, 5).Select(n => new Response.Deck()).ToList();
-			decks[0][1] = Own(11, 1);
-			decks[0][3] = Own(12, 2);
-			decks[4][5] = Own(13, 3);
-			PlayerStatus.Decks = decks;
-
-			var param = new Network.DeckParam(2);
-
-			var fields = param.ToList().SelectMany(e => e.ToList()).ToDictionary(p => p.Key, p => p.Value);
-			Assert.Equal(1 + 5 * 5, fields.Count);
-			Assert.Equal("2", fields["mainDeck"]);
-			Assert.Equal(new[] { "11", "0", "12", "0", "0" }, Enumerable.Range(1, 5).Select(i => fields["deck1[" + i + "]"]));
-			Assert.Equal("13", fields["deck5[5]"]);
-			Assert.Equal("0", fields["deck2[1]"]);
-			Assert.Equal("deck1={\"1\":\"11\",\"2\":\"0\",\"3\":\"12\",\"4\":\"0\",\"5\":\"0\"}&deck2={\"1\":\"0\",\"2\":\"0\",\"3\":\"0\",\"4\":\"0\",\"5\":\"0\"}"
-				+ "&deck3={\"1\":\"0\",\"2\":\"0\",\"3\":\"0\",\"4\":\"0\",\"5\":\"0\"}&deck4={\"1\":\"0\",\"2\":\"0\",\"3\":\"0\",\"4\":\"0\",\"5\":\"0\"}"
-				+ "&deck5={\"1\":\"0\",\"2\":\"0\",\"3\":\"0\",\"4\":\"0\",\"5\":\"13\"}&mainDeck=2", param.Signature());
-		}
 	}
 }

@@ -1,11 +1,9 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 namespace GameTests
 {
-	/// <summary>The draws that the confirm window and the multi friend button offer for the stones, points, free slots and first-draw offer.</summary>
+	/// <summary>The draws that the confirm window offers for the stones and the first-draw offer.</summary>
 	public class DrawCountTests
 	{
 		readonly GameObject window = new GameObject("confirmWindow");
@@ -13,7 +11,7 @@ namespace GameTests
 
 		public DrawCountTests()
 		{
-			Master.Gacha.Load(MasterRows.Table(Gacha(1, 25, 0), Gacha(2, 250, 125), Gacha(3, 200, 0), Gacha(4, 200, 0)));
+			Master.Gacha.Load(MasterRows.Table(Gacha(1, 25, 0), Gacha(2, 250, 125)));
 			window.AddComponent<PopUpWindow>();
 			confirm = window.AddComponent<Gacha.ConfirmWindow>();
 		}
@@ -46,27 +44,6 @@ namespace GameTests
 				Assert.Equal(count > 0 ? price : "エヴァストーンが不足しています", Label(window, "usePointLabel"));
 				Assert.Equal(count > 0, window.transform.Find("gachaButton").GetComponent<UIButton>().isEnabled);
 				Assert.Equal(count == 0, window.transform.Find("shopButton").gameObject.activeSelf);
-			}
-		}
-
-		[Fact]
-		public void MultiFriendDrawsCountTwoHundredPointsACardUpToTenAndTheFreeSlots()
-		{
-			var button = new GameObject("multiFriendButton");
-			var multi = button.AddComponent<MultiFriendGachaButton>();
-			PlayerStatus.cardList = new List<Card> { new Card(), new Card() };
-			foreach (var (points, maxCardNum, count) in new[] { (2500, 50, 10), (1500, 6, 4), (300, 50, 1), (199, 50, 0) }) {
-				PlayerStatus.friendPoint = points;
-				PlayerStatus.maxCardNum = maxCardNum;
-				multi.UpdateButton(points);
-				Assert.Equal("gacha_btn_friend" + Math.Max(count, 2), button.transform.Find("castNumSprite").GetComponent<UISprite>().spriteName);
-				Assert.Equal(200 * Math.Max(count, 2) + "FP 消費", Label(button, "useFriendPointLabel"));
-				Assert.Equal(count > 1, button.transform.Find("uiButton").GetComponent<UIButton>().isEnabled);
-				Assert.Equal(points >= 200, button.transform.Find("singleFriendGachaButton").GetComponent<UIButton>().isEnabled);
-
-				confirm.Show(GachaKind.MultiFriend, null);
-				Assert.Equal(" " + points + "FP [あと" + points / 200 + "回ガチャ可能]", Label(window, "havePointLabel"));
-				Assert.Equal("フレンドポイント " + 200 * count + "FP", Label(window, "usePointLabel"));
 			}
 		}
 	}

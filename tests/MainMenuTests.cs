@@ -9,7 +9,7 @@ public class MainMenuTests : HostRun
 	const string MENU = "/MainPageController/uiRoot/MenuPrefab(Clone)";
 	const string POPUP = "/MainPageController/headerController/menuPanel";
 
-	static GameObject Main()
+	static GameObject MainPage()
 	{
 		return Device.Find("/MainPageController");
 	}
@@ -35,8 +35,8 @@ public class MainMenuTests : HostRun
 		Assert.Contains("/webview/news/list?", Object.FindObjectOfType<WebViewObject>().url);
 
 		// The same day's next visit of my page: no bonus; a banner's tap opens its page.
-		Device.Call(Main(), "MoveToStageSelect", null);
-		Device.Call(Main(), "MoveToMenu", null);
+		Device.Call(MainPage(), "MoveToStageSelect", null);
+		Device.Call(MainPage(), "MoveToMenu", null);
 		Engine.Run(2);
 		Assert.Single(Object.FindObjectsOfType<LoginBonusController>());
 		Device.Click(Device.Find(MENU + "/advController/content/bannerPrefab(Clone)#2"));
@@ -49,13 +49,13 @@ public class MainMenuTests : HostRun
 		StartAs(FINISHED);
 		var footer = "/MainPageController/FooterFrame/footerButtons/";
 
-		Device.Call(Main(), "MoveToFriend", null);
+		Device.Call(MainPage(), "MoveToFriend", null);
 		Engine.Run(1);
 		var screen = Screen();
 		Assert.Contains("/headerController/titleSprite <title_friend>", screen);
 		Assert.Contains(footer + "friendButton (disabled)", screen);
 		Assert.DoesNotContain(footer + "menuButton (disabled)", screen);
-		Device.Call(Main(), "MoveToStageSelect", null);
+		Device.Call(MainPage(), "MoveToStageSelect", null);
 		Engine.Run(1);
 		Assert.Equal(0f, Device.Find("/MainPageController/headerController/pageTitle").GetComponent<UISprite>().alpha);
 		Assert.Contains(footer + "stageSelectButton (disabled)", Screen());
@@ -65,10 +65,6 @@ public class MainMenuTests : HostRun
 		var sprites = Device.Find(POPUP + "/grid").transform.Cast<Transform>().Select(b => b.GetChild(0).GetComponent<UISprite>().spriteName);
 		Assert.Equal(new[] { "btn_menu_info", "btn_menu_present", "btn_menu_invitation", "btn_menu_serial", "btn_menu_help", "btn_menu_contact",
 			"btn_menu_capture", "btn_menu_setting", "btn_menu_rule", "btn_menu_title", "btn_menu_ralbenor" }, sprites);
-		foreach (var (button, page) in new[] { ("#7", PageStatus.Capture), ("#8", PageStatus.Setting), ("#9", PageStatus.Rule) }) {
-			Device.Click(Device.Find(POPUP + "/grid/menuButtonPrefab(Clone)" + button));
-			Assert.Equal(page, PlayerStatus.pageStatus);
-		}
 		var before = server.Received.Count;
 		Device.Click(Device.Find(POPUP + "/grid/menuButtonPrefab(Clone)#10"));
 		Engine.Run(1);

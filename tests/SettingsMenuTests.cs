@@ -12,7 +12,7 @@ public class SettingsMenuTests : HostRun
 	const string POPUP = "/MainPageController/headerController/menuPanel";
 	const string NAME_WINDOW = PAGES + "SettingPrefab(Clone)/changeUserNameWindow";
 
-	static GameObject Main()
+	static GameObject MainPage()
 	{
 		return Device.Find("/MainPageController");
 	}
@@ -45,7 +45,7 @@ public class SettingsMenuTests : HostRun
 	{
 		StartAs(FINISHED);
 		Assert.NotNull(Device.Find("/AudioManager/BgmSource").GetComponent<AudioSource>().clip);
-		Device.Call(Main(), "MoveToSetting", null);
+		Menu(8);
 		var page = Device.Find(PAGES + "SettingPrefab(Clone)");
 		foreach (var button in new[] { "BGMButton", "SEButton", "VibrationButton" }) {
 			Device.Call(page, button, null);
@@ -55,7 +55,7 @@ public class SettingsMenuTests : HostRun
 		StartPastTheTitle(server, 6);
 
 		Assert.Null(Device.Find("/AudioManager/BgmSource").GetComponent<AudioSource>().clip);
-		Device.Call(Main(), "MoveToSetting", null);
+		Device.Call(MainPage(), "MoveToSetting", null);
 		foreach (var box in new[] { "bgmBox", "seBox", "vibrationBox" }) {
 			Assert.Equal(0f, Device.Find(PAGES + "SettingPrefab(Clone)/" + box + "/OnButton").GetComponent<UISprite>().alpha);
 			Assert.Equal(1f, Device.Find(PAGES + "SettingPrefab(Clone)/" + box + "/OffButton").GetComponent<UISprite>().alpha);
@@ -66,7 +66,7 @@ public class SettingsMenuTests : HostRun
 	public void NewNameAndCommentAreKeptByTheServerAndTheNameShowsInTheHeader()
 	{
 		StartAs(FINISHED);
-		Device.Call(Main(), "MoveToSetting", null);
+		Device.Call(MainPage(), "MoveToSetting", null);
 		var page = Device.Find(PAGES + "SettingPrefab(Clone)");
 		var window = Device.Find(NAME_WINDOW);
 
@@ -94,7 +94,7 @@ public class SettingsMenuTests : HostRun
 	public void NameAndCommentLongerThanTheirLimitsAreRefusedBeforeAnyRequest()
 	{
 		StartAs(FINISHED);
-		Device.Call(Main(), "MoveToSetting", null);
+		Device.Call(MainPage(), "MoveToSetting", null);
 		var page = Device.Find(PAGES + "SettingPrefab(Clone)");
 		var window = Device.Find(NAME_WINDOW);
 		var input = Device.Find(NAME_WINDOW + "/input");
@@ -147,7 +147,7 @@ public class SettingsMenuTests : HostRun
 		}
 		Assert.Contains("/AlertPanel/alertLabel [プレゼントに送りました]", Screen());
 
-		Device.Call(Main(), "MoveToMenu", null);
+		Device.Call(MainPage(), "MoveToMenu", null);
 		Engine.Run(2);
 		Assert.Contains(PAGES + "MenuPrefab(Clone)/presentButton/presentLabel [5]", Screen());
 	}
@@ -227,7 +227,7 @@ public class SettingsMenuTests : HostRun
 	{
 		StartAs(FINISHED);
 		var first = PlayerPrefs.GetString("evaUserId");
-		Device.Call(Main(), "MoveToRalbenor", null);
+		Device.Call(MainPage(), "MoveToRalbenor", null);
 		var page = Device.Find(PAGES + "RalbenorPrefab(Clone)");
 		// No account before the login screen: the resume sends nothing. An account linked to no one takes no one over.
 		Device.Call(page, "OnApplicationPause", "false");
@@ -243,7 +243,7 @@ public class SettingsMenuTests : HostRun
 		Assert.Equal(new[] { "ralbenor/login", "ralbenor/bind" }, Calls().Where(api => api.StartsWith("ralbenor/")));
 
 		StartAs("{\"tutorialId\":0,\"userName\":\"Asuka\"}", phone: SecondPhone);
-		Device.Call(Main(), "MoveToRalbenor", null);
+		Device.Call(MainPage(), "MoveToRalbenor", null);
 		page = Device.Find(PAGES + "RalbenorPrefab(Clone)");
 		// The account is linked to the first user: this one can't bind it.
 		Device.Call(page, "RegisterRalbenorId", null);
