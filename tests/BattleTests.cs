@@ -78,6 +78,8 @@ public class BattleTests : HostRun
 		var screen = Screen();
 		Assert.Contains("/UI Root/FramePanel/HpGauge/maxLabel [/00900]", screen);
 		Assert.Contains("/UI Root/FramePanel/PieceContainer/Piece33/pieceSprite <battle_panel_", screen);
+		// The countdown has ended: the timer shows.
+		Assert.Contains("/UI Root/CenterDisplay/grid/TimerPrefab(Clone)", screen);
 	}
 
 	[Fact]

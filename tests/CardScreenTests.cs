@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -170,13 +171,18 @@ public class CardScreenTests : HostRun
 	[Fact]
 	public void LimitBreakRaisesTheBasesRankWithItsCopyAndStartsTheNextRoundWithoutABase()
 	{
-		Open("LimitBreak");
+		// A third copy of card 4 (user card 8): the base still has a copy after the round.
+		var cards = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "user.json")))["userCardList"].AsArray();
+		var copy = cards.First(c => (long)c["userCardId"] == 5).DeepClone();
+		copy["userCardId"] = 8;
+		cards.Add(copy);
+		Open("LimitBreak", FINISHED, "{\"userCardList\":" + cards.ToJsonString() + "}");
 
-		Assert.Equal(new long[] { 4, 4, 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 4, 2, 2 }, ListedCardIds());
 		Tap(5);
 		Device.Call(UI(), "DecisionIcon", null);
 		Device.Call(UI(), "SelectMaterialButton", null);
-		Assert.Equal(new long[] { 4, 4 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 4 }, ListedCardIds());
 		Tap(6);
 		Device.Call(UI(), "DecisionIcon", null);
 		Assert.Contains("/UI/confirmWindow/confirmWindowController/goldLabel/priceLabel [20000G]", Screen());
@@ -192,7 +198,8 @@ public class CardScreenTests : HostRun
 		Engine.Run(6);
 		Assert.Null(GameObject.Find("/CardWindow"));
 		Device.Call(UI(), "CancenButton", null);
-		Assert.Equal(new long[] { 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 2, 2 }, ListedCardIds());
+		Assert.DoesNotContain(Listed(), i => i.state == IconState.Base);
 		Assert.Contains("/UI/decisionButton (disabled)", Screen());
 	}
 
@@ -299,14 +306,6 @@ public class CardScreenTests : HostRun
 
 		var page = Device.Find("/MainPageController/uiRoot/CapturePrefab(Clone)");
 		Assert.True(page.transform.Find("capturePage").gameObject.activeInHierarchy);
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try {
-			Device.Call(page, "OpenUrl", "https://capture.example/chapter1");
-		} finally {
-			Console.SetOut(console);
-		}
-		Assert.Contains("OpenURL: https://capture.example/chapter1", log.ToString());
+		Assert.Contains("OpenURL: https://capture.example/chapter1", Log(() => Device.Call(page, "OpenUrl", "https://capture.example/chapter1")));
 	}
 }

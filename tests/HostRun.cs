@@ -34,6 +34,20 @@ public abstract class HostRun : IDisposable
 		return screen.ToString();
 	}
 
+	/// <summary>What the engine logged while the action ran.</summary>
+	protected static string Log(Action action)
+	{
+		var log = new StringWriter();
+		var console = Console.Out;
+		Console.SetOut(log);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	/// <summary>The endpoints that the server received, from the request numbered from on.</summary>
 	protected string[] Calls(int from = 0)
 	{

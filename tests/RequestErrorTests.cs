@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -46,15 +44,7 @@ public class RequestErrorTests : HostRun
 		Assert.Contains("[対応バージョンのアプリではありません。\n更新してください。]", Screen());
 		Assert.Equal(new[] { "更新する" }, Buttons());
 
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try {
-			Device.Click(UnityEngine.Object.FindObjectOfType<ErrorButton>().gameObject);
-		} finally {
-			Console.SetOut(console);
-		}
-		Assert.Contains("market://details?id=com.example.eva", log.ToString());
+		Assert.Contains("market://details?id=com.example.eva", Log(() => Device.Click(UnityEngine.Object.FindObjectOfType<ErrorButton>().gameObject)));
 		Assert.False(ErrorPanel.Instance.HasError());
 	}
 

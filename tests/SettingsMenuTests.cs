@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -24,20 +22,6 @@ public class SettingsMenuTests : HostRun
 		Device.Call(Device.Find(POPUP), "Show", null);
 		Device.Click(Device.Find(POPUP + "/grid/menuButtonPrefab(Clone)" + (k == 1 ? "" : "#" + k)));
 		Engine.Run(1);
-	}
-
-	/// <summary>What the engine logged while the action ran.</summary>
-	static string Log(Action action)
-	{
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try {
-			action();
-		} finally {
-			Console.SetOut(console);
-		}
-		return log.ToString();
 	}
 
 	[Fact]
