@@ -54,5 +54,11 @@ public class BattleRuleTests : HostRun
 		Assert.Equal("mission_eventIcon_01", Master.Mission.Find(201).EventIconName());
 		Assert.Equal(15, Master.Mission.Find(202).StaminaCost);
 		Assert.False(Master.Mission.Find(202).IsBonus());
+
+		// The mission's detail shows the cut cost too.
+		new Response.Mission().Parse(new System.Collections.Generic.Dictionary<string, object> { ["missionId"] = 201L, ["rank"] = 0L });
+		var detail = new GameObject("detail").AddComponent<Menu.Mission.MissionDetailWindowController>();
+		detail.SetMission(new MissionStage(2, 201, 2));
+		Assert.Equal("行動力 7 消費", detail.transform.Find("selectDeckPanel/costLabel").GetComponent<UILabel>().text);
 	}
 }

@@ -89,7 +89,8 @@ public class BattleTests : HostRun
 		Link();
 		Assert.True(Object.FindObjectOfType<Enemy>().Hp < 3000);
 
-		Win();
+		// The result's panes wake with no error (the exp gauge at the player's level).
+		Assert.DoesNotContain("Error:", Log(Win));
 		Device.Call(Device.Find(RESULT), "MoveToStageScene", null);
 		Engine.Run(8);
 
@@ -195,5 +196,28 @@ public class BattleTests : HostRun
 		enemy.AddDamage(5, Piece.Type.Red);
 		Assert.Equal(new[] { 200, 50, 100, 1 }, new[] { enemy.SyncHP(), enemy.SyncHP(), enemy.SyncHP(), enemy.SyncHP() });
 		Assert.Equal(3000 - 351, enemy.Hp);
+
+		// An obstacle that a special piece's chain sweeps in fires nothing, so it queues no damage.
+		a.SetType(Piece.Type.Obstacle);
+		a.Damage = 100;
+		a.AssignTarget(enemy);
+		Assert.Equal(-1, enemy.SyncHP());
+	}
+
+	[Fact]
+	public void MissionDetailOfAPlayerWithoutDecksCentersTheFirstOfFiveBlankDecks()
+	{
+		StartAs(FINISHED, "{\"userDeckList\":[]}");
+		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
+		Engine.Run(2);
+		var log = Log(() => {
+			Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
+			Engine.Run(2);
+		});
+
+		Assert.DoesNotContain("Error:", log);
+		var decks = "/NGUIRoot/MissionDetailPrefab(Clone)/selectDeckPanel/deckScrollView/";
+		Assert.Equal(5, Device.Find(decks + "deckViewRoot").transform.childCount);
+		Assert.DoesNotContain(decks + "backward", Screen());
 	}
 }

@@ -58,6 +58,12 @@ public class CardScreenTests : HostRun
 		Device.Click(Icon(userCardId).gameObject);
 	}
 
+	/// <summary>A finger held on the icon until its detail opens, then lifted.</summary>
+	static void Hold(GameObject icon)
+	{
+		Device.Drag(Enumerable.Repeat(icon, 12).ToArray());
+	}
+
 	Card Owned(long userCardId)
 	{
 		return PlayerStatus.cardList.FirstOrDefault(c => c.userCardId == userCardId);
@@ -94,7 +100,7 @@ public class CardScreenTests : HostRun
 	{
 		Open("CardList");
 
-		Device.Drag(Enumerable.Repeat(Icon(5).gameObject, 12).ToArray());
+		Hold(Icon(5).gameObject);
 		var screen = Screen();
 		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardName [カード7]", screen);
 		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardLevel [Lv 1/40]", screen);
@@ -208,6 +214,11 @@ public class CardScreenTests : HostRun
 	{
 		Open("Sellout");
 
+		// A hold shows the card's detail and chooses nothing.
+		Hold(Icon(4).gameObject);
+		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardName [カード6]", Screen());
+		Device.Call(Device.Find("/CardWindow"), "BackButton", null);
+		Assert.Equal(IconState.Normal, Icon(4).state);
 		Tap(1);
 		Assert.Equal(IconState.InUse, Icon(1).state);
 		Tap(4);
@@ -226,6 +237,10 @@ public class CardScreenTests : HostRun
 		Assert.Null(Owned(6));
 		Assert.Equal(new long[] { 113, 4, 1, 2, 2 }, ListedCardIds());
 		Assert.Contains("/UI/confirmWindow/confirmWindowController/explanationLabel [売却完了]", Screen());
+		// The emptied slot shows no detail of the card sold.
+		Device.Click(Device.Find("/UI/confirmWindow/confirmWindowController/sellCardGrid/icon1"));
+		Engine.Run(1);
+		Assert.Null(GameObject.Find("/CardWindow"));
 	}
 
 	[Fact]
@@ -233,6 +248,10 @@ public class CardScreenTests : HostRun
 	{
 		Open("Formation");
 
+		// A hold on the leader shows its detail and leaves its slot unselected.
+		Hold(Device.Find("/UI/DeckScrollView/Deck1/Card1"));
+		Device.Call(Device.Find("/CardWindow"), "BackButton", null);
+		Assert.Equal(DeckIconState.CardInserted, Device.Find("/UI/DeckScrollView/Deck1/Card1").GetComponent<DeckCardIcon>().state);
 		Device.Click(Device.Find("/UI/DeckScrollView/Deck1/Card2"));
 		Tap(5);
 		Assert.Contains("/UI/deckStatus/cost [7/20]", Screen());

@@ -31,11 +31,13 @@ public class GachaTests : HostRun
 	[Fact]
 	public void GachaPageShowsThePointsTheFirstDrawOffersAndTheRecommendations()
 	{
-		OpenGachaPage("{\"tutorialId\":0,\"stone\":100,\"friendPoint\":300}");
+		OpenGachaPage("{\"tutorialId\":0,\"stone\":100,\"friendPoint\":200}");
 
 		var screen = Screen();
 		Assert.Contains(PAGE + "/stoneNumLabel [100 個]", screen);
-		Assert.Contains(PAGE + "/friendPointLabel [300 FP]", screen);
+		Assert.Contains(PAGE + "/friendPointLabel [200 FP]", screen);
+		// The footer's badge counts the friend draws: one at 200 points.
+		Assert.Contains("/MainPageController/FooterFrame/gachaNum [1]\n/MainPageController/FooterFrame/gachaNumIcon\n", screen);
 		Assert.Contains(PAGE + "/evaStoneGacha/multiGachaMessage <gacha_btn_NEWkakin11>", screen);
 		Assert.Contains(PAGE + "/evaStoneGacha/singleGachaMessage\n", screen);
 		Assert.Contains(PAGE + "/multiFriendButton/singleFriendGachaButton\n", screen);
