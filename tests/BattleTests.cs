@@ -12,9 +12,9 @@ public class BattleTests : HostRun
 	const string OVERLAY = "/UI Root/OverlayController/";
 
 	/// <summary>The main menu, then stage select, the first mission, the first helper and the start; the battle after its countdown.</summary>
-	void StartBattle(string status = FINISHED, string phone = null)
+	void StartBattle(string status = FINISHED)
 	{
-		StartAs(status, phone: phone);
+		StartAs(status);
 		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
 		Engine.Run(2);
 		StartTheFirstMission();
@@ -54,7 +54,7 @@ public class BattleTests : HostRun
 	/// <summary>The enemy attacks by itself each time its timer runs out, until the player has no HP left.</summary>
 	static void WaitForTheContinuePanel()
 	{
-		for (var i = 0; i < 240 && GameObject.Find(OVERLAY + "ContinuePanelPrefab(Clone)") == null; i++) {
+		for (var i = 0; i < 600 && GameObject.Find(OVERLAY + "ContinuePanelPrefab(Clone)") == null; i++) {
 			Engine.Run(0.5f);
 		}
 		Engine.Run(1);
@@ -78,6 +78,8 @@ public class BattleTests : HostRun
 		// Card 1's HP 300 and the helper's card 113 at Lv 10, 818.
 		Assert.Contains("/UI Root/FramePanel/HpGauge/maxLabel [/01118]", screen);
 		Assert.Contains("/UI Root/FramePanel/PieceContainer/Piece33/pieceSprite <battle_panel_", screen);
+		// The countdown has ended: the timer shows.
+		Assert.Contains("/UI Root/CenterDisplay/grid/TimerPrefab(Clone)", screen);
 	}
 
 	[Fact]
@@ -164,11 +166,13 @@ public class BattleTests : HostRun
 		Assert.Equal("", PlayerPrefs.GetString("BattleResult"));
 		Assert.Equal(2, PlayerStatus.level);
 
-		// A second player's first mission.
-		StartBattle(phone: SecondPhone);
+		// The first mission again, shown second after the mission that it opened.
+		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
+		Engine.Run(2);
+		StartTheFirstMission("missionButtonPrefab(Clone)#2");
 		Win();
 		server.FailNext("mission/post", "{\"error\":{\"errorCode\":500,\"errorMessage\":\"busy\"}}");
-		StartPastTheTitle(server, 6, SecondPhone);
+		StartPastTheTitle(server, 6);
 		Device.Click(Device.Find("/ErrorPanel/buttonRoot/errorButtonPrefab(Clone)"));
 		Engine.Run(2);
 		Assert.Equal("", PlayerPrefs.GetString("BattleResult"));
@@ -206,5 +210,28 @@ public class BattleTests : HostRun
 		enemy.AddDamage(5, Piece.Type.Red);
 		Assert.Equal(new[] { 200, 50, 100, 1 }, new[] { enemy.SyncHP(), enemy.SyncHP(), enemy.SyncHP(), enemy.SyncHP() });
 		Assert.Equal(3000 - 351, enemy.Hp);
+
+		// An obstacle that a special piece's chain sweeps in fires nothing, so it queues no damage.
+		a.SetType(Piece.Type.Obstacle);
+		a.Damage = 100;
+		a.AssignTarget(enemy);
+		Assert.Equal(-1, enemy.SyncHP());
+	}
+
+	[Fact]
+	public void MissionDetailOfAPlayerWithoutDecksCentersTheFirstOfFiveBlankDecks()
+	{
+		StartAs(FINISHED, "{\"userDeckList\":[]}");
+		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
+		Engine.Run(2);
+		var log = Log(() => {
+			Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
+			Engine.Run(2);
+		});
+
+		Assert.DoesNotContain("Error:", log);
+		var decks = "/NGUIRoot/MissionDetailPrefab(Clone)/selectDeckPanel/deckScrollView/";
+		Assert.Equal(5, Device.Find(decks + "deckViewRoot").transform.childCount);
+		Assert.DoesNotContain(decks + "backward", Screen());
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,12 @@ public class CardScreenTests : HostRun
 		Device.Click(Icon(userCardId).gameObject);
 	}
 
+	/// <summary>A finger held on the icon until its detail opens, then lifted.</summary>
+	static void Hold(GameObject icon)
+	{
+		Device.Drag(Enumerable.Repeat(icon, 12).ToArray());
+	}
+
 	Card Owned(long userCardId)
 	{
 		return PlayerStatus.cardList.FirstOrDefault(c => c.userCardId == userCardId);
@@ -91,7 +98,7 @@ public class CardScreenTests : HostRun
 	{
 		Open("CardList");
 
-		Device.Drag(Enumerable.Repeat(Icon(5).gameObject, 12).ToArray());
+		Hold(Icon(5).gameObject);
 		var screen = Screen();
 		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardName [カード7]", screen);
 		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardLevel [Lv 1/40]", screen);
@@ -175,13 +182,18 @@ public class CardScreenTests : HostRun
 	[Fact]
 	public void LimitBreakRaisesTheBasesRankWithItsCopyAndStartsTheNextRoundWithoutABase()
 	{
-		Open("LimitBreak");
+		// A third copy of card 4 (user card 8): the base still has a copy after the round.
+		var cards = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "user.json")))["userCardList"].AsArray();
+		var copy = cards.First(c => (long)c["userCardId"] == 5).DeepClone();
+		copy["userCardId"] = 8;
+		cards.Add(copy);
+		Open("LimitBreak", FINISHED, "{\"userCardList\":" + cards.ToJsonString() + "}");
 
-		Assert.Equal(new long[] { 4, 4, 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 4, 2, 2 }, ListedCardIds());
 		Tap(5);
 		Device.Call(UI(), "DecisionIcon", null);
 		Device.Call(UI(), "SelectMaterialButton", null);
-		Assert.Equal(new long[] { 4, 4 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 4 }, ListedCardIds());
 		Tap(6);
 		Device.Call(UI(), "DecisionIcon", null);
 		Assert.Contains("/UI/confirmWindow/confirmWindowController/goldLabel/priceLabel [20000G]", Screen());
@@ -197,7 +209,8 @@ public class CardScreenTests : HostRun
 		Engine.Run(6);
 		Assert.Null(GameObject.Find("/CardWindow"));
 		Device.Call(UI(), "CancenButton", null);
-		Assert.Equal(new long[] { 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 2, 2 }, ListedCardIds());
+		Assert.DoesNotContain(Listed(), i => i.state == IconState.Base);
 		Assert.Contains("/UI/decisionButton (disabled)", Screen());
 	}
 
@@ -206,6 +219,11 @@ public class CardScreenTests : HostRun
 	{
 		Open("Sellout");
 
+		// A hold shows the card's detail and chooses nothing.
+		Hold(Icon(4).gameObject);
+		Assert.Contains("/CardWindow/cardInformationController/statusRenderer/cardName [カード6]", Screen());
+		Device.Call(Device.Find("/CardWindow"), "BackButton", null);
+		Assert.Equal(IconState.Normal, Icon(4).state);
 		Tap(1);
 		Assert.Equal(IconState.InUse, Icon(1).state);
 		Tap(4);
@@ -224,6 +242,10 @@ public class CardScreenTests : HostRun
 		Assert.Null(Owned(6));
 		Assert.Equal(new long[] { 113, 4, 1, 2, 2 }, ListedCardIds());
 		Assert.Contains("/UI/confirmWindow/confirmWindowController/explanationLabel [売却完了]", Screen());
+		// The emptied slot shows no detail of the card sold.
+		Device.Click(Device.Find("/UI/confirmWindow/confirmWindowController/sellCardGrid/icon1"));
+		Engine.Run(1);
+		Assert.Null(GameObject.Find("/CardWindow"));
 	}
 
 	[Fact]
@@ -231,6 +253,10 @@ public class CardScreenTests : HostRun
 	{
 		Open("Formation");
 
+		// A hold on the leader shows its detail and leaves its slot unselected.
+		Hold(Device.Find("/UI/DeckScrollView/Deck1/Card1"));
+		Device.Call(Device.Find("/CardWindow"), "BackButton", null);
+		Assert.Equal(DeckIconState.CardInserted, Device.Find("/UI/DeckScrollView/Deck1/Card1").GetComponent<DeckCardIcon>().state);
 		Device.Click(Device.Find("/UI/DeckScrollView/Deck1/Card2"));
 		Tap(5);
 		Assert.Contains("/UI/deckStatus/cost [7/20]", Screen());
@@ -306,14 +332,6 @@ public class CardScreenTests : HostRun
 
 		var page = Device.Find("/MainPageController/uiRoot/CapturePrefab(Clone)");
 		Assert.True(page.transform.Find("capturePage").gameObject.activeInHierarchy);
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try {
-			Device.Call(page, "OpenUrl", "https://capture.example/chapter1");
-		} finally {
-			Console.SetOut(console);
-		}
-		Assert.Contains("OpenURL: https://capture.example/chapter1", log.ToString());
+		Assert.Contains("OpenURL: https://capture.example/chapter1", Log(() => Device.Call(page, "OpenUrl", "https://capture.example/chapter1")));
 	}
 }

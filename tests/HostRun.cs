@@ -42,6 +42,14 @@ public abstract class HostRun : IDisposable
 		return screen.ToString();
 	}
 
+	/// <summary>What the engine logged while the action ran.</summary>
+	protected string Log(Action action)
+	{
+		var from = log.ToString().Length;
+		action();
+		return log.ToString().Substring(from);
+	}
+
 	/// <summary>The endpoints that the server received, from the request numbered from on.</summary>
 	protected string[] Calls(int from = 0)
 	{
@@ -78,10 +86,10 @@ public abstract class HostRun : IDisposable
 		StartPastTheTitle(server, 6, phone);
 	}
 
-	/// <summary>The first mission of the stage select shown, from its detail with the first helper, and the battle after its countdown.</summary>
-	protected static void StartTheFirstMission()
+	/// <summary>The first mission of the stage select shown (or the one of that button), from its detail with the first helper, and the battle after its countdown.</summary>
+	protected static void StartTheFirstMission(string button = "missionButtonPrefab(Clone)")
 	{
-		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
+		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/" + button), "Mission", null);
 		Engine.Run(2);
 		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)/friendSelectPanel/friendScrollView/friendMenuButtonPrefab(Clone)"), "SelectButton", null);
 		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)"), "Attack", null);
