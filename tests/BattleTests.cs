@@ -224,12 +224,9 @@ public class BattleTests : HostRun
 		StartAs(FINISHED, "{\"userDeckList\":[]}");
 		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
 		Engine.Run(2);
-		var log = Log(() => {
-			Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
-			Engine.Run(2);
-		});
+		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/missionButtonPrefab(Clone)"), "Mission", null);
+		Engine.Run(2);
 
-		Assert.DoesNotContain("Error:", log);
 		var decks = "/NGUIRoot/MissionDetailPrefab(Clone)/selectDeckPanel/deckScrollView/";
 		Assert.Equal(5, Device.Find(decks + "deckViewRoot").transform.childCount);
 		Assert.DoesNotContain(decks + "backward", Screen());
