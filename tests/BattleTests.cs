@@ -11,24 +11,24 @@ public class BattleTests : HostRun
 	const string RESULT = "/UI Root/ResultPanelPrefab(Clone)";
 	const string OVERLAY = "/UI Root/OverlayController/";
 
-	/// <summary>The main menu, then stage select, the first mission, the first helper and the start; the battle after its countdown.</summary>
-	void StartBattle(string status = FINISHED)
+	/// <summary>The main menu, then stage select, the first mission, the first helper, the deck turned to and the start; the battle after its countdown.</summary>
+	void StartBattle(string status = FINISHED, int decksForward = 0)
 	{
 		StartAs(status);
 		Device.Call(Device.Find("/MainPageController"), "MoveToStageSelect", null);
 		Engine.Run(2);
-		StartTheFirstMission();
+		StartTheFirstMission(decksForward: decksForward);
 	}
 
 	/// <summary>
-	/// A drag over the longest run of linked pieces (at most 6) of the deck's elements, purple and
-	/// the helper's red; of any colour when they have none.
+	/// A drag over the longest run of linked pieces (at most 6) of the deck's and the helper's
+	/// element, purple; of any colour when they have none.
 	/// </summary>
 	static void Link()
 	{
 		var best = new List<Piece>();
-		foreach (var piece in Object.FindObjectsOfType<Piece>().OrderBy(p => p.type == Piece.Type.Purple || p.type == Piece.Type.Red ? 0 : 1)) {
-			if (best.Count < 2 || piece.type == Piece.Type.Purple || piece.type == Piece.Type.Red) {
+		foreach (var piece in Object.FindObjectsOfType<Piece>().OrderBy(p => p.type == Piece.Type.Purple ? 0 : 1)) {
+			if (best.Count < 2 || piece.type == Piece.Type.Purple) {
 				Longest(new List<Piece> { piece }, ref best);
 			}
 		}
@@ -80,6 +80,15 @@ public class BattleTests : HostRun
 		Assert.Contains("/UI Root/FramePanel/PieceContainer/Piece33/pieceSprite <battle_panel_", screen);
 		// The countdown has ended: the timer shows.
 		Assert.Contains("/UI Root/CenterDisplay/grid/TimerPrefab(Clone)", screen);
+	}
+
+	[Fact]
+	public void NewPlayersSecondDeckChosenInTheMissionDetailStartsTheBattle()
+	{
+		StartBattle(decksForward: 1);
+
+		Assert.Equal("2", Last("mission/pre")["mainDeckNo"]);
+		Assert.Contains("/UI Root/FramePanel/HpGauge/maxLabel [/01118]", Screen());
 	}
 
 	[Fact]

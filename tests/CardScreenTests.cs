@@ -74,7 +74,7 @@ public class CardScreenTests : HostRun
 
 		var screen = Screen();
 		Assert.Contains("/UI/posessionCardNum [7枚所持　最大50]", screen);
-		Assert.Equal(new long[] { 113, 4, 4, 3, 1, 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 4, 3, 113, 1, 2, 2 }, ListedCardIds());
 		Assert.True(Icon(1).transform.Find("deckMask").gameObject.activeSelf);
 		Assert.False(Icon(2).transform.Find("deckMask").gameObject.activeSelf);
 		var sort = Device.Find("/UI/sortWindow");
@@ -82,7 +82,7 @@ public class CardScreenTests : HostRun
 		Device.Call(sort, "ChangeAttribute", "1");
 		Device.Call(sort, "ChagneTarget", "level レベル順");
 		Device.Call(sort, "CloseSortWindow", null);
-		Assert.Equal(new long[] { 1, 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 113, 1, 2, 2 }, ListedCardIds());
 
 		PlayerStatus.pageStatus = PageStatus.Menu;
 		StartPastTheTitle(server, 6);
@@ -90,7 +90,7 @@ public class CardScreenTests : HostRun
 		Device.Call(Device.Find("/MainPageController/uiRoot/CardPagePrefab(Clone)"), "CardList", null);
 		Engine.Run(1);
 		Assert.Contains("/UI/sortButtonLabel [レベル順]", Screen());
-		Assert.Equal(new long[] { 1, 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 113, 1, 2, 2 }, ListedCardIds());
 	}
 
 	[Fact]
@@ -240,7 +240,7 @@ public class CardScreenTests : HostRun
 		Assert.Equal(30200, PlayerStatus.money);
 		Assert.Null(Owned(4));
 		Assert.Null(Owned(6));
-		Assert.Equal(new long[] { 113, 4, 1, 2, 2 }, ListedCardIds());
+		Assert.Equal(new long[] { 4, 113, 1, 2, 2 }, ListedCardIds());
 		Assert.Contains("/UI/confirmWindow/confirmWindowController/explanationLabel [売却完了]", Screen());
 		// The emptied slot shows no detail of the card sold.
 		Device.Click(Device.Find("/UI/confirmWindow/confirmWindowController/sellCardGrid/icon1"));
@@ -268,7 +268,7 @@ public class CardScreenTests : HostRun
 		Engine.Run(1);
 
 		var sent = server.Received.Last(r => r.Key == "deck/edit").Value;
-		Assert.Equal(new[] { "2", "1", "5", "0", "2", "0" }, new[] { "mainDeck", "deck1[1]", "deck1[2]", "deck1[3]", "deck2[1]", "deck3[1]" }.Select(k => sent[k]));
+		Assert.Equal(new[] { "2", "1", "5", "0", "2", "1" }, new[] { "mainDeck", "deck1[1]", "deck1[2]", "deck1[3]", "deck2[1]", "deck3[1]" }.Select(k => sent[k]));
 		Assert.Null(GameObject.Find("/UI"));
 		PlayerStatus.pageStatus = PageStatus.Menu;
 		StartPastTheTitle(server, 6);

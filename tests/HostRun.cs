@@ -86,12 +86,15 @@ public abstract class HostRun : IDisposable
 		StartPastTheTitle(server, 6, phone);
 	}
 
-	/// <summary>The first mission of the stage select shown (or the one of that button), from its detail with the first helper, and the battle after its countdown.</summary>
-	protected static void StartTheFirstMission(string button = "missionButtonPrefab(Clone)")
+	/// <summary>The first mission of the stage select shown (or the one of that button), from its detail with the first helper and the deck turned to (forward from the main deck), and the battle after its countdown.</summary>
+	protected static void StartTheFirstMission(string button = "missionButtonPrefab(Clone)", int decksForward = 0)
 	{
 		Device.Call(Device.Find("/MainPageController/uiRoot/MIssionSelectPrefab(Clone)/missionList/missionScrollView/" + button), "Mission", null);
 		Engine.Run(2);
 		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)/friendSelectPanel/friendScrollView/friendMenuButtonPrefab(Clone)"), "SelectButton", null);
+		for (var i = 0; i < decksForward; i++) {
+			Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)/selectDeckPanel/deckScrollView"), "Forward", null);
+		}
 		Device.Call(Device.Find("/NGUIRoot/MissionDetailPrefab(Clone)"), "Attack", null);
 		Engine.Run(16);
 	}

@@ -53,10 +53,15 @@ public class TutorialBattleTests : HostRun
 
 		Tap();
 		Assert.Equal("まずは黄色の並んだブロックを消して!", Message());
+		var enemy = Object.FindObjectOfType<Enemy>();
 		Drag((3, 2), (4, 2));
+		var hurt = enemy.Hp;
+		Assert.True(hurt < 3000);
 		Tap();
 		Tap();
+		// The party holds no red card: the red link takes no HP.
 		Drag((4, 1), (4, 2));
+		Assert.Equal(hurt, enemy.Hp);
 		Tap(1);
 		Tap(1);
 		Win();
