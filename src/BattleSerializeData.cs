@@ -150,10 +150,10 @@ public class BattleSerializeData:SingletonMonoBehaviour<BattleSerializeData> {
 	}
 	/// <summary>
 	/// clearTime is read before requestParam is cleared, since clearing it also empties the saved
-	/// copy.
+	/// copy. A tutorial result is not saved, so it has no clear time.
 	/// </summary>
 	public void EndMission(IDictionary response){
-		var clearTime = this.requestParam.clearTime;
+		var clearTime = this.requestParam == null ? 0 : this.requestParam.clearTime;
 		this.requestParam = null;
 		var json = response["mission"] as IDictionary;
 

@@ -36,6 +36,8 @@ public class NumberDisplay : MonoBehaviour {
         maxDigit = digit;
         container.columns = digit;
 
+        // Back to the children's order, so that new digits go after the existing ones.
+        numList.Reverse();
         // Only ever adds children; a smaller count keeps the existing ones.
         while (numList.Count < maxDigit) {
             GameObject obj = NGUITools.AddChild(gameObject, NumberPrefab);
@@ -74,7 +76,8 @@ public class NumberDisplay : MonoBehaviour {
 		
         // 数字を適用
         for (int i = 0; i < maxDigit; i++) {
-            int v = (valList.Count <= maxDigit) ? valList[i] : 9;
+            // A value with more digits than maxDigit shows as all nines.
+            int v = (value == 0) ? valList[i] : 9;
             // Without fillDigit, leading zeros above the significant digits are hidden; with it,
             // they show as 0.
             if (!fillDigit && d <= i) {

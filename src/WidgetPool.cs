@@ -15,8 +15,9 @@ public class WidgetPool : SingletonMonoBehaviour<WidgetPool> {
         var list = pooledGameObjects[instanceID];
         // A reused widget keeps its first parent. The parent argument is used only when a new
         // widget is created.
+        // Only a released widget (itself inactive) is free; one under a hidden parent is still in use.
         foreach (var go in list) {
-            if (!go.activeInHierarchy) {
+            if (!go.activeSelf) {
                 go.SetActive(true);
                 return go;
             }

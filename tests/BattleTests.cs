@@ -142,6 +142,8 @@ public class BattleTests : HostRun
 		Assert.Equal("101", Last("mission/continue")["missionId"]);
 		Assert.Equal(0, PlayerStatus.stone);
 		Assert.Equal(1118, SingletonMonoBehaviour<BattleSerializeData>.Instance.status.playerHp);
+		// The HP digits hidden at 0 show again.
+		Assert.Contains("/UI Root/FramePanel/HpGauge/current/number1 <battle_NO1>", Screen());
 		Assert.Equal(1f, Time.timeScale);
 	}
 

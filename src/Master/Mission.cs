@@ -90,10 +90,10 @@ namespace Master
 
         public int StaminaCost {
             get {
-                // IsBonus and CurrentBonus each read the clock, so a bonus that ends between the
-                // two calls would make CurrentBonus null. Truncates toward zero: cost 15 with rate
-                // 0.5 gives 7.
-                return IsBonus() ? (int)(staminaCost * (1 - CurrentBonus().staminaDownRate)) : (int)staminaCost;
+                // The clock is read once, so a bonus that ends meanwhile cannot leave a null bonus.
+                // Truncates toward zero: cost 15 with rate 0.5 gives 7.
+                var bonus = CurrentBonus();
+                return bonus != null ? (int)(staminaCost * (1 - bonus.staminaDownRate)) : (int)staminaCost;
             }
         }
     }

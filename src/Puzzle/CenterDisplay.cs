@@ -53,8 +53,9 @@ namespace Puzzle
                 var obj = this.grid.transform.GetChild(index).gameObject;
                 if (!obj.activeSelf)
                 {
-                    // Inactive children are skipped with no yield, so if every child is inactive
-                    // this loop never yields.
+                    // Inactive children are skipped a frame each, so the loop yields even when
+                    // every child is inactive.
+                    yield return new WaitForEndOfFrame();
                     continue;
                 }
                 this.centerOn.CenterOn(obj.transform);

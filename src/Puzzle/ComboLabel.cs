@@ -9,7 +9,7 @@ namespace Puzzle {
 		}
 		/// <summary>
 		/// Shows the label 50 units above the piece. If it is called again before hideSec passes,
-		/// the earlier Invoke still hides it early.
+		/// the earlier hide is cancelled.
 		/// </summary>
 		public void ShowCombo(Piece piece,int damage,float hideSec = 0.5f){
 			var pos  = piece.transform.localPosition;
@@ -17,6 +17,7 @@ namespace Puzzle {
 			label.transform.localPosition = figurePos;
 			label.text = string.Format("{0}ATK",damage);
 			label.enabled = true;
+			this.CancelInvoke("Hide");
 			this.Invoke("Hide",hideSec);
 		}
 		void Hide(){

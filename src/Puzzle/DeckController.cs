@@ -65,8 +65,8 @@ namespace Puzzle
 			this.Deck[6] = friend;
 
 			var hp = 0;
-			// A null card in slots 2 to 5 is skipped above but would throw here.
-			foreach (var pair in this.Deck)
+			// A null card in slots 2 to 5 is skipped here too, and in the pause panel's list.
+			foreach (var pair in this.Deck.Where(x => x.Value != null))
 			{
 				hp  += (int)pair.Value.hp;
 			}
@@ -75,7 +75,7 @@ namespace Puzzle
 
 			SingletonMonoBehaviour<SynchroController>.Instance.Init();
 
-			SingletonMonoBehaviour<OverlayController>.Instance.pausePanel.SetDeckCards(this.Deck.Values.ToList());
+			SingletonMonoBehaviour<OverlayController>.Instance.pausePanel.SetDeckCards(this.Deck.Values.Where(c => c != null).ToList());
 		}
 
 		public void AddAbnormalCondition(Master.AbnormalCondition cond)

@@ -70,9 +70,8 @@ namespace Puzzle
 			// root's space.
 			effect.Drop(this.transform.localPosition, this.dropCardDuration);
 
-			// Only the effect component is destroyed after two seconds; the dropped object itself
-			// stays.
-			Destroy(effect, 2.0f);
+			// The dropped object goes after two seconds, as a dropped coin does.
+			Destroy(drop, 2.0f);
 		}
 
 		GameObject DropObject(GameObject prefab, Vector3 position)

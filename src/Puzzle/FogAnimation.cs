@@ -17,9 +17,9 @@ namespace Puzzle
 		void Update()
 		{
 			var rect = texture.uvRect;
-			// Repeating over a length of -1 keeps x in the range (-1, 0], so the fog scrolls
+			// Repeating over a length of 1 keeps x in the range [0, 1), so the fog scrolls
 			// without end.
-			rect.x = Mathf.Repeat((rect.x - this.speed), -1.0f);
+			rect.x = Mathf.Repeat((rect.x - this.speed), 1.0f);
 
 			texture.uvRect = rect;
 		}

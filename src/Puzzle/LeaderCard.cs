@@ -75,8 +75,8 @@ public class LeaderCard : MemberCard
 
     public void ResumeSkillTime()
     {
-        // A skill with effect 0 stays inactive when resumed.
-        if (card.leaderSkill.effect == 0) {
+        // A skill with effect 0, or one not running, stays inactive when resumed.
+        if (card.leaderSkill.effect == 0 || skillLeftTime <= 0.0f) {
             return;
         }
         activating = true;
@@ -134,7 +134,11 @@ public class LeaderCard : MemberCard
 
     public void Resume()
     {
-        // Unlike ResumeSkillTime, this resumes without checking the effect.
+        // Unlike ResumeSkillTime, this resumes without checking the effect; a skill not running
+        // stays inactive.
+        if (skillLeftTime <= 0.0f) {
+            return;
+        }
         activating = true;
     }
 }

@@ -183,7 +183,9 @@ namespace Puzzle
 				dur += Time.deltaTime;
 			}
 
-			// The last frame's fraction stays under 1, so the end position is set explicitly.
+			// The last frame's fraction stays under 1, so the end rect and position are set explicitly.
+			rect.x = nextRect.x;
+			rect.y = nextRect.y;
 			offset.x = 0;
 			UpdateRectAndPosition(phaseTrans, rect, offset);
 

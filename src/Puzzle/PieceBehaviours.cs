@@ -97,9 +97,14 @@ namespace Puzzle
 		{
 		}
 
+		/// <summary>
+		/// A piece that was an obstacle from the start wraps no behaviour and fires nothing.
+		/// </summary>
 		public override void Shot(Piece p)
 		{
-			behaviour.Shot(p);
+			if (behaviour != null) {
+				behaviour.Shot(p);
+			}
 			p.element.BreakPiece();
 		}
 

@@ -29,6 +29,8 @@ public class Pointer : MonoBehaviour {
 	/// paths loop at 0.5 s per point.
 	/// </summary>
 	public void MovePath(IList<Transform> path) {
+		// An earlier path's loop stops first.
+		iTween.Stop(gameObject);
 		transform.localPosition = path[0].localPosition;
 		if (path.Count < 2) return;
 		iTween.MoveTo(gameObject, iTween.Hash(

@@ -62,10 +62,12 @@ namespace Puzzle
 
 		void SetEffectType(MemberSkillType skillType)
 		{
-			// A sprite hidden for an unlisted skill is never turned back on when a listed skill is
-			// set later.
+			// A sprite hidden for an unlisted skill is turned back on when a listed skill is set later.
 			if (effectSpriteDict.ContainsKey(skillType))
+			{
 				this.effectSprite.spriteName = effectSpriteDict[skillType];
+				this.effectSprite.enabled = true;
+			}
 			else
 				this.effectSprite.enabled = false;
 		}

@@ -88,10 +88,11 @@ namespace Puzzle
     {
       handler.OnAttack ();
 
-      // At step 1 every attack restarts the leader skill explanation.
+      // At step 1 every attack restarts the leader skill explanation; a running one is stopped.
       if (step == 1)
       {
-        StartCoroutine (LeaderSkill ());
+        StopCoroutine ("LeaderSkill");
+        StartCoroutine ("LeaderSkill");
       }
     }
 

@@ -26,7 +26,7 @@ namespace Menu.Mission
 
 		void Awake()
 		{
-			// With no decks loaded nothing is built, and Start will then throw on the null list.
+			// With no decks loaded nothing is built, and Start then centers nothing.
 			if (PlayerStatus.Decks == null) return;
 			decks = new List<Deck>();
 			controller = GetComponentInParent<SelectDeckPanel>();
@@ -44,6 +44,7 @@ namespace Menu.Mission
 
 		void Start()
 		{
+			if (decks == null) return;
 			// Centering on the main deck at start fires OnCenter, which writes mainDeckNo back.
 			var deckPosition = decks.First(d => d.deckNo == PlayerStatus.mainDeckNo).transform;
 			centerOn.onCenter = OnCenter;

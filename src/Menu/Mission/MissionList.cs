@@ -68,9 +68,9 @@ namespace Menu.Mission
 
 			if(PlayerStatus.IsInTutorial())
 			{
-				// The pointer marks the first button, which after the reverse is the chapter's
-				// last mission.
-				var first = missionScrollView.transform.GetChild(0).gameObject;
+				// The pointer marks the first new button (old ones stay until the frame ends), which
+				// after the reverse is the chapter's last mission.
+				var first = missionScrollView.transform.GetChild(missionScrollView.transform.childCount - missions.Count).gameObject;
 				var hand = NGUITools.AddChild(first, handPrefab);
 				var pointer = hand.GetComponent<Puzzle.Pointer>();
 				pointer.SetBlink(true);

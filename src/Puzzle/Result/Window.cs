@@ -65,8 +65,7 @@ namespace Puzzle.Result
     }
 
     /// <summary>
-    /// Skipped in the tutorial; the pane object is created before the reward check, so with no
-    /// reward an unqueued pane remains.
+    /// Skipped in the tutorial; the pane object is created only after the reward check.
     /// </summary>
     public void SetMissionClear(Network.MissionStage stage)
     {
@@ -74,11 +73,11 @@ namespace Puzzle.Result
         return;
       }
 
-      var obj = NGUITools.AddChild(paneRoot, missionClearPrefab);
-      var pane = obj.GetComponent<MissionClearPane>();
       // Missions without a first-clear reward get no pane.
       if (MissionClearReward.Find( stage.missionId ) == null)
         return;
+      var obj = NGUITools.AddChild(paneRoot, missionClearPrefab);
+      var pane = obj.GetComponent<MissionClearPane>();
       pane.SetStage(stage);
       AddPane( pane );
     }
