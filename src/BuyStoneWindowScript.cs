@@ -81,10 +81,10 @@ public class BuyStoneWindowScript : MonoBehaviour
                 .Select(json => {
                     Response.Stone stone = new Response.Stone();
                     stone.Parse(json);
-                    // Items the server lists but the loaded master table lacks come back as null,
-                    // and the sort below would then throw.
-                    return Master.ShopStone.Find(stone.shopStoneId);
+                    // Items the server lists but the loaded master table lacks are left out.
+                    return Master.ShopStone.Contains(stone.shopStoneId) ? Master.ShopStone.Find(stone.shopStoneId) : null;
                 })
+                .Where(x => x != null)
                 .OrderByDescending(x => x.sort)
                 .ToList();
 

@@ -274,11 +274,10 @@ public class CardSellController : CardListController {
         PlayerStatus.UpdateByJson((System.Collections.IDictionary)saleResult["userStatus"]);
         SingletonMonoBehaviour<HeaderController>.Instance.UpdateHeaderInfo();
         confirmWindowController.InitForFinishSell();
-        // Sorts before clearing sellCardList, so icons are built while the sold cards are already
-        // gone from cardList.
+        // sellCardList is cleared before the sort, so a full list sold leaves no icon frozen.
+        sellCardList = new List<Card>();
         ExecuteSort();
 		
-        sellCardList = new List<Card>();
         decisionButton.isEnabled = false;
         
         sellAlertControlller.Hide();

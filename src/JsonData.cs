@@ -41,6 +41,13 @@ public abstract class JsonDataCollection<T> : JsonData<T>
         return _collection[id];
     }
 
+    /// <summary>
+    /// Whether an entry has this id.
+    /// </summary>
+    public static bool Contains(long id) {
+        return _collection.ContainsKey(id);
+    }
+
     public static long Count() {
         return _collection.Count;
     }

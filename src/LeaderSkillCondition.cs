@@ -18,6 +18,7 @@ public class LeaderSkillCondition : MonoBehaviour
 		}
 		else
 		{
+			condition.enabled = true;
 			condition.text = string.Format("{0}%", skill.targetParam.ToString());
 			synchroSprite.alpha = 1;
 		}

@@ -10,7 +10,7 @@ public class MemberSkillCondition : MonoBehaviour
 	
 	public void SetSkill (Master.MemberSkill skill)
 	{
-		// An id of 0 means no skill; both widgets are disabled, and nothing here turns them back
+		// An id of 0 means no skill; both widgets are disabled until a later skill turns them back
 		// on.
 		if ( skill.memberSkillId == 0 )
 		{
@@ -18,6 +18,8 @@ public class MemberSkillCondition : MonoBehaviour
 			numLabel.enabled = false;
 			return;
 		}
+		icon.enabled = true;
+		numLabel.enabled = true;
 		// targetElement must be a key in blockIdToSpriteName, or the lookup throws.
 		icon.spriteName = ConstantDict.blockIdToSpriteName[(Puzzle.Piece.Type)skill.targetElement];
 		numLabel.text = string.Format("x{0}", skill.targetParam.ToString());

@@ -68,6 +68,23 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void SkillConditionsHiddenForACardWithoutSkillsShowTheNextCardsSkills()
+		{
+			Master.LeaderSkill.Load("[{\"leaderSkillId\":0},{\"leaderSkillId\":1,\"targetParam\":5}]");
+			Master.MemberSkill.Load("[{\"memberSkillId\":0},{\"memberSkillId\":1,\"targetElement\":1,\"targetParam\":3}]");
+			var leader = new GameObject("leaderSkill").AddComponent<LeaderSkillCondition>();
+			var member = new GameObject("memberSkill").AddComponent<MemberSkillCondition>();
+			foreach (var id in new[] { 0, 1 }) {
+				leader.SetSkill(Master.LeaderSkill.Find(id));
+				member.SetSkill(Master.MemberSkill.Find(id));
+			}
+
+			var condition = leader.transform.Find("condition").GetComponent<UILabel>();
+			Assert.Equal(new[] { true, true, true }, new Behaviour[] { condition, member.transform.Find("icon").GetComponent<UISprite>(), member.transform.Find("numLabel").GetComponent<UILabel>() }.Select(w => w.enabled));
+			Assert.Equal("5%", condition.text);
+		}
+
+		[Fact]
 		public void SalePriceIsTheMastersSalePriceTimesLevel()
 		{
 			Assert.Equal(50 + 150 * 3 + 300 * 2, CardSellController.CalcPrice(new List<Card> { Own(1, 2), Own(2, 4, 3), Own(3, 43, 2) }));

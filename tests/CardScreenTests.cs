@@ -249,6 +249,30 @@ public class CardScreenTests : HostRun
 	}
 
 	[Fact]
+	public void SellingTheMostCardsAtOnceLeavesTheOthersFreeToChoose()
+	{
+		// Eight more copies of card 2 (user cards 8 to 15): eleven N cards out of the deck.
+		var cards = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "user.json")))["userCardList"].AsArray();
+		for (var id = 8; id <= 15; id++) {
+			var copy = cards.First(c => (long)c["userCardId"] == 2).DeepClone();
+			copy["userCardId"] = id;
+			cards.Add(copy);
+		}
+		Open("Sellout", FINISHED, "{\"userCardList\":" + cards.ToJsonString() + "}");
+
+		foreach (var id in new long[] { 2, 3, 4, 8, 9, 10, 11, 12, 13, 14 }) {
+			Tap(id);
+		}
+		Assert.Equal(IconState.Fixed, Icon(15).state);
+		Device.Call(UI(), "SellButton", null);
+		Engine.Run(1);
+
+		Assert.Equal("2,3,4,8,9,10,11,12,13,14", server.Received.Last(r => r.Key == "card/sale").Value["useUserCardId[]"]);
+		Tap(15);
+		Assert.Equal(IconState.Sell, Icon(15).state);
+	}
+
+	[Fact]
 	public void FormationPutsCardsIntoTheDecksAndBackSavesThemForTheNextLogin()
 	{
 		Open("Formation");

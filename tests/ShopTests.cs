@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -61,10 +63,14 @@ public class ShopTests : HostRun
 		Assert.Equal(3, PlayerStatus.stone);
 		Assert.False(PurchaseDataHolder.InPurchase());
 
-		// The adult bracket is not asked again.
+		// The adult bracket is not asked again; a pack that the phone's master table lacks (loaded before pack 2 was added) is left out.
+		var rows = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "m_shop_stone.json"))).AsArray();
+		rows.Remove(rows.First(r => (long)r["shopStoneId"] == 2));
+		Master.ShopStone.Load(rows.ToJsonString());
 		Call(BUY, "CancelButton");
 		Call(SHOP, "BuyStoneButton");
 		Assert.Contains(BUY + "/selectProduct\n", Screen());
+		Assert.Equal(new[] { "特別パック ストーン130個", "ストーン25個" }, Device.Find(BUY + "/itemGrid").transform.Cast<Transform>().Select(t => t.Find("nameLabel").GetComponent<UILabel>().text));
 	}
 
 	[Fact]
