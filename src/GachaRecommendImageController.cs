@@ -18,9 +18,12 @@ public class GachaRecommendImageController : AdvController
 
         content.GetComponent<UIGrid>().Reposition();
 
-        // A UIWrapContent is added on every call. itemSize 520 must match the banner prefab's
-        // width for wrapping to line up.
-        var panel = content.AddComponent<UIWrapContent>();
+        // The UIWrapContent is added on the first call only. itemSize 520 must match the banner
+        // prefab's width for wrapping to line up.
+        var panel = content.GetComponent<UIWrapContent>();
+        if (panel == null) {
+            panel = content.AddComponent<UIWrapContent>();
+        }
         panel.itemSize = 520;
 
         centerOnChild.Recenter();

@@ -108,9 +108,8 @@ public class ShopController : SubMenuController, IPurchaseEventListener
 
     public void CureActionPointButton()
     {
-        // Only an exact match with the maximum counts as full; stamina above the maximum still
-        // opens the window.
-        if (PlayerStatus.stamina == PlayerStatus.maxStamina)
+        // Stamina at or above the maximum counts as full.
+        if (PlayerStatus.stamina >= PlayerStatus.maxStamina)
         {
 
             AlertPanel.Instance.SetMessage("行動力が最大です");
