@@ -101,7 +101,7 @@ public class FriendWindowController : MonoBehaviour
 
 	public void DestroyPage (int index)
 	{
-		foreach (Transform t in friendScrollView.transform) {
+		foreach (Transform t in friendScrollView.transform.Cast<Transform> ().ToList ()) {
 			// Every child of the scroll view needs a ValueHolder, otherwise GetComponent returns
 			// null here.
 			if (t.GetComponent<ValueHolder> ().intValue == index) {

@@ -128,6 +128,7 @@ public class PresentController : SubMenuController {
 	{
 		// The unit is kept so the success handler can animate and remove that row.
 		this.puController = puController;
+		this.getAllItem = false;
 		var presentIds = new List<long>();
 		presentIds.Add(puController.id);
 		StartCoroutine(PresentResult(presentIds));
@@ -196,7 +197,7 @@ public class PresentController : SubMenuController {
 				if (pIdList.Contains (pId))
 				{
 					GameObject.Destroy(t.gameObject);
-					presentList.RemoveAll (p => p.presentId == pId);
+					presentList.RemoveAll (p => p.userPresentId == pId);
 				}
 			}
 

@@ -117,10 +117,11 @@ public class RalbenorController : SubMenuController
         var bind = (System.Collections.IDictionary)json["ralbenorBind"];
         bool result = (bool)bind["result"];
 
-        // On a false result the loading popup is not hidden here.
+        SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
         if (result) {
-            SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
             SingletonMonoBehaviour<AlertPanel>.Instance.Show("ブシモID連携に成功しました");
+        } else {
+            SingletonMonoBehaviour<AlertPanel>.Instance.Show("ブシモID連携に失敗しました");
         }
     }
 

@@ -229,11 +229,14 @@ public class SettingsMenuTests : HostRun
 		StartAs("{\"tutorialId\":0,\"userName\":\"Asuka\"}", phone: SecondPhone);
 		Device.Call(MainPage(), "MoveToRalbenor", null);
 		page = Device.Find(PAGES + "RalbenorPrefab(Clone)");
-		// The account is linked to the first user: this one can't bind it.
+		// The account is linked to the first user: this one can't bind it, and is told so.
 		Device.Call(page, "RegisterRalbenorId", null);
 		Device.Call(page, "OnApplicationPause", "false");
 		Engine.Run(1);
-		Assert.DoesNotContain("ID連携に成功しました]", Screen());
+		var refused = Screen();
+		Assert.DoesNotContain("ID連携に成功しました]", refused);
+		Assert.Contains("/AlertPanel/alertLabel [ブシモID連携に失敗しました]", refused);
+		Assert.DoesNotContain("/PopUpLoading/root", refused);
 		Device.Call(page, "AccountAssunmption", null);
 		Device.Call(page, "OnApplicationPause", "false");
 		Engine.Run(30);

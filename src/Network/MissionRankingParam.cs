@@ -12,6 +12,9 @@ namespace Network
 				new StringParam<long>("missionId", mId),
 				new StringParam<long>("chapterId", cId),
 				new StringParam<long>("page", p),
+				new StringParam<long>("year", y),
+				new StringParam<long>("month", m),
+				new StringParam<long>("day", d),
 				new StringParam<long>("dispKind", dKind)
 			};
 			param = param.Concat(list).ToList();
