@@ -121,7 +121,7 @@ public class RalbenorController : SubMenuController
         if (result) {
             SingletonMonoBehaviour<AlertPanel>.Instance.Show("ブシモID連携に成功しました");
         } else {
-            SingletonMonoBehaviour<AlertPanel>.Instance.Show("ブシモID連携に失敗しました");
+            SingletonMonoBehaviour<AlertPanel>.Instance.Show("ID連携に失敗しました");
         }
     }
 

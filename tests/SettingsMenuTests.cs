@@ -235,7 +235,7 @@ public class SettingsMenuTests : HostRun
 		Engine.Run(1);
 		var refused = Screen();
 		Assert.DoesNotContain("ID連携に成功しました]", refused);
-		Assert.Contains("/AlertPanel/alertLabel [ブシモID連携に失敗しました]", refused);
+		Assert.Contains("/AlertPanel/alertLabel [ID連携に失敗しました]", refused);
 		Assert.DoesNotContain("/PopUpLoading/root", refused);
 		Device.Call(page, "AccountAssunmption", null);
 		Device.Call(page, "OnApplicationPause", "false");
