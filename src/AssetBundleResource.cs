@@ -8,6 +8,7 @@ public class AssetBundleResource : SingletonMonoBehaviour<AssetBundleResource>, 
 {
 	private IDictionary<string, string> assetDict;
 	private IList<string> assetBundles;
+	private string mapError;
 	private bool initialized;
 
 	private void Awake()
@@ -29,6 +30,15 @@ public class AssetBundleResource : SingletonMonoBehaviour<AssetBundleResource>, 
 		initialized = true;
 		var bundleData = new WWW(url + "/BMData");
 		yield return bundleData;
+
+		// A failed map leaves no bundles to fetch; GetErrors reports it and GetProgress stays at 0.
+		mapError = bundleData.error;
+		if(!string.IsNullOrEmpty(mapError))
+		{
+			assetBundles = new List<string>();
+			bundleData.Dispose();
+			yield break;
+		}
 
 		var ta = bundleData.assetBundle.Load("BundleData") as TextAsset;
 		var mapData = LitJson.JsonMapper.ToObject<List<BundleData>>(ta.text);
@@ -55,17 +65,17 @@ public class AssetBundleResource : SingletonMonoBehaviour<AssetBundleResource>, 
 	}
 
 	/// <summary>
-	/// Needs LoadResourceMap to have parsed the map, or assetBundles is null.
+	/// Needs LoadResourceMap to have run, or assetBundles is null.
 	/// </summary>
 	public IList<string> GetErrors()
 	{
-		return assetBundles.Select((bundle) => DownloadManager.Instance.GetError(bundle))
+		return assetBundles.Select((bundle) => DownloadManager.Instance.GetError(bundle)).Concat(new[] { mapError })
 			.Where((error) => !string.IsNullOrEmpty(error)).ToList();
 	}
 
 	public float GetProgress()
 	{
-		return DownloadManager.Instance.ProgressOfBundles(assetBundles.ToArray());
+		return string.IsNullOrEmpty(mapError) ? DownloadManager.Instance.ProgressOfBundles(assetBundles.ToArray()) : 0f;
 	}
 
 	public bool HasFinished()

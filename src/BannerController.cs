@@ -43,14 +43,16 @@ public class BannerController : AdvController
             go.AddComponent<BannerButton>().SetButton((int)banner.bannerType);
         }
 		content.GetComponent<UIGrid>().Reposition();
-		// itemSize must match the banner width in the prefab. A new UIWrapContent is added on
-		// every call.
-		content.AddComponent<UIWrapContent>().itemSize = 502;
+		// itemSize must match the banner width in the prefab. A later call reuses the UIWrapContent.
+		UIWrapContent wrapContent = content.GetComponent<UIWrapContent>();
+		if (wrapContent == null) wrapContent = content.AddComponent<UIWrapContent>();
+		wrapContent.itemSize = 502;
 
         centerOnChild.Recenter();
         // onCenter is set after Recenter, so the first centering does not start the timer; Invoke
         // starts it instead.
         centerOnChild.onCenter = OnCenter;
+        CancelInvoke();
         Invoke("AutoScroll",3);
     }
 }

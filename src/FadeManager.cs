@@ -105,8 +105,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager> {
         while (time <= interval) {
             switch (pattern) {
                 case ChangePattern.MoveToLeft:
-                    // Scaled by 0.8, so the slide-in reaches about -50 only at the final snap.
-                    xpos = (int)Mathf.Lerp(width, -50, (time / interval) * 0.8f);
+                    xpos = (int)Mathf.Lerp(width, -50, (time / interval));
                     break;
                 case ChangePattern.MoveToRight:
                     xpos = (int)Mathf.Lerp(-width - 100, -50, (time / interval));

@@ -21,8 +21,6 @@ public class InputNameTutorial : MonoBehaviour
 	}
 	public void OkButton(){
 		
-		// Only the trimmed length is checked, but the untrimmed value is what gets sent on line
-		// 123.
 		if(input.value.Trim().Length > MAX_NAME_LENGTH){
 			string text = string.Format("名前は{0}文字以内で入力してください", MAX_NAME_LENGTH);
 			AlertPanel.Instance.Show(text, 1.5f);
@@ -33,7 +31,7 @@ public class InputNameTutorial : MonoBehaviour
 		
 		ApiClient client = NetworkUtil.GetClient();
 		DefaultParam param = new DefaultParam();
-		param.AddParam(new StringParam<string>("userName",input.value));
+		param.AddParam(new StringParam<string>("userName",input.value.Trim()));
 		
 		IRequest r = client.MakeRequest("tutorial/name",param);
 		r.onSuccess = OnNameRegisterSucsess;

@@ -90,13 +90,19 @@ public class PartyTrackEventHandler {
 	private static PartyTrackEvent _handler;
 
 	/// <summary>
-	/// Created lazily on first use as the Android variant. Only that instance's IDs are sent after
-	/// that.
+	/// Created lazily on first use as the variant of the platform built for. Only that instance's
+	/// IDs are sent after that.
 	/// </summary>
 	private static PartyTrackEvent handler {
 		get {
 			if (_handler == null) {
+#if UNITY_EDITOR
+                _handler = new UnityEditorTarackEvent();
+#elif UNITY_IPHONE
+                _handler = new IOSPartyTrackEvent();
+#else
                 _handler = new AndroidPartyTrackEvent();
+#endif
 			}
 			return _handler;
 		}

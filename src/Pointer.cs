@@ -4,7 +4,7 @@ public class Pointer : MonoBehaviour {
 
 	[SerializeField]TweenAlpha tAlpha;
 
-	void Aake () {
+	void Awake () {
 		this.gameObject.SetActive(false);
 	}
 

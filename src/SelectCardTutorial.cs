@@ -180,7 +180,7 @@ public class SelectCardTutorial : MonoBehaviour
 		param.AddParam(new StringParam<string>("selectCardNo", key.ToString()));
         IRequest r = client.MakeRequest("tutorial/card", param);
         r.onSuccess = OnSelectCardSuccess;
-        // No onFail is assigned, so OnSelectCardFail is never called from this request.
+        r.onFail = OnSelectCardFail;
         StartCoroutine(r.Connect());
     }
 	

@@ -24,7 +24,7 @@ public class TaskList : SingletonMonoBehaviour<TaskList>
 
 	public float GetProgress()
 	{
-		return tasks.Select(x => x.GetProgress()).Sum() / tasks.Count;
+		return tasks.Count == 0 ? 1f : tasks.Select(x => x.GetProgress()).Sum() / tasks.Count;
 	}
 
 	public bool HasFinished()

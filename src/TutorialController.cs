@@ -198,6 +198,7 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 		yield return StartCoroutine(Master.MasterInitializer.Instance.WaitForInit());
 		IRequest request = client.MakeRequest("login", true);
 		request.onSuccess = OnLogin;
+		request.onFail = OnFailLogin;
 		StartCoroutine(request.Connect());
 	}
 	

@@ -36,6 +36,17 @@ public class BootTests : HostRun
 	}
 
 	[Fact]
+	public void FailedAssetMapShowsTheDownloadError()
+	{
+		server.FailNext("inspection", "{\"inspection\":{\"url\":\"" + server.Url + "\",\"assetBundleUrl\":\"" + server.Url + "assets/none\",\"utageResourceUrl\":\"\",\"review\":false}}");
+		Program.Boot(server, dataPath);
+		Engine.Run(5);
+
+		Assert.Contains("/ErrorPanel/errorMessage [データタウンロードに失敗しました。]", Screen());
+		Assert.Equal(new[] { "inspection" }, Calls());
+	}
+
+	[Fact]
 	public void TapAfterTheTitleEffectPlaysTheFirstTutorialStory()
 	{
 		StartPastTheTitle(server, 3);

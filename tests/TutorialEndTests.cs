@@ -61,6 +61,22 @@ public class TutorialEndTests : HostRun
 	}
 
 	[Fact]
+	public void FailedCardChoiceCanBeCancelledOutOfTheLoading()
+	{
+		StartAs("{\"tutorialId\":8}");
+		var card = Find("/TutorialManager/cardTutorial");
+		Device.Call(card, "OKButton", null);
+		server.FailNext("tutorial/card", "{\"error\":{\"errorCode\":500,\"errorMessage\":\"busy\"}}");
+		Device.Call(card, "DecisionCard", null);
+		Engine.Run(1);
+		Assert.Contains("/PopUpLoading/root", Screen());
+
+		Device.Click(Object.FindObjectOfType<ErrorButton>().gameObject);
+		Assert.DoesNotContain("/PopUpLoading/root", Screen());
+		Assert.False(ErrorPanel.Instance.HasError());
+	}
+
+	[Fact]
 	public void NameStepKeepsTheTrimmedNameOfAtMostTwelveCharacters()
 	{
 		StartAs("{\"tutorialId\":7}");
@@ -82,7 +98,7 @@ public class TutorialEndTests : HostRun
 		Device.Call(name, "CheckNameLength", null);
 		Device.Call(name, "OkButton", null);
 		Engine.Run(1);
-		Assert.Equal("  ABCDEFGHIJKL  ", server.Received.Single(r => r.Key == "tutorial/name").Value["userName"]);
+		Assert.Equal("ABCDEFGHIJKL", server.Received.Single(r => r.Key == "tutorial/name").Value["userName"]);
 		Assert.NotNull(Find("/TutorialManager/cardTutorial/infoWindow"));
 	}
 

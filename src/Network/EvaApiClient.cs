@@ -88,7 +88,7 @@ namespace Network
 			param.AddParam(new StringParam<string>("rev", REVISION));
 			param.AddParam(new StringParam<long>("ts", TimeUtil.UnixTime()));
 			param.AddParam(new StringParam<int>("deviceKind", deviceKind));
-			if (includeUserId && userId != 1)
+			if (includeUserId && userId != -1)
 			{
 				param.AddParam(new StringParam<long>("pid", userId));
 			}
