@@ -29,7 +29,8 @@ public class GachaRecommendImageController : AdvController
         centerOnChild.Recenter();
         centerOnChild.onCenter = OnCenter;
 
-        // Auto scrolling starts 3 seconds after the build.
+        // Auto scrolling starts 3 seconds after the build; an earlier build's start is cancelled.
+        CancelInvoke();
         Invoke("AutoScroll", 3f);
     }
 
