@@ -214,7 +214,7 @@ namespace Puzzle
 					damage += chain.Damage;
 				}
 				comboLabel.ShowCombo(allPieces.Last(), damage, 0.5f);
-				container.PackPeaces ();
+				container.PackPieces ();
 				ovelayFrame.enabled = false;
 				SingletonMonoBehaviour<EventNotifier>.Instance.Attack();
 				container.Show ();

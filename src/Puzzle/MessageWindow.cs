@@ -21,23 +21,23 @@ namespace Puzzle {
         [SerializeField]
         private UITweener messageTween;
 
-        private bool opended;
+        private bool opened;
 
         void Awake() {
             root.SetActive(false);
-            opended = false;
+            opened = false;
         }
 
         [ContextMenu("Open")]
         public void Open() {
-            opended = true;
+            opened = true;
             root.SetActive(true);
             windowTween.PlayForward();
         }
 
         [ContextMenu("Close")]
         public void Close() {
-            opended = false;
+            opened = false;
             // The root stays active after closing so the reverse tween can play; Hide deactivates
             // it afterwards.
             windowTween.PlayReverse();
@@ -87,7 +87,7 @@ namespace Puzzle {
         public void Hide() {
             // Deactivates only if no Open happened since the last Close, so a reopened window is
             // not cut off.
-            if (!opended) {
+            if (!opened) {
                 root.SetActive(false);
             }
         }

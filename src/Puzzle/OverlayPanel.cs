@@ -43,8 +43,8 @@ namespace Puzzle
 			if (!IsClearMission ()) {
 				return false;
 			}
-			var seiralizeStage = SingletonMonoBehaviour<BattleSerializeData>.Instance.stage;
-			var mission = Response.Mission.all [seiralizeStage.missionId];
+			var stage = SingletonMonoBehaviour<BattleSerializeData>.Instance.stage;
+			var mission = Response.Mission.all [stage.missionId];
 			return !mission.clearFlg;
 		}
 
@@ -71,8 +71,8 @@ namespace Puzzle
 
 			Tips.nextTips  = Tips.GetValidTips(3).Where(t => t.missionResult == resultType).ToList<Tips>();
 			PlayerStatus.nextScene = "menuStage";
-			var seiralizeStage = SingletonMonoBehaviour<BattleSerializeData>.Instance.stage;
-			var mission = Master.Mission.Find (seiralizeStage.missionId);
+			var stage = SingletonMonoBehaviour<BattleSerializeData>.Instance.stage;
+			var mission = Master.Mission.Find (stage.missionId);
 			// The after-scenario plays only on the first clear of a mission that has one;
 			// otherwise the loading scene follows.
 			if (mission.afterSinario != string.Empty && IsFirstClear ()) {

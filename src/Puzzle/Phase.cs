@@ -257,7 +257,7 @@ namespace Puzzle
 		#region Continue
 
 		/// <summary> 指定フェーズがクリアして終了か判定する </summary>
-		/// <returns><c>true</c>, if clear stage was ised, <c>false</c> otherwise.</returns>
+		/// <returns><c>true</c> if the stage is cleared, <c>false</c> otherwise.</returns>
 		public bool IsClearStage()
 		{
 			// The stage counts as cleared only on the last wave, once no enemy can still be

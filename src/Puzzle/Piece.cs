@@ -256,11 +256,11 @@ namespace Puzzle
 			pieceSprite.spriteName = "battle_panel_black";
 			if (selectEffect == null)
 			{
-				element.Brust();
+				element.Burst();
 			}
 			else
 			{
-				selectEffect.Brust();
+				selectEffect.Burst();
 			}
 		}
 

@@ -130,7 +130,7 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
     /// then new pieces fill the top of the column, starting PIECE_DROP_OFFSET rows above so they
     /// fall into place.
     /// </summary>
-    public void PackPeaces() {
+    public void PackPieces() {
         for (var x = 0; x < MAX_WIDTH; x++) {
             var disp = 0;
 			var h = GetColumnPiece(x);

@@ -10,7 +10,7 @@ public class PieceElement : MonoBehaviour {
 	private ParticleSystem obstacleParticle;
 	[SerializeField] private GameObject changeEffectPrefab;
 
-	public void Brust() {
+	public void Burst() {
         // Touching the property creates the particle child if it does not exist yet.
         ObstacleParticle.Stop();
 		var obj = SingletonMonoBehaviour<WidgetPool>.Instance.GetWidget(BrustPrefab, PieceContainer.Instance.gameObject);

@@ -12,14 +12,14 @@ namespace Puzzle
     [SerializeField] UISprite sprite = null;
     
     ParticleSystem select;
-    ParticleSystem brust;
+    ParticleSystem burst;
     void Awake()
     {
       var obj = NGUITools.AddChild(gameObject, SelectPrefab);
       select = obj.GetComponent<ParticleSystem>();
       
       var obj2 = NGUITools.AddChild(gameObject, BrustPrefab);
-      brust = obj2.GetComponent<ParticleSystem>();
+      burst = obj2.GetComponent<ParticleSystem>();
     }
     
     /// <summary>
@@ -48,10 +48,10 @@ namespace Puzzle
       select.Play();
     }
 
-    public void Brust()
+    public void Burst()
     {
       sprite.enabled = false;
-      brust.Play();
+      burst.Play();
     }
   }
 }

@@ -76,7 +76,7 @@ namespace Puzzle {
 	    handler.OnDamage();
 	    // The heal lesson starts only on the first damage after the special block lesson.
 	    if (step == 2) {
-		StartCoroutine(ShowHealInstraction());
+		StartCoroutine(ShowHealInstruction());
 	    }
 	}
 
@@ -134,7 +134,7 @@ namespace Puzzle {
 	    yield break;
 	}
 
-	IEnumerator ShowHealInstraction() {
+	IEnumerator ShowHealInstruction() {
 	    // The step moves to 3 at once so more damage events do not restart the lesson.
 	    step++;
 	    LinkQueue queue = UnityEngine.Object.FindObjectOfType<LinkQueue>();
