@@ -143,7 +143,7 @@ namespace Puzzle
 			// pieces can fire a skill.
 			activeSkillCount = SingletonMonoBehaviour<DeckController>.Instance.CountInvokableSkill(pieces);
 			var effectPrefab = activeSkillCount > 0 ? ActiveSelectPrefab : NormalSelectPrefab;
-			var linePrefab = activeSkillCount > 0 ? "battle_panel_joint_blue" : "battle_panel_joint";
+			var lineSprite = activeSkillCount > 0 ? "battle_panel_joint_blue" : "battle_panel_joint";
 			foreach (var piece in pieces) {
 				piece.Select (effectPrefab);
 				// Flashes every piece only when the number of firing skills rises, not when it
@@ -155,7 +155,7 @@ namespace Puzzle
 				}
 			}
 			foreach (var line in lines) {
-				line.spriteName = linePrefab;
+				line.spriteName = lineSprite;
 			}
 		}
 

@@ -27,7 +27,7 @@ namespace Puzzle
 
 		IEnumerator currentCoroutine;
 		IEnumerator procCoroutine;
-		int i=1;
+		int procCount=1;
 
 		public interface Checker
 		{
@@ -148,13 +148,11 @@ namespace Puzzle
 			var currentLink = links.Last ();
 			var hits = raycaster.GetRaycastHits ();
 			foreach (var hit in hits) {
-				var collider = hit.collider;
-				var go = collider.gameObject;
-				var obj = go.GetComponent<Piece> ();
-				if (obj == null) {
+				var piece = hit.collider.gameObject.GetComponent<Piece> ();
+				if (piece == null) {
 					continue;
 				}
-				currentLink.ProcessTouchedPiece (obj);
+				currentLink.ProcessTouchedPiece (piece);
 			}
 		}
 
@@ -223,7 +221,7 @@ namespace Puzzle
 		
 		public void OnProc()
 		{
-			messageWindow.SetText(string.Format("Text {0}", i++));
+			messageWindow.SetText(string.Format("Text {0}", procCount++));
 			messageWindow.Open();
 			messageWindow.OpenMessage();
 			Invoke("CloseProc", 1f);

@@ -196,13 +196,13 @@ namespace Puzzle
 		/// <summary> 駒を移動させる </summary>
 		public void Move()
 		{
-			var lightcol = Color.white;
-			lightcol.a = 0.5f;
-			pieceSprite.color = lightcol;
+			var lightColor = Color.white;
+			lightColor.a = 0.5f;
+			pieceSprite.color = lightColor;
 			collider.enabled = false;
 			isMoving = true;
-			var petit = PieceContainer.PointToPosition(point);
-			iTween.MoveTo(gameObject, iTween.Hash("x", petit.x, "y", petit.y, "time", 0.3f, "islocal", true,
+			var position = PieceContainer.PointToPosition(point);
+			iTween.MoveTo(gameObject, iTween.Hash("x", position.x, "y", position.y, "time", 0.3f, "islocal", true,
 				"oncompletetarget", gameObject, "oncomplete", "OnMoved"));
 		}
 
@@ -321,11 +321,7 @@ namespace Puzzle
 		/// <summary> 隣り合っているピースのリストを取得する </summary>
 		public IEnumerable<Piece> GetAdjoinedPieces()
 		{
-			return point.AdjoinedPoints().Select(ap =>
-			{
-				var piece = container.GetPiece(ap);
-				return piece;
-			}).Where(p => p != null);
+			return point.AdjoinedPoints().Select(ap => container.GetPiece(ap)).Where(p => p != null);
 		}
 
 		/// <summary> 一回にチェインを行えるピースを取得する </summary>
@@ -336,26 +332,26 @@ namespace Puzzle
 			candidates.Enqueue(this);
 			while (candidates.Count > 0)
 			{
-				var init = candidates.Dequeue();
-				foreach (var piece in init.GetLinkablePieces())
+				var current = candidates.Dequeue();
+				foreach (var piece in current.GetLinkablePieces())
 				{
 					// The check against both lists keeps a piece from being queued twice.
 					if (finished.Contains(piece) || candidates.Contains(piece)) { continue; }
 					candidates.Enqueue(piece);
 				}
-				finished.Add(init);
-				yield return init;
+				finished.Add(current);
+				yield return current;
 			}
 		}
 
 		/// <summary> チェイン可能なピースをすべて選択状態にする </summary>
 		public void ShowSelectablePieces()
 		{
-			var v = new Vector3(100f, 100f);
+			var size = new Vector3(100f, 100f);
 			foreach (var p in GetSelectablePieces())
 			{
 				p.Show();
-				p.SetColliderSize(v);
+				p.SetColliderSize(size);
 			}
 		}
 

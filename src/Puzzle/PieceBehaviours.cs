@@ -37,9 +37,9 @@ namespace Puzzle
 
 			foreach (var target in targets)
 			{
-				var vec = piece.ConvertWorldPosition();
-				var prefab = SingletonMonoBehaviour<ObjectPool>.Instance.GetGameObject(piece.attackPrefab, vec, Quaternion.identity);
-				ShotObject(prefab, target);
+				var position = piece.ConvertWorldPosition();
+				var shot = SingletonMonoBehaviour<ObjectPool>.Instance.GetGameObject(piece.attackPrefab, position, Quaternion.identity);
+				ShotObject(shot, target);
 			}
 		}
 
@@ -79,9 +79,9 @@ namespace Puzzle
 		/// <summary>
 		/// Building an obstacle plays its sound at once, so it also plays on every conversion.
 		/// </summary>
-		public ObstaclePiece(PieceBehaviour _behaviour)
+		public ObstaclePiece(PieceBehaviour behaviour)
 		{
-			behaviour = _behaviour;
+			this.behaviour = behaviour;
 			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se047");
 		}
 
@@ -131,12 +131,12 @@ namespace Puzzle
 		/// <summary> 回復処理 ヒールピースの登録座標を射程判定にもちいる</summary>
 		public override void Shot(Piece piece)
 		{
-			var vec = piece.ConvertWorldPosition();
-			var prefab = SingletonMonoBehaviour<ObjectPool>.Instance.GetGameObject(piece.healPrefab, vec, Quaternion.identity);
+			var position = piece.ConvertWorldPosition();
+			var shot = SingletonMonoBehaviour<ObjectPool>.Instance.GetGameObject(piece.healPrefab, position, Quaternion.identity);
 			var healObj = GameObject.Find("HealEffect");
 
 			var healEffectWorldPosition = NGUITools.GetRoot(piece.gameObject).GetComponent<UIRootScale>().UIToWorldPosition(piece.effectCamera, healObj.transform.localPosition);
-			var healRenderer = prefab.GetComponent<HealShotRenderer>();
+			var healRenderer = shot.GetComponent<HealShotRenderer>();
 			healRenderer.heal = piece.Damage;
 			healRenderer.Shot(healEffectWorldPosition);
 		}
@@ -183,22 +183,22 @@ namespace Puzzle
 		public override IList<Piece> Chain(Piece piece)
 		{
 			var container = PieceContainer.Instance;
-			var alpha = new List<Piece>();
+			var chained = new List<Piece>();
 			for (int i = 0; i < 6; i++)
 			{
 				// Direction i is followed from neighbour to neighbour until an empty point, so
 				// index i must mean the same direction at every point.
-				var p = piece.point.AdjoinedPoints()[i];
+				var point = piece.point.AdjoinedPoints()[i];
 				while (true)
 				{
-					var pi = container.GetPiece(p);
-					if (pi == null) break;
-					alpha.Add(pi);
-					p = p.AdjoinedPoints()[i];
+					var target = container.GetPiece(point);
+					if (target == null) break;
+					chained.Add(target);
+					point = point.AdjoinedPoints()[i];
 				}
 			}
 			// The piece itself is not included, but pieces of any type, obstacles too, are added.
-			return alpha;
+			return chained;
 		}
 	}
 }

@@ -70,7 +70,7 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
 
 	private IEnumerable<Point> PiecePoints() {
         for (var x = 0; x < MAX_WIDTH; x++) {
-			var height = GetColumnPiece(x);
+			var height = GetColumnHeight(x);
             for (var y = 0; y < height; y++) {
 				yield return new Point(x, y);
             }
@@ -108,8 +108,8 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
     }
 
     public void CleanObstacles() {
-        foreach (var blocks in Pieces().Where(p => p.IsObstacle())) {
-            blocks.Break();
+        foreach (var obstacle in Pieces().Where(p => p.IsObstacle())) {
+            obstacle.Break();
         }
     }
 
@@ -119,9 +119,9 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
     }
 	
     public void ChangePieces(Piece.Type from, Piece.Type to) {
-		foreach (var b in Pieces().Where(p => { return p.type == from; })) {
-			b.SetType(to);
-			b.PlayChangeEffect();
+		foreach (var piece in Pieces().Where(p => p.type == from)) {
+			piece.SetType(to);
+			piece.PlayChangeEffect();
 		}
 	}
 
@@ -132,26 +132,26 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
     /// </summary>
     public void PackPieces() {
         for (var x = 0; x < MAX_WIDTH; x++) {
-            var disp = 0;
-			var h = GetColumnPiece(x);
-            for (var y = 0; y < h; y++) {
+            var holes = 0;
+			var height = GetColumnHeight(x);
+            for (var y = 0; y < height; y++) {
                 if (pieces[y, x] == null) {
                     // The slot is already null; this branch only counts the hole.
                     pieces[y, x] = null;
-					disp++;
-				} else if (disp > 0) {
+					holes++;
+				} else if (holes > 0) {
                     var piece = pieces[y, x];
-                    pieces[y-disp, x] = piece;
+                    pieces[y-holes, x] = piece;
                     pieces[y, x] = null;
-                    piece.point = new Point(x, y-disp);
+                    piece.point = new Point(x, y-holes);
 					piece.Move();
                 }
             }
 
-            for (var i = disp; i > 0; i--) {
-                // The top disp slots must be empty after the slide. Anything there means the grid
-                // and the pieces' points have drifted apart.
-                var y = h-i;
+            for (var i = holes; i > 0; i--) {
+                // The top slots, one for each hole, must be empty after the slide. Anything there
+                // means the grid and the pieces' points have drifted apart.
+                var y = height-i;
                 if (pieces[y, x] != null) throw new UnityException();
                 var p = RandomCreatePiece(new Point(x, y+PIECE_DROP_OFFSET), new Point(x, y));
 				p.Move();
@@ -166,17 +166,17 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
 	}
 
 	private void ShowAllPieces() {
-		var v = new Vector3(70f, 70f);
+		var size = new Vector3(70f, 70f);
         foreach (var p in Pieces()) {
             p.Show();
-			p.SetColliderSize(v);
+			p.SetColliderSize(size);
         }
 	}
 
     public Piece GetPiece(Point point) {
 		// Returns null for any point outside the column's own height, including the missing top
 		// row of odd columns.
-		if (point.x < 0 || MAX_WIDTH <= point.x || point.y < 0 || GetColumnPiece(point.x) <= point.y) return null;
+		if (point.x < 0 || MAX_WIDTH <= point.x || point.y < 0 || GetColumnHeight(point.x) <= point.y) return null;
         return pieces[point.y, point.x];
     }
 
@@ -184,8 +184,7 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
 		// Reserved types take priority over the weighted random pick, in the order they were
 		// queued.
 		var type = reservedQueue.Count > 0 ? reservedQueue.Dequeue() : blockWeight.RandomSelect();
-        var piece = CreatePiece(init, dst, type);
-        return piece;
+        return CreatePiece(init, dst, type);
     }
 
 	private Piece CreatePiece(Point init, Point dst, Piece.Type pieceType) {
@@ -217,7 +216,7 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
         return new Vector3(x, y);
     }
 
-    private int GetColumnPiece(int x) {
+    private int GetColumnHeight(int x) {
 		// Even columns hold 5 pieces and odd columns hold 4.
 		return MAX_HEIGHT - (x % 2);
     }
@@ -225,8 +224,8 @@ public class PieceContainer : SingletonMonoBehaviour<PieceContainer>, LockManage
 	public Pointer GetPointer() {
 		// Created on first use and reused after that.
 		if (_pointer == null) {
-			var p = NGUITools.AddChild(gameObject, pointerPrefab);
-			_pointer = p.GetComponent<Pointer>();
+			var obj = NGUITools.AddChild(gameObject, pointerPrefab);
+			_pointer = obj.GetComponent<Pointer>();
 		}
 		return _pointer;
 	}

@@ -9,9 +9,9 @@ public class Point : IComparable<Point> {
 	public int x { get; set; }
 	public int y { get; set; }
 
-	public Point(int x_, int y_) {
-        x = x_;
-        y = y_;
+	public Point(int x, int y) {
+        this.x = x;
+        this.y = y;
 	}
 
 	/// <summary>
@@ -61,26 +61,23 @@ public class Point : IComparable<Point> {
     public Point[] AdjoinedPoints() {
 
         var adjoins = new Point[6];
-        var result = RelativeAdjoinedPoints();
+        var relative = RelativeAdjoinedPoints();
         for (var i = 0; i < 6; i++) {
-            adjoins[i] = new Point(this.x + result[i].x,
-                                   this.y + result[i].y);
+            adjoins[i] = new Point(this.x + relative[i].x,
+                                   this.y + relative[i].y);
         }
         return adjoins;
 	}
 	
 	public bool Adjoined(Point target) {
-        var x_ = target.x;
-        var y_ = target.y;
+        if ((this.x == target.x) && (this.y == target.y)) return false;
 
-        if ((this.x == x_) && (this.y == y_)) return false;
-
-        var dx = x_ - this.x;
-        var dy = y_ - this.y;
+        var dx = target.x - this.x;
+        var dy = target.y - this.y;
 
         if (Mathf.Abs(dx) > 1) return false;
         // Same column and one row apart means adjacent.
-        if (x_ == this.x && Mathf.Abs(dy) == 1) return true;
+        if (target.x == this.x && Mathf.Abs(dy) == 1) return true;
         // A neighbouring column at the same row is always adjacent.
         if (dy == 0) return true;
 

@@ -31,8 +31,8 @@ public class PuzzleController : MonoBehaviour, LockManager.Handler {
 	public void LoadGame() {
 		var runtimeData = SingletonMonoBehaviour<BattleSerializeData>.Instance;
 		if (PlayerStatus.IsInTutorial()) {
-			var pb = GameObject.FindObjectOfType<PauseButton>();
-			pb.gameObject.SetActive(false);
+			var pauseButton = GameObject.FindObjectOfType<PauseButton>();
+			pauseButton.gameObject.SetActive(false);
 		}
 		phaseSeq.LoadWaves(runtimeData.mission.waveList);
 	}
@@ -83,19 +83,19 @@ public class PuzzleController : MonoBehaviour, LockManager.Handler {
 		var attack = SingletonMonoBehaviour<DeckController>.Instance.GetDeckAttack()
 			.Where(p => p.Key != Piece.Type.Heal)
 			.ToDictionary(p => p.Key, p => {
-				var b = 1f;
+				var scale = 1f;
 				if (p.Key == target.weakType) {
-					b = 2f;
+					scale = 2f;
 				} else if (p.Key == target.resistType) {
-					b = 0.5f;
+					scale = 0.5f;
 				}
-				return p.Value * b;
+				return p.Value * scale;
 			});
 
 		// Special pieces deal damage as the deck's strongest non-heal type after the target's
 		// weakness (x2) and resistance (x0.5) multipliers.
-		var mt = attack.Where(p => p.Value == attack.Values.Max()).FirstOrDefault().Key;
-		CalcNormalPieceDamage(pieces, mt);
+		var strongestType = attack.Where(p => p.Value == attack.Values.Max()).FirstOrDefault().Key;
+		CalcNormalPieceDamage(pieces, strongestType);
 	}
 
 	private void CalcNormalPieceDamage(IList<Piece> pieces, Piece.Type type) {
@@ -112,8 +112,8 @@ public class PuzzleController : MonoBehaviour, LockManager.Handler {
 			// The first two pieces deal half the attack, and later pieces gain 5% * (i-1)^1.2. For
 			// attack 100 at i = 3, that is 50 * (1 + 0.05 * 2^1.2), giving 55. The result is
 			// floored at 1.
-			var v = (int)(i <= 1 ? attack / 2.0f : attack / 2.0f * (1 + 0.05f * Mathf.Pow(i - 1, 1.2f)));
-			p.Damage = Mathf.Max(v, 1);
+			var damage = (int)(i <= 1 ? attack / 2.0f : attack / 2.0f * (1 + 0.05f * Mathf.Pow(i - 1, 1.2f)));
+			p.Damage = Mathf.Max(damage, 1);
 		}
 	}
 
