@@ -81,19 +81,18 @@ namespace Puzzle
 
       var mission = BattleSerializeData.Instance.mission;
 
-      var curExp = mission.GetExp();
+      var exp = mission.GetExp();
       // Highest rank met by this time, or 0 when none qualify.
       var rank = (ranks.Count == 0) ? 0 : (int)ranks.Select( r => r.clearRank ).Max();
       stars.SetClearRank( rank );
-      expLabel.SetNumber( curExp );
+      expLabel.SetNumber( exp );
       // Reads the level and experience before this stage's gain is applied, so the gauge starts
       // from the old progress.
-      expGauge.SetValue( curExp );
+      expGauge.SetValue( exp );
 
       coinLabel.SetNumber( mission.GetMoney());
       
-      var cards = mission.dropCards.Count;
-      card.SetNumber( cards );
+      card.SetNumber( mission.dropCards.Count );
       cardDisplay.SetCards(mission.dropCards);
 
       var resultObj = NGUITools.AddChild( gameObject, resultWindowPrefab );
@@ -128,10 +127,8 @@ namespace Puzzle
 
     void ShowButton()
     {
-      var stage = BattleSerializeData.Instance.stage;
-      
-      var tryagain = stageSelectButton.gameObject;
-      tryagain.SetActive( true );
+      var button = stageSelectButton.gameObject;
+      button.SetActive( true );
       
       if(PlayerStatus.IsInTutorial())
       {
@@ -140,7 +137,7 @@ namespace Puzzle
         // Flipped so the tutorial pointer points at the button from the other side.
         pointer.transform.Rotate( Vector3.forward * -180f );
         pointer.SetBlink(true);
-        pointer.Move( tryagain );
+        pointer.Move( button );
         pointer.Show();
       }
     }

@@ -15,14 +15,14 @@ public class CardDisplay : MonoBehaviour {
 		alphas = new List<TweenAlpha>();
 		// Icons fade in one after another, each delayed by the durations of all earlier icons.
 		var delay = 0f;
-		foreach(var c in cards) {
+		foreach(var card in cards) {
 			var obj = NGUITools.AddChild(grid.gameObject, CardIconPrefab);
-			var tw = obj.GetComponent<TweenAlpha>();
-			var di = obj.GetComponent<DropCardIcon>();
-			di.SetCard(c);
-			tw.delay = delay;
-			delay += tw.duration;
-			alphas.Add(tw);
+			var alpha = obj.GetComponent<TweenAlpha>();
+			var icon = obj.GetComponent<DropCardIcon>();
+			icon.SetCard(card);
+			alpha.delay = delay;
+			delay += alpha.duration;
+			alphas.Add(alpha);
 		}
 		grid.Reposition();
 	}
@@ -36,9 +36,9 @@ public class CardDisplay : MonoBehaviour {
 			none.PlayForward();
 			delay += 0.5f;
 		} else {
-			foreach (var a in alphas) {
-				a.PlayForward();
-				delay += a.duration;
+			foreach (var alpha in alphas) {
+				alpha.PlayForward();
+				delay += alpha.duration;
 			}
 		}
 
@@ -47,8 +47,8 @@ public class CardDisplay : MonoBehaviour {
 	}
 
 	private void NotifyOnShow() {
-		var ret = GetComponentInParent<ResultPanel>();
-		ret.OnShow();
+		var resultPanel = GetComponentInParent<ResultPanel>();
+		resultPanel.OnShow();
 	}
 }
 }

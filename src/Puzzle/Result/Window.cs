@@ -34,19 +34,19 @@ namespace Puzzle.Result
 
     Pointer pointer;
     
-    public void SetCharacterVisible(bool flag)
+    public void SetCharacterVisible(bool visible)
     {
-      character.enabled = flag;
+      character.enabled = visible;
     }
 
-    public void SetButtonVisible(bool flag)
+    public void SetButtonVisible(bool visible)
     {
-      button.SetActive(flag);
+      button.SetActive(visible);
       
       if(pointer == null)
         return;
       
-      if( flag ) pointer.Show();
+      if( visible ) pointer.Show();
       else pointer.Hide();
     }
     
@@ -144,8 +144,8 @@ namespace Puzzle.Result
     
     void ShowPointer()
     {
-      var ptr = NGUITools.AddChild(gameObject, pointerPrefab);
-      pointer = ptr.GetComponent<Pointer>();
+      var obj = NGUITools.AddChild(gameObject, pointerPrefab);
+      pointer = obj.GetComponent<Pointer>();
       pointer.SetBlink(true);
       pointer.Move(button);
       pointer.Show();
