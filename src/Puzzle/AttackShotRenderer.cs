@@ -15,17 +15,17 @@ namespace Puzzle
 			this.labelParent = GameObject.Find("DamageLabels");
 		}
 
-		public void SetType(Piece.Type spriteType)
+		public void SetType(Piece.Type elementType)
 		{
 			// Piece types map to colors from one, so type 1 uses colors[0]; out-of-range types
 			// keep the current tint.
-			int num = (int)spriteType - 1;
-			if (num < this.colors.Length && num >= 0)
+			int colorIndex = (int)elementType - 1;
+			if (colorIndex < this.colors.Length && colorIndex >= 0)
 			{
-				this.trail.material.SetColor("_TintColor", this.colors[num]);
+				this.trail.material.SetColor("_TintColor", this.colors[colorIndex]);
 			}
 			// Stored even when no color matched, so the hit effect still uses this element.
-			this.elementType = spriteType;
+			this.elementType = elementType;
 		}
 
 		public override void OnShotEnd()
@@ -38,13 +38,13 @@ namespace Puzzle
 			}
 			// Read before release so the label and effect appear where the shot ended.
 			Vector3 position = base.transform.position;
-			int num = this.Target.SyncHP();
+			int damage = this.Target.SyncHP();
 			// A label is shown only for a positive synced value; zero shows none.
-			if (num > 0)
+			if (damage > 0)
 			{
-				Vector3 position2 = this.scaler.WorldToUIPosition(position);
+				Vector3 uiPosition = this.scaler.WorldToUIPosition(position);
 				GameObject widget = SingletonMonoBehaviour<WidgetPool>.Instance.GetWidget(this.DamageLabelPrefab, this.labelParent);
-				widget.GetComponent<DamageLabel>().ShowDamage(num, position2);
+				widget.GetComponent<DamageLabel>().ShowDamage(damage, uiPosition);
 			}
 			this.Target.DamageEffect(this.elementType, position, true);
 			SingletonMonoBehaviour<ObjectPool>.Instance.ReleaseGameObject(base.gameObject);

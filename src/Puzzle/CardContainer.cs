@@ -42,9 +42,9 @@ namespace Puzzle {
 			// so the table layout keeps its spacing.
 			for(int i=0;i<4;i++){
 				if(i<cards.Count){
-					var card = NGUITools.AddChild(subIconRoot.gameObject,SubCardPrefab);
-					icons.Add(card.GetComponent<CardIcon>());
-					var memberCard = card.AddComponent<MemberCard>();
+					var icon = NGUITools.AddChild(subIconRoot.gameObject,SubCardPrefab);
+					icons.Add(icon.GetComponent<CardIcon>());
+					var memberCard = icon.AddComponent<MemberCard>();
 					memberCard.SetCard(cards[i]);
 					members.Add(memberCard);
 				}else{
@@ -71,13 +71,13 @@ namespace Puzzle {
 			return leaderCard;
 		}
 		public void HideAllIcons(){
-			foreach(var card in icons){
-				card.Hide();
+			foreach(var icon in icons){
+				icon.Hide();
 			}
 		}
 		public void CancelAllIcons(){
-			foreach(var card in icons){
-				card.Cancel();
+			foreach(var icon in icons){
+				icon.Cancel();
 			}
 		}
 		public void AddAbnormalCondition(Master.AbnormalCondition.Type type){

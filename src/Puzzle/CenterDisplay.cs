@@ -24,8 +24,8 @@ namespace Puzzle
                 if (this._skillActiveDisplay == null)
                 {
                     var effect = NGUITools.AddChild(gameObject, skillActiveEffectPrafab);
-                    var v = NGUITools.AddChild(grid.gameObject, LeaderSkillActivePrefab);
-                    this._skillActiveDisplay = v.GetComponent<SkillActiveDisplay>();
+                    var display = NGUITools.AddChild(grid.gameObject, LeaderSkillActivePrefab);
+                    this._skillActiveDisplay = display.GetComponent<SkillActiveDisplay>();
                     this._skillActiveDisplay.effect = effect;
                     grid.Reposition();
                 }
@@ -65,21 +65,21 @@ namespace Puzzle
 
         public void CountDown()
         {
-            var v2 = NGUITools.AddChild(grid.gameObject, CountDownPrefab);
+            var countDown = NGUITools.AddChild(grid.gameObject, CountDownPrefab);
             this.centerOn.Recenter();
-            var displayScript = v2.GetComponent<CountDownDisplay>();
+            var displayScript = countDown.GetComponent<CountDownDisplay>();
             displayScript.ShowReady();
         }
 
         public void StartTimer()
         {
             // Runs one second later through Invoke, so the method name string must match
-            // StartTimer2.
-            this.Invoke("StartTimer2", 1);
+            // DelayedStartTimer.
+            this.Invoke("DelayedStartTimer", 1);
         }
-        void StartTimer2()
+        void DelayedStartTimer()
         {
-            var v3 = NGUITools.AddChild(grid.gameObject, TimerPrefab);
+            NGUITools.AddChild(grid.gameObject, TimerPrefab);
             this.grid.Reposition();
             this.centerOn.Recenter();
             SingletonMonoBehaviour<GameTimer>.Instance.Reset();

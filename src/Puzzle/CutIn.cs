@@ -43,13 +43,11 @@ namespace Puzzle{
 		public void SetCard(Card card){
 			// Both skill fields are stored for PlayEffect. Skills not in textureNameDict keep the
 			// previous panel texture.
-			var texture = TextureHolder.GetCharacter(card.cardId,false);
-			charTexture.mainTexture = texture;
+			charTexture.mainTexture = TextureHolder.GetCharacter(card.cardId,false);
 			var leaderSkill = card.leaderSkill;
 			this.skillType = (LeaderSkillType)leaderSkill.effect;
 			this.pieceType = (Piece.Type)card.attribute;
 			nameLabel.text = leaderSkill.skillName;
-			var skillType = (LeaderSkillType)leaderSkill.effect;
 			if(!textureNameDict.ContainsKey(skillType)){
 				return;
 			}

@@ -34,12 +34,12 @@ namespace Puzzle
 				return;
 			}
 
-			foreach (var wave in phase.wave.enemies)
+			foreach (var enemy in phase.wave.enemies)
 			{
 				var item = NGUITools.AddChild(this.itemRoot, this.labelPrefab);
 
 				var label = item.GetComponent<UILabel>();
-				label.text = wave.master.jsonText;
+				label.text = enemy.master.jsonText;
 			}
 
 			var table = itemRoot.GetComponent<UITable>();

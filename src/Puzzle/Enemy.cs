@@ -134,17 +134,17 @@ public abstract class Enemy : MonoBehaviour {
 		if (statusDisplay == null) {
 			return;
 		}
-		bool flag = SingletonMonoBehaviour<SkillParamManager>.Instance.leader.EnemyStatusDown();
-		if (flag == statusDown) {
+		bool down = SingletonMonoBehaviour<SkillParamManager>.Instance.leader.EnemyStatusDown();
+		if (down == statusDown) {
 			// 変わってなかったら処理しない
 			return;
 		}
-		if (flag) {
+		if (down) {
 			skillDownEffect.Play();
 		} else {
 			skillDownEffect.Stop();
 		}
-		statusDown = flag;
+		statusDown = down;
 	}
 
 	protected virtual void Explode()
@@ -161,8 +161,7 @@ public abstract class Enemy : MonoBehaviour {
 		}
 
 		var effect = Instantiate(ExplosionPrefab, GetDamagePosition(), Quaternion.identity) as GameObject;
-		Vector3 pos = GetDamagePosition();
-		effect.transform.position = pos;
+		effect.transform.position = GetDamagePosition();
 		Destroy(effect, 3.0f);
 		PlayExplosionSE();
 
@@ -382,8 +381,7 @@ public abstract class Enemy : MonoBehaviour {
 	#region getter
 	public Vector3 GetDamagePosition()
 	{
-		Vector3 position = damagePosition.transform.position; 
-		return position;
+		return damagePosition.transform.position;
 	}
 
 	// 死んだ時のエフェクトはモッサリするのでずらす
@@ -397,8 +395,7 @@ public abstract class Enemy : MonoBehaviour {
 
 	public Vector3 GetTargetPosition()
 	{
-		Vector3 position = targetPosition.transform.position;
-		return position;
+		return targetPosition.transform.position;
 	}
 	public virtual Renderer[] GetRenderer()
 	{

@@ -17,10 +17,10 @@ public class EnemyStatus : MonoBehaviour
         timer.Init(maxTime, maxTime);
     }
 
-    public void SetDelay(bool flag)
+    public void SetDelay(bool delayed)
     {
         // The blue ring shows while the leader skill delays enemies.
-        circle.spriteName = (flag) ? "battle_gage_TargetTimer_blue" : "battle_gage_TargetTimer";
+        circle.spriteName = (delayed) ? "battle_gage_TargetTimer_blue" : "battle_gage_TargetTimer";
     }
 
     public void UpdatePosition(Vector3 pos)

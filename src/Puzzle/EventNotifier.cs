@@ -27,10 +27,10 @@ public class EventNotifier : SingletonMonoBehaviour<EventNotifier>
     {
         handlers = new List<Handler>();
 
-        MissionStage st = SingletonMonoBehaviour<BattleSerializeData>.Instance.stage;
+        MissionStage stage = SingletonMonoBehaviour<BattleSerializeData>.Instance.stage;
         Handler handler = SingletonMonoBehaviour<DefaultHandler>.Instance;
         TutorialWrapper wrapper = null;
-        switch (st.missionId) {
+        switch (stage.missionId) {
             case 999901: wrapper = SingletonMonoBehaviour<TutorialWrapper1>.Instance; break;
             case 999902: wrapper = SingletonMonoBehaviour<TutorialWrapper2>.Instance; break;
             case 999903: wrapper = SingletonMonoBehaviour<TutorialWrapper3>.Instance; break;

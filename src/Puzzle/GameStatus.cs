@@ -22,7 +22,7 @@ namespace Puzzle {
         public float GetHpRate()
         {
             // Gives NaN or infinity if the max HP is 0, so InitHp must run first.
-            return (float)playerHp / (float)playerMaxHp;
+            return (float)playerHp / playerMaxHp;
         }
 
         public void ResetHp()

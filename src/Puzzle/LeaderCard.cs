@@ -23,12 +23,12 @@ public class LeaderCard : MemberCard
     {
         base.SetCard(card);
         
-        var f = SingletonMonoBehaviour<BattleSerializeData>.Instance.friend;
-        isFriend = card.userCardId == f.leaderCard.userCardId;
+        var friend = SingletonMonoBehaviour<BattleSerializeData>.Instance.friend;
+        isFriend = card.userCardId == friend.leaderCard.userCardId;
         if (isFriend) {
             // A friend's leader skill works only when the follow status is Friend; the player's
             // own skill always works.
-            canUseSkill = f.status == FollowStatus.Friend; 
+            canUseSkill = friend.status == FollowStatus.Friend; 
         } else {
             canUseSkill = true;
         }

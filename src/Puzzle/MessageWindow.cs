@@ -46,10 +46,7 @@ namespace Puzzle {
         public void SetTextureId(int id) {
             // The id is appended to the resource path, so id 2 loads
             // "Textures/Window/Tutorial_misato2".
-            string pathFormat = "Textures/Window/Tutorial_misato{0}";
-            string path = string.Format(pathFormat, id);
-            Texture tex = Resources.Load<Texture>(path);
-            character.mainTexture = tex;
+            character.mainTexture = Resources.Load<Texture>(string.Format("Textures/Window/Tutorial_misato{0}", id));
         }
 
         public void SetCharacter(int id) {

@@ -92,9 +92,9 @@ namespace Puzzle
 			foreach (var hit in hits)
 			{
 				var obj = hit.collider.gameObject;
-				var anEnemy = obj.GetComponentInParent<Enemy>();
+				var enemy = obj.GetComponentInParent<Enemy>();
 				if (obj == null) { continue; }
-				SelectTarget(anEnemy);
+				SelectTarget(enemy);
 			}
 		}
 
@@ -130,10 +130,9 @@ namespace Puzzle
 			foreach (var party in wave.enemies)
 			{
 				var master = party.master.enemyMaster;
-				var res = Resources.Load<GameObject>("Prefabs/Enemy/" + master.prefabName);
-				GameObject obj = null;
+				var prefab = Resources.Load<GameObject>("Prefabs/Enemy/" + master.prefabName);
 				// A prefab name that fails to load falls back to the default enemy prefab.
-				obj = Instantiate(res ?? Resources.Load<GameObject>("Prefabs/Enemy/Shito4")) as GameObject;
+				var obj = Instantiate(prefab ?? Resources.Load<GameObject>("Prefabs/Enemy/Shito4")) as GameObject;
 				obj.transform.parent = gameObject.transform;
 				var enemyComp = obj.GetComponent<Enemy> ();
 				if (master.colorTexture != string.Empty) {

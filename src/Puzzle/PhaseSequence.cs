@@ -86,10 +86,9 @@ namespace Puzzle
 		/// <summary> 指定したウェーブでPhaseオブジェクトを作成する </summary>
 		public void Add(Response.Wave wave)
 		{
-			var poolObj = new GameObject("Phase" + (phases.Count + 1));
-			var transform = poolObj.transform;
-			transform.parent = this.transform;
-			var phase = poolObj.AddComponent<Phase>();
+			var phaseObj = new GameObject("Phase" + (phases.Count + 1));
+			phaseObj.transform.parent = this.transform;
+			var phase = phaseObj.AddComponent<Phase>();
 			phase.Load(wave);
 			phases.Enqueue(phase);
 		}
@@ -172,15 +171,15 @@ namespace Puzzle
 
 			// Lerps the background UV and slides the new phase in from X_OFFSET to 0 over
 			// TRANSITION_DURATION.
-			var dur = 0f;
-			while (dur < TRANSITION_DURATION)
+			var elapsed = 0f;
+			while (elapsed < TRANSITION_DURATION)
 			{
-				rect.x = Mathf.Lerp(curRect.x, nextRect.x, dur / TRANSITION_DURATION);
-				rect.y = Mathf.Lerp(curRect.y, nextRect.y, dur / TRANSITION_DURATION);
-				offset.x = Mathf.Lerp(X_OFFSET, 0, dur / TRANSITION_DURATION);
+				rect.x = Mathf.Lerp(curRect.x, nextRect.x, elapsed / TRANSITION_DURATION);
+				rect.y = Mathf.Lerp(curRect.y, nextRect.y, elapsed / TRANSITION_DURATION);
+				offset.x = Mathf.Lerp(X_OFFSET, 0, elapsed / TRANSITION_DURATION);
 				UpdateRectAndPosition(phaseTrans, rect, offset);
 				yield return null;
-				dur += Time.deltaTime;
+				elapsed += Time.deltaTime;
 			}
 
 			// The last frame's fraction stays under 1, so the end rect and position are set explicitly.

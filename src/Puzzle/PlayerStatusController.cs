@@ -75,15 +75,15 @@ public class PlayerStatusController : SingletonMonoBehaviour<PlayerStatusControl
 		var deckDef = SingletonMonoBehaviour<DeckController>.Instance.GetDeckDef();
 		// A quarter of the deck defence is subtracted, floored at 0, and a random 1/16 to 1/8 of
 		// the raw value is added back. For value 160 and def 200, that is 110 plus 10 to 20.
-		var mess = deckDef / 4;
-		var value2 = Mathf.Max(0, value - mess);
-		var rate = (int)UnityEngine.Random.Range(value / 16f, value / 8f);
-		var dec = value2 + rate;
-        status.SetHp(status.playerHp - dec);
+		var defence = deckDef / 4;
+		var reduced = Mathf.Max(0, value - defence);
+		var extra = (int)UnityEngine.Random.Range(value / 16f, value / 8f);
+		var damage = reduced + extra;
+        status.SetHp(status.playerHp - damage);
 		UpdateState();
 		ShakeCamera();
 		damageEffect.Play();
-		hpGauge.Decrease(dec);
+		hpGauge.Decrease(damage);
 		ChangeColor();
 		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se029");
 		// When HP runs out, pending links are cleared. The tutorial auto-continues; otherwise the

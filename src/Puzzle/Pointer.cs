@@ -42,8 +42,8 @@ public class Pointer : MonoBehaviour {
 					"time", path.Count * 0.5f));
 	}
 
-	public void SetBlink(bool flag) {
-		if (flag) {
+	public void SetBlink(bool blink) {
+		if (blink) {
 			alpha.PlayForward();
 		} else {
 			alpha.enabled = false;

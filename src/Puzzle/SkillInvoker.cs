@@ -6,10 +6,9 @@ namespace Puzzle {
     /// thousandths, so 1000 means 1.0.
     /// </summary>
     public class SkillInvoker : SingletonMonoBehaviour<SkillInvoker> {
-	public void InvokeMemberSkill(MemberCard adapter) {
-	    Card card = adapter.card;
+	public void InvokeMemberSkill(MemberCard member) {
+	    Card card = member.card;
 	    Master.MemberSkill skill = card.memberSkill;
-	    BattleStatus result = new BattleStatus();
 	    switch (skill.effect) {
 	    // Member attack adds onto the existing scale for that element: a param of 200 gives a
 	    // factor of 1.2 through SetAttackScale.

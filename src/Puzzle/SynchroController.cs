@@ -9,17 +9,14 @@ namespace Puzzle {
 	public void Init() {
 	    // The range 0 to 400 must agree with SynchroGauge's inner gauge.
 	    gauge.Init(0, 400);
-	    GameStatus data = SingletonMonoBehaviour<BattleSerializeData>.Instance.status;
 	    GameObject child = NGUITools.AddChild(gameObject, hitPrefab);
 	    hitEffect = child.GetComponent<ParticleSystem>();
 	}
 
 	public void UpdateSp(int delta) {
 	    GameStatus data = SingletonMonoBehaviour<BattleSerializeData>.Instance.status;
-	    int playerSp = data.playerSp;
 	    // No clamp is done here. Any bounds depend on SetSp.
-	    int next = playerSp + delta;
-	    data.SetSp(next);
+	    data.SetSp(data.playerSp + delta);
 	    // A delta of zero goes to Decrease(0).
 	    if (delta > 0) {
                 gauge.Increase(delta);

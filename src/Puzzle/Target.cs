@@ -57,9 +57,9 @@ namespace Puzzle {
 	    transform.localPosition = scaler.WorldToUIPosition(enemy.GetTargetPosition());
 	}
 
-	void SetActiveRecursive(bool flag) {
+	void SetActiveRecursive(bool active) {
 	    foreach (Transform t in transform) {
-		t.gameObject.SetActive(flag);
+		t.gameObject.SetActive(active);
 	    }
 	}
     }

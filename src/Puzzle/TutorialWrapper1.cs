@@ -82,20 +82,20 @@ namespace Puzzle {
 	}
 
 	public bool CheckLink(Link link) {
-	    bool flag = link.CanAttack();
+	    bool accepted = link.CanAttack();
 	    switch (step) {
 	    case 0:
 		// Needs at least 2 pieces, all orange.
-		flag &= TutorialPuzzleUtil.CheckPiecesCountAndType(2, Piece.Type.Orange, link.ToList());
+		accepted &= TutorialPuzzleUtil.CheckPiecesCountAndType(2, Piece.Type.Orange, link.ToList());
 		break;
 	    case 1:
-		flag &= TutorialPuzzleUtil.CheckPiecesCountAndType(2, Piece.Type.Red, link.ToList());
+		accepted &= TutorialPuzzleUtil.CheckPiecesCountAndType(2, Piece.Type.Red, link.ToList());
 		break;
 	    // Once the guided steps are over, any valid link is accepted without retry feedback.
 	    default:
-		return flag;
+		return accepted;
 	    }
-	    if (flag) {
+	    if (accepted) {
 		step += 1;
 		// FirstAttack and RedPieceAttack pause the timer, and a correct link resumes it.
 		SingletonMonoBehaviour<GameTimer>.Instance.Resume();
@@ -104,7 +104,7 @@ namespace Puzzle {
 		// A wrong link shows the hint again and returns false.
 		util.Retry();
 	    }
-	    return flag;
+	    return accepted;
 	}
 
 	IEnumerator FirstAttack() {

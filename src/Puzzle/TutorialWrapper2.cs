@@ -85,19 +85,19 @@ namespace Puzzle {
 	}
 
 	public bool CheckLink(Link link) {
-	    bool flag = link.CanAttack();
+	    bool accepted = link.CanAttack();
 	    switch (step) {
 	    case 0:
 		// A single Hex block is enough to count as a valid link.
-		flag &= TutorialPuzzleUtil.CheckPiecesCountAndType(1, Piece.Type.Hex, link.ToList());
+		accepted &= TutorialPuzzleUtil.CheckPiecesCountAndType(1, Piece.Type.Hex, link.ToList());
 		break;
 	    case 3:
-		flag &= TutorialPuzzleUtil.CheckPiecesCountAndType(2, Piece.Type.Heal, link.ToList());
+		accepted &= TutorialPuzzleUtil.CheckPiecesCountAndType(2, Piece.Type.Heal, link.ToList());
 		break;
 	    default:
-		return flag;
+		return accepted;
 	    }
-	    if (flag) {
+	    if (accepted) {
 		SingletonMonoBehaviour<GameTimer>.Instance.Resume();
 		util.HideWindowAndPointer();
 		// A Hex link moves from 0 to 1. The description then moves to 2. A heal link moves from 3
@@ -106,7 +106,7 @@ namespace Puzzle {
 	    } else {
 		util.Retry();
 	    }
-	    return flag;
+	    return accepted;
 	}
 
 	void SpecialPiece() {

@@ -114,16 +114,16 @@ namespace Puzzle
 
     public bool CheckLink(Link link)
     {
-      bool phase = link.CanAttack();
+      bool accepted = link.CanAttack();
 
       // チュートリアル処理
       if (step == 0)
       {
         // While at step 0, only a link of 9 purple pieces is accepted. Any other link is refused
         // and the prompt is shown again.
-        phase &= TutorialPuzzleUtil.CheckPiecesCountAndType (9, Piece.Type.Purple, link.ToList ());
+        accepted &= TutorialPuzzleUtil.CheckPiecesCountAndType (9, Piece.Type.Purple, link.ToList ());
 
-        if (phase)
+        if (accepted)
         {
           // This resumes the timer that MemberSkill paused.
           SingletonMonoBehaviour<GameTimer>.Instance.Resume();
@@ -138,7 +138,7 @@ namespace Puzzle
         }
       }
 
-      return phase;
+      return accepted;
     }
 
     private IEnumerator MemberSkill()

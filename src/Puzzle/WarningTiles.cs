@@ -78,16 +78,15 @@ namespace Puzzle
 
       for (int x = -tileRow; x < tileRow + 1; x++)
       {
-        int abs = Mathf.Abs (x) % 2;
+        int oddColumn = Mathf.Abs (x) % 2;
         // Odd columns are one tile shorter and sit 44 units lower.
-        for (int y = 0; y < tileCol - abs; y++)
+        for (int y = 0; y < tileCol - oddColumn; y++)
         {
-          GameObject prefab = NGUITools.AddChild (gameObject, WarningPrefab);
+          GameObject tile = NGUITools.AddChild (gameObject, WarningPrefab);
 
-          Vector3 v = new Vector3 (x * tile_width, -y * tile_height - abs * 44.0f);
-          prefab.transform.localPosition = v;
+          tile.transform.localPosition = new Vector3 (x * tile_width, -y * tile_height - oddColumn * 44.0f);
 
-          TweenScale scale = prefab.GetComponent<TweenScale> ();
+          TweenScale scale = tile.GetComponent<TweenScale> ();
           scale.ResetToBeginning ();
 
           scales.Add (scale);

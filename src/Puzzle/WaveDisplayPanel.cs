@@ -40,12 +40,11 @@ namespace Puzzle
       waveIndex = 0;
       foreach (int i in Enumerable.Range(1, count))
       {
-        GameObject prefab = NormalHexPrefab;
-        GameObject go = NGUITools.AddChild(container, prefab);
-        WaveHex wave = go.GetComponent<WaveHex>();
-        wave.SetNumber(i);
+        GameObject go = NGUITools.AddChild(container, NormalHexPrefab);
+        WaveHex hex = go.GetComponent<WaveHex>();
+        hex.SetNumber(i);
 
-        hexes.Add (wave);
+        hexes.Add (hex);
       }
 
       hexes.First ().Select (true);

@@ -21,10 +21,10 @@ namespace Puzzle
 
     // Public Methods (4) 
 
-    public void SetNumber(int i)
+    public void SetNumber(int waveNumber)
     {
       // Example: 3 gives "battle_NO3". MakePixelPerfect resizes the widget to match the sprite.
-      number.spriteName = string.Format("battle_NO{0}", i);
+      number.spriteName = string.Format("battle_NO{0}", waveNumber);
       number.MakePixelPerfect ();
     }
 
@@ -34,12 +34,12 @@ namespace Puzzle
       number.MakePixelPerfect ();
     }
 
-    public void Select(bool flag)
+    public void Select(bool selected)
     {
-      frame.spriteName = "battle_wavebg_" + (flag? "on" : "off");
+      frame.spriteName = "battle_wavebg_" + (selected? "on" : "off");
 
       // Only deselecting plays the scale tween.
-      if (!flag)
+      if (!selected)
       {
         scale.PlayForward ();
       }
