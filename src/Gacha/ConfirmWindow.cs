@@ -34,11 +34,11 @@ namespace Gacha
 
         private GachaKind kind;
 
-        public void Show(GachaKind k, Response.Gacha gacha)
+        public void Show(GachaKind gachaKind, Response.Gacha gacha)
         {
-            kind = k;
+            kind = gachaKind;
             GetComponent<PopUpWindow>().Show();
-            InitWidow(k);
+            InitWindow(gachaKind);
         }
 
         public void Hide()
@@ -55,10 +55,10 @@ namespace Gacha
         /// <summary>
         /// Init this window depend on gacha kind.
         /// </summary>
-        /// <param name="k"> gacha kind </param>
-        private void InitWidow(GachaKind k)
+        /// <param name="gachaKind"> gacha kind </param>
+        private void InitWindow(GachaKind gachaKind)
         {
-            switch (k)
+            switch (gachaKind)
             {
                 case GachaKind.SingleEvaStone:
                     SingleStoneGacha();

@@ -58,7 +58,7 @@ namespace Master {
 	/// Converts the integer coordinates into a world position.
 	/// </summary>
 	public Vector3 Position() {
-		return new Vector3((float)pointX, (float)pointY, (float)pointZ);
+		return new Vector3(pointX, pointY, pointZ);
 	}
 }
 }

@@ -48,19 +48,19 @@ namespace Master
 
         public bool IsBonus()
         {
-            // Uses the device's local clock, not a fixed time zone, despite the variable name.
-            DateTime jstDow = DateTime.Now;
+            // Uses the device's local clock, not a fixed time zone.
+            DateTime now = DateTime.Now;
 
             // emergeWeek must use DayOfWeek numbering, 0 for Sunday through 6 for Saturday.
-            if ((int)emergeWeek != (int)jstDow.DayOfWeek) {
+            if ((int)emergeWeek != (int)now.DayOfWeek) {
                 return false;
             }
 
             // startTime and endTime are seconds since local midnight, both bounds inclusive; a
             // window crossing midnight never matches.
-            double jstTime = jstDow.TimeOfDay.TotalSeconds;
+            double secondsSinceMidnight = now.TimeOfDay.TotalSeconds;
 
-            return startTime <= jstTime && jstTime <= endTime;
+            return startTime <= secondsSinceMidnight && secondsSinceMidnight <= endTime;
         }
 
         public static IEnumerable<MissionBonus> FindByMissionId(long missionId)

@@ -91,11 +91,11 @@ namespace Master
             var ranks = conditions[missionId];
 
             // Takes the highest clearRank whose time limit is still met, or 0 if none is met.
-            var mrank = ranks
+            var rank = ranks
                 .Where(m => time < m.clearTime * 1000)
                 .LastOrDefault();
 
-            return mrank == null ? 0 : (int)mrank.clearRank;
+            return rank == null ? 0 : (int)rank.clearRank;
         }
     }
 }

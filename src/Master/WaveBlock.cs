@@ -54,11 +54,11 @@ namespace Master
             // positive. For weights 3, 0, 5 the table holds (1,3) and (3,8).
             for (var i = 1; i <= 15; ++i) {
                 // Each column must be present and hold an integer, or the cast throws.
-                var parcentage = (int)(long)jsonObj[string.Format("blockId{0}", i)];
-                if (parcentage <= 0) {
+                var weight = (int)(long)jsonObj[string.Format("blockId{0}", i)];
+                if (weight <= 0) {
                     continue;
                 }
-                cum += parcentage;
+                cum += weight;
                 cumWeight.Add(new KeyValuePair<int, int>(i, cum));
             }
         }

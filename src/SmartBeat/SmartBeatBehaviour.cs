@@ -31,8 +31,7 @@ namespace SmartBeat
 
     private bool enabled()
     {
-      bool enabled = true;
-      return enabled;
+      return true;
     }
 
     /// <summary>
