@@ -27,7 +27,7 @@ namespace Network
 		public long userId
 		{
 			get { return 1L; }
-			set { value = 1L; }
+			set { }
 		}
 
 		public void Init()
@@ -49,12 +49,12 @@ namespace Network
 			return new FakeRequest("{}");
 		}
 
-		public IRequest MakeRequest(string url, bool includeUserId)
+		public IRequest MakeRequest(string apiName, bool includeUserId)
 		{
 			return new FakeRequest("{}");
 		}
 
-		public IRequest MakeRequest(string url, IParam param, bool includeUserId)
+		public IRequest MakeRequest(string apiName, IParam param, bool includeUserId)
 		{
 			return new FakeRequest("{}");
 		}

@@ -133,11 +133,11 @@ namespace Network
 
 		private void SetURL(System.Collections.IDictionary response)
 		{
-			var _response = (System.Collections.IDictionary)response["inspection"];
-			BASE_URL = (string)_response["url"];
-			ASSET_BUNDLE_URL = (string)_response["assetBundleUrl"];
-			UTAGE_URL = (string)_response["utageResourceUrl"];
-			inReview = (bool)_response["review"];
+			var inspection = (System.Collections.IDictionary)response["inspection"];
+			BASE_URL = (string)inspection["url"];
+			ASSET_BUNDLE_URL = (string)inspection["assetBundleUrl"];
+			UTAGE_URL = (string)inspection["utageResourceUrl"];
+			inReview = (bool)inspection["review"];
 		}
 
 		public string GetBaseURL()

@@ -15,7 +15,7 @@ namespace Network
 
 		public OnFailCallBack onFail { get; set; }
 
-		public void SetReconnect(bool flag)
+		public void SetReconnect(bool reconnect)
 		{
 		}
 

@@ -2,10 +2,10 @@ namespace Network
 {
 	public class FriendListParam : DefaultParam
 	{
-		public FriendListParam(int st, int p)
+		public FriendListParam(int friendKind, int page)
 		{
-			param.Add(new StringParam<int>("friendKind", st));
-			param.Add(new StringParam<int>("page", p));
+			param.Add(new StringParam<int>("friendKind", friendKind));
+			param.Add(new StringParam<int>("page", page));
 		}
 	}
 }

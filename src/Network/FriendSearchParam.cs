@@ -20,12 +20,12 @@ namespace Network
 		}
 		public void SetPage(int page)
 		{
-			var _page = param.FirstOrDefault(e => e.Key == "page");
-			if (_page == null)
+			var pageParam = param.FirstOrDefault(e => e.Key == "page");
+			if (pageParam == null)
 			{
 				return;
 			}
-			param.Remove(_page);
+			param.Remove(pageParam);
 			param.Add(new StringParam<long>("page", page));
 		}
 	}

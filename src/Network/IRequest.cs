@@ -16,6 +16,6 @@ namespace Network
 
 		string GetURL();
 
-		void SetReconnect(bool flag);
+		void SetReconnect(bool reconnect);
 	}
 }

@@ -15,20 +15,20 @@ namespace Network {
 		IParam param;
 		WWW connection;
 		bool canReconnect;
-		bool status;
+		bool finished;
 
 		public Request (string url, IParam param) {
 			SetURL (url);
 			this.canReconnect = true;
 			this.param = param;
-			this.status = false;
+			this.finished = false;
 		}
 
 		public OnSuccessCallBack onSuccess { get; set; }
 		public OnFailCallBack onFail { get; set; }
 
-		public void SetReconnect (bool flag) {
-			canReconnect = flag;
+		public void SetReconnect (bool reconnect) {
+			canReconnect = reconnect;
 		}
 
 		public void SetURL (string url) {
@@ -73,8 +73,8 @@ namespace Network {
 			if (error != null) {
 				ShowError (error, false);
 			} else {
-				onSuccess ((IDictionary)json);
-				status = true;
+				onSuccess (json);
+				finished = true;
 			}
 		}
 
@@ -122,7 +122,7 @@ namespace Network {
 				if (onFail != null) {
 					panel.AddCallback ("キャンセル", () => {
 						onFail ();
-						status = true;
+						finished = true;
 					});
 				}
 				panel.Show ();
@@ -170,7 +170,7 @@ namespace Network {
 		}
 
 		public bool HasFinished () {
-			return status;
+			return finished;
 		}
 	}
 }

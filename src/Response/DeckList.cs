@@ -22,9 +22,9 @@ namespace Response {
 			}
 
 			foreach (IDictionary json in jsonObj) {
-				Deck d = new Deck ();
-				d.Parse (json);
-				this.decks.Add (d);
+				Deck deck = new Deck ();
+				deck.Parse (json);
+				this.decks.Add (deck);
 			}
 		}
 	}

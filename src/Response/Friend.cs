@@ -46,7 +46,7 @@ namespace Response {
 
 		public bool CanFollow () {
 			// Status values 3 and 4 allow following.
-			return (friendStatus == 3 ||  friendStatus == 4);
+			return (friendStatus == (long)FollowStatus.Follower ||  friendStatus == (long)FollowStatus.Guest);
 		}
 
 		public static IList<Friend> ParseList(IList jsonObj) {
