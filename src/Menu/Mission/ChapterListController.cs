@@ -53,10 +53,10 @@ namespace Menu.Mission
             buttons = this.chapters.Reverse()
                 .Select(c =>
                     {
-                        GameObject g = NGUITools.AddChild(grid.gameObject, buttonPrefab);
-                        ChapterButton b = g.GetComponent<ChapterButton>();
-                        b.SetChapter(c);
-                        return b;
+                        GameObject buttonObject = NGUITools.AddChild(grid.gameObject, buttonPrefab);
+                        ChapterButton button = buttonObject.GetComponent<ChapterButton>();
+                        button.SetChapter(c);
+                        return button;
                     }).ToList();
 
             ResetPosition();
@@ -74,9 +74,9 @@ namespace Menu.Mission
         /// </summary>
         public void Show(bool toggle = false)
         {
-            foreach (ChapterButton c in buttons)
+            foreach (ChapterButton button in buttons)
             {
-                c.Select(c.chapterId == controller.chapterId);
+                button.Select(button.chapterId == controller.chapterId);
             }
 
             window.Show();
@@ -106,9 +106,9 @@ namespace Menu.Mission
         {
             if (buttons == null) return;
             
-            foreach (ChapterButton c in buttons)
+            foreach (ChapterButton button in buttons)
             {
-                Destroy(c.gameObject);
+                Destroy(button.gameObject);
             }
             buttons = null; 
         }

@@ -82,8 +82,8 @@ namespace Menu.Mission
 			var path = string.Format("Prefabs/Chapter/Title{0}", c.chapterId);
 			var prefab = Resources.Load<GameObject>(path) ?? Resources.Load<GameObject>("Prefabs/Chapter/Title1");
 
-			var chapter = NGUITools.AddChild(chapterGrid.gameObject, prefab);
-			var title = chapter.GetComponent<ChapterTitle>();
+			var titleObject = NGUITools.AddChild(chapterGrid.gameObject, prefab);
+			var title = titleObject.GetComponent<ChapterTitle>();
 
 			title.SetChapter(c);
 

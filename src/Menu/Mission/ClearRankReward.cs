@@ -10,20 +10,20 @@ public class ClearRankReward : MonoBehaviour {
 
 	public void SetClearRank(Master.MissionClearRank r, bool isGet) {
 
-		var num = 1;
-		foreach (Transform s in stars.transform) {
-			var sp = s.GetComponent<UISprite>();
+		var starNumber = 1;
+		foreach (Transform star in stars.transform) {
+			var sprite = star.GetComponent<UISprite>();
 			// Stars are filled in child order, so the first clearRank children turn on.
-			if (num <= r.clearRank) {
-				sp.spriteName = "mission_icon_star_on";
+			if (starNumber <= r.clearRank) {
+				sprite.spriteName = "mission_icon_star_on";
 			} else {
-				sp.spriteName = "mission_icon_star_off";
+				sprite.spriteName = "mission_icon_star_off";
 			}
-			num++;
+			starNumber++;
 		}
 
 		timeLabel.text = ConvertSecToTimeLabel((int)r.clearTime);
-		rewardLabel.text = ConvertRewartTypeToLabel(r);
+		rewardLabel.text = ConvertRewardTypeToLabel(r);
 		getLabel.text = isGet ? "獲得" : string.Empty;
 	}
 
@@ -35,27 +35,27 @@ public class ClearRankReward : MonoBehaviour {
 		return string.Format("{0:00}:{1:00}:00以内", min, sec);
 	}
 
-	private string ConvertRewartTypeToLabel(Master.MissionClearRank r) {
-		string str = string.Empty;
+	private string ConvertRewardTypeToLabel(Master.MissionClearRank r) {
+		string label = string.Empty;
 		var type = (PresentState)r.rewardType;
 		// Reward types not listed here get an empty label.
 		switch (type) {
 			case PresentState.Card:
-				var c = new Card(JsonDataCollection<Master.Card>.Find(r.rewardId));
-				str = string.Format("{0}{1}枚", c.name, r.rewardNum);
+				var card = new Card(JsonDataCollection<Master.Card>.Find(r.rewardId));
+				label = string.Format("{0}{1}枚", card.name, r.rewardNum);
 				break;
 			case PresentState.FriendPoint:
-				str = string.Format("フレンドポイント{0}FP", r.rewardNum);
+				label = string.Format("フレンドポイント{0}FP", r.rewardNum);
 				break;
 			case PresentState.Money:
-				str = string.Format("ゴールド{0}G", r.rewardNum);
+				label = string.Format("ゴールド{0}G", r.rewardNum);
 				break;
 			case PresentState.Stone:
-				str = string.Format("エヴァストーン{0}個", r.rewardNum);
+				label = string.Format("エヴァストーン{0}個", r.rewardNum);
 				break;
 		}
 
-		return str;
+		return label;
 	}
 }
 }

@@ -35,9 +35,9 @@ namespace Menu.Mission
 				var deckObj = NGUITools.AddChild(deckViewRoot, deckPrefab);
 				// Decks sit 700 units apart, so deck 3 is at x = 2100.
 				deckObj.transform.localPosition = Vector3.right * 700 * i;
-				var d = deckObj.GetComponent<Deck>();
-				d.SetDeck(i);
-				decks.Add(d);
+				var deck = deckObj.GetComponent<Deck>();
+				deck.SetDeck(i);
+				decks.Add(deck);
 			}
 			centerOn.Recenter();
 		}
@@ -58,9 +58,8 @@ namespace Menu.Mission
 			current = centerObj.GetComponent<Deck>();
 			if (current == null) return;
 
-			var deckNo = current.deckNo;
 			// Whichever deck is centered becomes the main deck immediately.
-			PlayerStatus.mainDeckNo = deckNo;
+			PlayerStatus.mainDeckNo = current.deckNo;
 			controller.UpdateStatus();
 
 			backward.SetActive(true);

@@ -24,8 +24,8 @@ namespace Menu.Mission
 
 			foreach(var friend in friends)
 			{
-				var b = NGUITools.AddChild(friendScrollView.gameObject, friendMenuButtonPrefab);
-				var menuButton = b.GetComponentInChildren<FriendMenuButton>();
+				var buttonObject = NGUITools.AddChild(friendScrollView.gameObject, friendMenuButtonPrefab);
+				var menuButton = buttonObject.GetComponentInChildren<FriendMenuButton>();
 				menuButton.SetFriend(friend);
 			}
 			friendScrollView.repositionNow = true;

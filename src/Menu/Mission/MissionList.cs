@@ -53,8 +53,8 @@ namespace Menu.Mission
 			missions.Reverse();
 			foreach(var mission in missions)
 			{
-				var b = NGUITools.AddChild(missionScrollView, missionButtonPrefab);
-				var menuButton = b.GetComponent<MissionButton>();
+				var buttonObject = NGUITools.AddChild(missionScrollView, missionButtonPrefab);
+				var menuButton = buttonObject.GetComponent<MissionButton>();
 				menuButton.SetMissionData(mission);
 
 				if(PlayerStatus.IsInTutorial())
@@ -62,8 +62,7 @@ namespace Menu.Mission
 					menuButton.DisableRanking();
 				}
 			}
-			var grid = missionScrollView.GetComponent<UIGrid>();
-			grid.Reposition();
+			missionScrollView.GetComponent<UIGrid>().Reposition();
 			missionScrollView.GetComponent<UIScrollView>().ResetPosition();
 
 			if(PlayerStatus.IsInTutorial())
@@ -85,8 +84,7 @@ namespace Menu.Mission
 		{
 			// Everything is stretched by the height above 960; at 1136, diff is 176 and the
 			// centered parts move 88.
-			var resolution_height = uiRootScale.Height;
-			var diff = resolution_height - 960;
+			var diff = uiRootScale.Height - 960;
 			var half_diff = diff / 2;
 			missionTopBG.transform.localPosition += Vector3.up * diff;
 			missionCenterGB.GetComponent<UISprite>().height += diff;

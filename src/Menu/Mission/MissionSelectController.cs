@@ -34,8 +34,8 @@ namespace Menu.Mission
 			{
 				if (_rankingController == null){
 					var resource = Resources.Load<GameObject>("Prefabs/Menu/RankingPrefab");
-					var parent = NGUITools.AddChild(gameObject, resource);
-					_rankingController = parent.GetComponent<RankingController>();
+					var ranking = NGUITools.AddChild(gameObject, resource);
+					_rankingController = ranking.GetComponent<RankingController>();
 				}
 				return _rankingController;
 			}
@@ -96,12 +96,10 @@ namespace Menu.Mission
             errPanel.SetError("所持カード数が最大所持カード数を超過しています。\n合成または売却により所持数を減らしてください。");
             errPanel.AddCallback(new ErrorCallback("カードメニュー", new ErrorButton.Callback(() =>
             {
-				MainPageController main = UnityEngine.Object.FindObjectOfType<MainPageController>();
 				controller.MoveToCardMenu();
             })));
             errPanel.AddCallback(new ErrorCallback("ショップ", new ErrorButton.Callback(() =>
             {
-				MainPageController main = UnityEngine.Object.FindObjectOfType<MainPageController>();
 				// Set before moving so the shop opens its card-capacity window when it arrives.
 				ShopController.autoOpenWindow = ShopWindow.ExpandCardNum;
 				controller.MoveToShop();
@@ -138,8 +136,7 @@ namespace Menu.Mission
 			var chapter = chapters.First(c => c.chapterId == chapterId);
 			this.chapterId = chapterId;
 			missionList.UpdateMissions(chapter);
-			var background = chapter.master.background;
-			SetBackground(TextureHolder.GetMissionBG(background));
+			SetBackground(TextureHolder.GetMissionBG(chapter.master.background));
 		}
 
 		public void OpenSpecialChapters()
@@ -185,8 +182,8 @@ namespace Menu.Mission
 		public void SelectMission(long missionId)
 		{
 			var resource = Resources.Load<GameObject>("Prefabs/Menu/MissionDetailPrefab");
-			var parent = NGUITools.AddChild(GameObject.Find("NGUIRoot"), resource);
-			var controller = parent.GetComponent<MissionDetailWindowController>();
+			var detailWindow = NGUITools.AddChild(GameObject.Find("NGUIRoot"), resource);
+			var controller = detailWindow.GetComponent<MissionDetailWindowController>();
 			// missionKind is read from the master of the currently selected chapterId and sent
 			// with the stage request.
 			var chapter = JsonDataCollection<Master.Chapter>.Find(chapterId);
@@ -206,8 +203,8 @@ namespace Menu.Mission
             // The pane is created once and reused for every later mission.
             clearRankPane = clearRankPane ?? NGUITools.AddChild(this.gameObject, clearRankPanePrefab);
             
-            var controller = clearRankPane.GetComponent<ClearRankPane>();
-            controller.SetMission(m);
+            var pane = clearRankPane.GetComponent<ClearRankPane>();
+            pane.SetMission(m);
             var window = clearRankPane.GetComponent<PopUpWindow>();
             window.Show();
         }
