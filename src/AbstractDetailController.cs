@@ -20,9 +20,7 @@ public abstract class AbstractDetailController : DetailController
 	public void SetCard(CardDetailController controller)
 	{
 		this.controller = controller;
-		Texture texture = TextureHolder.GetCharacter(param.cardId, false);
-		
-		controller.characterTexture.mainTexture = texture;
+		controller.characterTexture.mainTexture = TextureHolder.GetCharacter(param.cardId, false);
 		
 		controller.cardInformationController.InitCardInformation(param);
 		controller.icon.SetImage((int)param.cardId);

@@ -84,14 +84,14 @@ public class AdvController : MonoBehaviour
         }
 
         bool isNext = false;
-        foreach (Transform obj in content.transform)
+        foreach (Transform child in content.transform)
         {
             if (isNext)
             {
-                centerOnChild.CenterOn(obj);
+                centerOnChild.CenterOn(child);
                 return;
             }
-            if (obj.gameObject == centerOnChild.centeredObject)
+            if (child.gameObject == centerOnChild.centeredObject)
             {
                 isNext = true;
             }

@@ -5,7 +5,7 @@ public abstract class AnimationValue : MonoBehaviour {
 	[SerializeField]protected float currentValue;
 	[SerializeField]protected bool ignoreTimeScale;
 	
-	public abstract void UpdateValue(float v);
+	public abstract void UpdateValue(float value);
 	
 	[SerializeField]protected float changeTime = 0.5f;
 	[SerializeField]protected iTween.EaseType easeType = iTween.EaseType.easeOutQuint;
@@ -13,12 +13,12 @@ public abstract class AnimationValue : MonoBehaviour {
 	/// <summary>
 	/// Both methods go through ChangeValue, so Decrease(5) is the same as Increase(-5).
 	/// </summary>
-	public virtual void Increase(float v){
-		ChangeValue(v);
+	public virtual void Increase(float amount){
+		ChangeValue(amount);
 	}
 	
-	public virtual void Decrease(float v){
-		ChangeValue(-v);
+	public virtual void Decrease(float amount){
+		ChangeValue(-amount);
 	}
 	
 	protected virtual void Validate(){

@@ -40,8 +40,8 @@ public class AssetBundleResource : SingletonMonoBehaviour<AssetBundleResource>, 
 			yield break;
 		}
 
-		var ta = bundleData.assetBundle.Load("BundleData") as TextAsset;
-		var mapData = LitJson.JsonMapper.ToObject<List<BundleData>>(ta.text);
+		var textAsset = bundleData.assetBundle.Load("BundleData") as TextAsset;
+		var mapData = LitJson.JsonMapper.ToObject<List<BundleData>>(textAsset.text);
 
 		// ToList forces this Select, whose lambda also fills assetDict. Keys are file names
 		// without extension: "ui/a.png" in bundle "x" maps "a" to "x.assetBundle". A later bundle
@@ -89,7 +89,6 @@ public class AssetBundleResource : SingletonMonoBehaviour<AssetBundleResource>, 
 		if(!assetDict.ContainsKey(assetName)) return null;
 
 		var www = DownloadManager.Instance.GetWWW(assetDict[assetName]);
-		var obj = www.assetBundle.Load(assetName) as T;
-		return obj;
+		return www.assetBundle.Load(assetName) as T;
 	}
 }

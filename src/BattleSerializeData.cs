@@ -18,7 +18,7 @@ public class BattleSerializeData:SingletonMonoBehaviour<BattleSerializeData> {
 	public GameStatus status{
 		get{ return _status = _status ?? new GameStatus() ;}
 	}
-	public bool HasRequset{get;private set;}
+	public bool HasRequest{get;private set;}
 	private MissionResultParam _requestParam;
 	public MissionResultParam requestParam{
 		get{
@@ -97,11 +97,11 @@ public class BattleSerializeData:SingletonMonoBehaviour<BattleSerializeData> {
 		// and battle scenes.
 		DontDestroyOnLoad(this.gameObject);
 	}
-	public void SetFriend(Friend _friend){
-		this.friend = _friend;
+	public void SetFriend(Friend friend){
+		this.friend = friend;
 	}
-	public void SetStage(MissionStage _stage){
-		this.stage = _stage;
+	public void SetStage(MissionStage stage){
+		this.stage = stage;
 	}
 	/// <summary>
 	/// SetStage must be called before this, because stage.chapterId is read here.
@@ -140,7 +140,7 @@ public class BattleSerializeData:SingletonMonoBehaviour<BattleSerializeData> {
 
 		return req;
 	}
-	public IRequest GetPreviousRequset(){
+	public IRequest GetPreviousRequest(){
 		if(this.requestParam == null){
 			return null;
 		}
@@ -163,8 +163,8 @@ public class BattleSerializeData:SingletonMonoBehaviour<BattleSerializeData> {
 		PlayerStatus.UpdateByJson(missionPost.status.json);
 
 		if(missionPost.getCards != null){
-			foreach(var _card in missionPost.getCards){
-				PlayerStatus.cardList.Add(new Card(_card));
+			foreach(var card in missionPost.getCards){
+				PlayerStatus.cardList.Add(new Card(card));
 			}
 		}
 		if(missionPost.chapter != null){

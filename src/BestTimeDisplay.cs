@@ -6,8 +6,8 @@ public class BestTimeDisplay : TimeDisplay {
         // Green only for a nonzero time at or below the best; 0 means no time was recorded.
         Color color = ( msec <= bestTime && msec != 0 )? Color.green : Color.white;
         UISprite[] sprites = GetComponentsInChildren<UISprite> ();
-        foreach (var x in sprites) {
-            x.color = color;
+        foreach (var sprite in sprites) {
+            sprite.color = color;
         }
     }
 }

@@ -8,19 +8,19 @@ public class CampaignButton : MonoBehaviour
     SerialCodeController controller;
     int campaignId;
 
-    public void SetController(SerialCodeController c)
+    public void SetController(SerialCodeController controller)
     {
-        controller = c;
+        this.controller = controller;
     }
 
-    public void SetTitle(string t)
+    public void SetTitle(string title)
     {
-        titleLabel.text = t;
+        titleLabel.text = title;
     }
 
-    public void SetDueDate(string d)
+    public void SetDueDate(string dueDate)
     {
-        dueDateLabel.text = d;
+        dueDateLabel.text = dueDate;
     }
 
     public void SetId(int id)

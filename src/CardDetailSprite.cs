@@ -43,7 +43,7 @@ public class CardDetailSprite : MonoBehaviour
 		if ( restLimitBreakCount )
 		{
 			// Remaining limit breaks: 4 minus rank, e.g. rank 1 shows 3 left.
-			restLimitBreakCount.text = string.Format("残{0}", 4 - card.rank);
+			restLimitBreakCount.text = string.Format("残{0}", Card.MAX_LIMIT_BREAK_LEVEL - card.rank);
 		}
 	}
 	
@@ -86,9 +86,9 @@ public class CardDetailSprite : MonoBehaviour
 	/// </summary>
 	public int CalcNextExpValue ()
 	{
-		int currentExpNum = CardLevel.GetAccumulateExpFromLevel((int)card.master.rarityId, (int)card.level + 1);
+		int nextLevelExp = CardLevel.GetAccumulateExpFromLevel((int)card.master.rarityId, (int)card.level + 1);
 		
-		return currentExpNum-(int)card.exp;
+		return nextLevelExp-(int)card.exp;
 	}
 	
 }

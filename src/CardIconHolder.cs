@@ -31,9 +31,9 @@ public class CardIconHolder : MonoBehaviour
 		cardIconGrid.GetComponent<UIGrid>().Reposition();
 	}
 	
-	public void AddIconObject(int num)
+	public void AddIconObject(int count)
 	{
-		for ( int i = 0; i < num; i++)
+		for ( int i = 0; i < count; i++)
 		{
 			AddSingleCard();
 		}

@@ -42,7 +42,7 @@ public class CardLevelBar : MonoBehaviour
 		}
 	}
 	
-	public void ShowExpectionValue (ICardParam card, int getExp)
+	public void ShowExpectationValue (ICardParam card, int getExp)
 	{
 		expectionBar.alpha = 1;
 		expectionBar.GetComponent<TweenAlpha>().enabled = true; 
@@ -53,7 +53,7 @@ public class CardLevelBar : MonoBehaviour
 		expectionBar.fillAmount = Mathf.InverseLerp(cardLevel.accumulateExp, cardLevel.accumulateExp + cardLevel.necessaryExp, exp+getExp);
 	}
 	
-	public void HideExpectionValue()
+	public void HideExpectationValue()
 	{
 		expectionBar.alpha = 0;
 		expectionBar.GetComponent<TweenAlpha>().enabled = false;

@@ -84,7 +84,7 @@ public class CardListController : MonoBehaviour {
         // Must run before InitCardListCameraPosition because it moves the initial camera position.
         SetCardBackGround();
         SetCardInfo();
-		UpdatePosessionCardNum();
+		UpdatePossessionCardNum();
 		InitCardListCameraPosition();
 		InitScrollBar();
         AddInvisibleIcon();
@@ -96,7 +96,7 @@ public class CardListController : MonoBehaviour {
 	/// <summary>
 	/// カード所持数の更新処理
 	/// </summary>
-	public void UpdatePosessionCardNum()
+	public void UpdatePossessionCardNum()
 	{
 		if(posessionCardNum != null)
 			posessionCardNum.text = cardList.Count + "枚所持　最大" + PlayerStatus.maxCardNum;
@@ -171,7 +171,7 @@ public class CardListController : MonoBehaviour {
 
         int pageCardListNum = pageCardList.Count;
         
-        int num = 0;
+        int index = 0;
 
         UIDraggableCamera draggableCamera = FindObjectOfType<UIDraggableCamera>();
 
@@ -179,10 +179,10 @@ public class CardListController : MonoBehaviour {
         {
             CardListIcon cardIcon = child.GetComponent<CardListIcon>();
 
-            if(num < pageCardListNum)
+            if(index < pageCardListNum)
             {
                 //カード情報がある場合は通常アイコンにカード情報を表示する
-                cardIcon.SetCard(pageCardList[num]);
+                cardIcon.SetCard(pageCardList[index]);
                 cardIcon.Normal();
             }
             else
@@ -190,7 +190,7 @@ public class CardListController : MonoBehaviour {
                 cardIcon.NoIcon();
             }
             cardIcon.SetDraggableCamera(draggableCamera);
-            num++;
+            index++;
         }
     }
 
@@ -199,7 +199,7 @@ public class CardListController : MonoBehaviour {
         cardIcon.ShowCardDetail();
     }
 
-	public virtual void TapDeckCardicon(DeckCardIcon cardIcon)
+	public virtual void TapDeckCardIcon(DeckCardIcon cardIcon)
 	{
 
 	}
@@ -235,19 +235,19 @@ public class CardListController : MonoBehaviour {
 
         // ソートする項目をリフレクションを用いて取得する
         string target = SortSetting.GetStatus();
-        PropertyInfo pi = typeof(Card).GetProperty(target);
+        PropertyInfo sortProperty = typeof(Card).GetProperty(target);
 
-        if (pi == null)
+        if (sortProperty == null)
         {
-            // Only logged; a null pi makes the sort below throw when the query is enumerated.
+            // Only logged; a null sortProperty makes the sort below throw when the query is enumerated.
             Debug.LogError("不正なソート対象が送られてきました:" + target);
         }
 
         // 優先度2となる項目をリフレクションを用いて取得する(レアリティ降順)
-        PropertyInfo p2 = typeof(Card).GetProperty("rarityId");
+        PropertyInfo rarityProperty = typeof(Card).GetProperty("rarityId");
 
         // 優先度3となる項目をリフレクションを用いて取得する(カードID昇順)
-        PropertyInfo p3 = typeof(Card).GetProperty("cardId");
+        PropertyInfo cardIdProperty = typeof(Card).GetProperty("cardId");
 
 		// Ties on the chosen field always fall back to higher rarity first, then lower card id, in
 		// either direction.
@@ -255,11 +255,11 @@ public class CardListController : MonoBehaviour {
         {
             // Values are compared through reflection as boxed objects, so the property type must
             // implement IComparable.
-            query = query.OrderBy(x => pi.GetValue(x, null)).ThenByDescending(y => p2.GetValue(y, null)).ThenBy(z => p3.GetValue(z, null));
+            query = query.OrderBy(x => sortProperty.GetValue(x, null)).ThenByDescending(y => rarityProperty.GetValue(y, null)).ThenBy(z => cardIdProperty.GetValue(z, null));
         }
         else
         {
-            query = query.OrderByDescending(x => pi.GetValue(x, null)).ThenByDescending(y => p2.GetValue(y, null)).ThenBy(z => p3.GetValue(z, null));
+            query = query.OrderByDescending(x => sortProperty.GetValue(x, null)).ThenByDescending(y => rarityProperty.GetValue(y, null)).ThenBy(z => cardIdProperty.GetValue(z, null));
         }
 
         foreach (Card card in query)
@@ -308,22 +308,22 @@ public class CardListController : MonoBehaviour {
     {
         List<Card> resultCardList = GetPageCard();
 
-        int num = 0;
+        int index = 0;
 
         foreach (Transform child in cardGrid.transform)
         {
             CardListIcon cardIcon = child.GetComponent<CardListIcon>();
 
-            if (num < resultCardList.Count)
+            if (index < resultCardList.Count)
             {
                 //カード情報がある場合は通常アイコンにカード情報を表示する
-                cardIcon.SetCard(resultCardList[num]);
+                cardIcon.SetCard(resultCardList[index]);
             }
             else
             {   //カード情報がない場合はカード情報を更新しない
                 cardIcon.card = null;
             }
-            num++;
+            index++;
         }
     }
 
@@ -332,11 +332,9 @@ public class CardListController : MonoBehaviour {
     /// </summary>
     public void AddInvisibleIcon()
     {
-        Transform pageTransform = cardGrid.transform;
-
         // The last grid child is always the spacer, which is why AdjustIconNum adds one extra
         // slot.
-        CardListIcon cardListIcon = cardGrid.transform.GetChild(pageTransform.childCount - 1).GetComponent<CardListIcon>();
+        CardListIcon cardListIcon = cardGrid.transform.GetChild(cardGrid.transform.childCount - 1).GetComponent<CardListIcon>();
         cardListIcon.InvisibleIcon();
     }
 

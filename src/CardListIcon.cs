@@ -26,7 +26,7 @@ public class CardListIcon : SimpleCardIcon
 	/// <summary>
 	/// These sort keys all show the level in the label rather than their own value.
 	/// </summary>
-	private List<string> showLsevelAttribute = new List<string>(){"level", "attribute", "createTime", "rarityId"};
+	private List<string> showLevelAttribute = new List<string>(){"level", "attribute", "createTime", "rarityId"};
 	
 	public void SetDraggableCamera (UIDraggableCamera draggableCamera)
 	{
@@ -215,7 +215,7 @@ public class CardListIcon : SimpleCardIcon
 		// The sort key is used as a Card property name via reflection, so it must match a public
 		// Card property or info is null.
 		string property = SortSetting.GetStatus();
-		if ( showLsevelAttribute.Contains(property) )
+		if ( showLevelAttribute.Contains(property) )
 		{
 			property = "level";
 		}
@@ -223,7 +223,7 @@ public class CardListIcon : SimpleCardIcon
 		PropertyInfo info = typeof(Card).GetProperty(property);
 		var value = info.GetValue(card, null);
 		
-		if ( showLsevelAttribute.Contains(property) )
+		if ( showLevelAttribute.Contains(property) )
 		{
 			// Equal level and maxLevel shows "Lv Max".
 			if ( card.level == card.maxLevel )

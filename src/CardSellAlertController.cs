@@ -9,7 +9,7 @@ public class CardSellAlertController : MonoBehaviour {
 
     public void SetSellCard(List<Card> cards)
     {
-        int num = 0;
+        int index = 0;
         // Every grid slot is reset; slots beyond the list become empty so earlier entries don't
         // linger.
         foreach (Transform child in sellCardGrid.transform)
@@ -17,9 +17,9 @@ public class CardSellAlertController : MonoBehaviour {
             SimpleCardIcon cardIcon = child.GetComponent<SimpleCardIcon>();
             // Sizes are applied before content on each call.
             cardIcon.Resize(100);
-            if (num < cards.Count)
+            if (index < cards.Count)
             {
-                cardIcon.SetCard(cards[num]);
+                cardIcon.SetCard(cards[index]);
                 cardIcon.AddLimitBreak();
             }
             else
@@ -27,7 +27,7 @@ public class CardSellAlertController : MonoBehaviour {
                 cardIcon.NoIcon();
                 cardIcon.RemoveLimitBreak();
             }
-            num++;
+            index++;
         }
     }
 

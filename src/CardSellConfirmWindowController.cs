@@ -29,15 +29,15 @@ public class CardSellConfirmWindowController : MonoBehaviour {
     /// </summary>
     public void InitForSell(List<Card> cardList)
     {
-        int num = 0;
+        int index = 0;
 
         foreach (Transform child in sellCardGrid.transform)
         {
             SimpleCardIcon cardIcon = child.GetComponent<SimpleCardIcon>();
 			
-            if (num < cardList.Count)
+            if (index < cardList.Count)
             {
-                cardIcon.SetCard(cardList[num]);
+                cardIcon.SetCard(cardList[index]);
                 cardIcon.RemovePlusIcon();
                 cardIcon.AddLimitBreak();
             }
@@ -46,7 +46,7 @@ public class CardSellConfirmWindowController : MonoBehaviour {
                 SetNoIcon(cardIcon);
             }
             cardIcon.Resize(100);
-            num++;
+            index++;
         }
         
         // Uses the same formula as the total shown on the list screen, so both amounts agree.

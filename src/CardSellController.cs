@@ -209,7 +209,7 @@ public class CardSellController : CardListController {
         sellAlertControlller.Hide();
 
 		UpdateUnderExplanationLabel();
-		UpdatePosessionCardNum();
+		UpdatePossessionCardNum();
 
         ExecuteSort();
     }

@@ -10,16 +10,16 @@ public class CardSkillRenderer : MonoBehaviour
 	public void SetCard(ICardParam card)
 	{
 		memberSkill.SetSkill(card.memberSkill);
-		MemberSkillCondition mCondition = memberSkill.GetComponent<MemberSkillCondition>(); 
-		if ( mCondition != null )
+		MemberSkillCondition memberCondition = memberSkill.GetComponent<MemberSkillCondition>(); 
+		if ( memberCondition != null )
 		{
-			mCondition.SetSkill(card.memberSkill);
+			memberCondition.SetSkill(card.memberSkill);
 		}
 		leaderSkill.SetSkill(card.leaderSkill);
-		LeaderSkillCondition lCondition = leaderSkill.GetComponent<LeaderSkillCondition>(); 
-		if ( lCondition != null)
+		LeaderSkillCondition leaderCondition = leaderSkill.GetComponent<LeaderSkillCondition>(); 
+		if ( leaderCondition != null)
 		{
-			lCondition.SetSkill(card.leaderSkill);
+			leaderCondition.SetSkill(card.leaderSkill);
 		}
 	}
 }

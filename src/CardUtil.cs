@@ -44,11 +44,11 @@ public class CardUtil : MonoBehaviour {
     /// The first tutorial keeps only the slot 1 card.
     /// </summary>
     public static Response.Deck GetFirstTutorialDeck () {
-        Response.Deck d = GetTutorialDeck();
-        d.SetDeckNo(1);
-        d.cards.Remove(2);
-        d.cards.Remove(3);
-        return d;
+        Response.Deck deck = GetTutorialDeck();
+        deck.SetDeckNo(1);
+        deck.cards.Remove(2);
+        deck.cards.Remove(3);
+        return deck;
     }
 
 }

@@ -62,10 +62,10 @@ public class CastGachaController : MonoBehaviour
 
         // Becomes the highest rarityId drawn. It stays 0 if the list is empty.
         int rarity = 0;
-        foreach (IDictionary card in (IList)gachaResult["getCardList"])
+        foreach (IDictionary cardJson in (IList)gachaResult["getCardList"])
         {
             Card gotCard = new Card();
-            gotCard.Parse(card);
+            gotCard.Parse(cardJson);
             getCardList.Add(gotCard);
             GachaEffectController.cardRarityList.Add((int)gotCard.rarityId);
             if (gotCard.rarityId > rarity)

@@ -16,9 +16,7 @@ public class ChangeSpriteTest : MonoBehaviour {
 
   public void SetSprite(int index)
   {
-    SpriteRenderer spriteRender = GetComponent<SpriteRenderer>();
-
-    spriteRender.sprite = GetSprite(index);
+    GetComponent<SpriteRenderer>().sprite = GetSprite(index);
   }
 
 

@@ -14,7 +14,7 @@ public class CountNumberLabel : AnimationValue {
 		}
 	}
 	
-	public override void UpdateValue(float v){
-		label.text = string.Format(format, (int)v);
+	public override void UpdateValue(float value){
+		label.text = string.Format(format, (int)value);
 	}
 }

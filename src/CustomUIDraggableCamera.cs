@@ -35,9 +35,9 @@ public class CustomUIDraggableCamera : UIDraggableCamera
 		//安全策
 		int barHeight = scrollBar.GetComponent<UISprite>().height;
 		float barPageHeight = (Mathf.Abs(maxy - miny))*screenHeight;
-		float tmp = barHeight / barPageHeight;
+		float barSize = barHeight / barPageHeight;
 		// The bar size is kept at 0.15 or more, so the handle stays usable on long pages.
-		scrollBar.barSize = tmp < MIN_BAR_SIZE ? MIN_BAR_SIZE : tmp;
+		scrollBar.barSize = barSize < MIN_BAR_SIZE ? MIN_BAR_SIZE : barSize;
 	}
 	
 	void LateUpdate(){

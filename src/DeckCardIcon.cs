@@ -58,7 +58,7 @@ public class DeckCardIcon : SimpleCardIcon
 				&& !CardDetailController.isShow
 				&& state != DeckIconState.CostOver )
 			{
-				FindObjectOfType<CardListController>().TapDeckCardicon(this);
+				FindObjectOfType<CardListController>().TapDeckCardIcon(this);
 			}
 		}
 	}

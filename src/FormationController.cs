@@ -167,11 +167,11 @@ public class FormationController : CardListController {
           selectCost = (int)icon.card.cost;
         }
       }
-      int deckCost2 = 0;
+      int totalDeckCost = 0;
       foreach (Transform deckIcon in centeredObject.transform) {
         DeckCardIcon icon = deckIcon.GetComponent<DeckCardIcon>();
         if (icon.card != null) {
-          deckCost2 += (int)icon.card.cost;
+          totalDeckCost += (int)icon.card.cost;
         }
       }
       foreach (Transform deckIcon in centeredObject.transform) {
@@ -179,14 +179,14 @@ public class FormationController : CardListController {
         if (icon.card != null) {
           // Swapping out this slot: e.g. deck 40, slot card 10, selected 15, limit 40 gives 45, so
           // the slot is marked cost over.
-          if (deckCost2 - icon.card.cost + selectCost > maxDeckCost) {
+          if (totalDeckCost - icon.card.cost + selectCost > maxDeckCost) {
             icon.CostOver();
           } else {
             icon.CardInserted();
           }
         } else {
           // An empty slot adds the card without removing anything.
-          if (deckCost2 + selectCost > maxDeckCost) {
+          if (totalDeckCost + selectCost > maxDeckCost) {
             icon.CostOver();
           } else {
             icon.NoIcon();
@@ -210,9 +210,9 @@ public class FormationController : CardListController {
   private void SaveCurrentDeck() {
     int position = 1;
     foreach (Transform deckCardIcon in centeredObject.transform) {
-      Card selectedCard = deckCardIcon.GetComponent<DeckCardIcon> ().card ;
-      if (selectedCard != null) {
-        currentDeck [position] = selectedCard;
+      Card card = deckCardIcon.GetComponent<DeckCardIcon> ().card ;
+      if (card != null) {
+        currentDeck [position] = card;
       } else {
         currentDeck.Remove (position);
       }
@@ -221,8 +221,8 @@ public class FormationController : CardListController {
     UpdateDeckStatus();
   }
 
-  void InitDeck(Response.Deck cards) {
-    currentDeck = cards;
+  void InitDeck(Response.Deck deck) {
+    currentDeck = deck;
     currentDeck.UpdateStatus ();
     int position = 1;
     selectedDeck = new Dictionary<int, GameObject>();
@@ -251,7 +251,7 @@ public class FormationController : CardListController {
     ExecuteSort ();
   }
 
-  public override void TapDeckCardicon (DeckCardIcon cardIcon) {
+  public override void TapDeckCardIcon (DeckCardIcon cardIcon) {
     context.SelectDeckIcon (cardIcon);
     SaveCurrentDeck ();
     ExecuteSort ();
@@ -325,7 +325,7 @@ public class FormationController : CardListController {
     StartCoroutine(request.Connect ());
   }
 
-  void OnSaveDeckSuccess(System.Collections.IDictionary dic) {
+  void OnSaveDeckSuccess(System.Collections.IDictionary response) {
     SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
     // The deck being shown when leaving becomes the main deck.
     PlayerStatus.mainDeckNo = deckIndex + 1;

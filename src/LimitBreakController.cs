@@ -227,7 +227,7 @@ public class LimitBreakController : CardListController {
       UpdateUnderExplanationLabel();
     }
     confirmWindow.Hide();
-    UpdatePosessionCardNum();
+    UpdatePossessionCardNum();
   }
 
   public IEnumerator InitResultWindow () {

@@ -50,7 +50,7 @@ public class PowerUpConfirmWindowController : MonoBehaviour {
 	/// powerUpController fields set here.
 	/// </summary>
 	public void InitForSelectBase(Card baseCard) {
-		levelBar.HideExpectionValue();
+		levelBar.HideExpectationValue();
 		this.baseCard = baseCard;
 		powerUpController = (PowerUpController)GameObject.FindObjectOfType(typeof(PowerUpController));
 
@@ -95,7 +95,7 @@ public class PowerUpConfirmWindowController : MonoBehaviour {
 	/// grid of 10 with 3 materials shows 3 cards and 7 plus markers.
 	/// </summary>
 	public void InitForSelectMaterial(List<Card> materialCards) {
-		levelBar.ShowExpectionValue(baseCard, powerUpController.CalcExp());
+		levelBar.ShowExpectationValue(baseCard, powerUpController.CalcExp());
 		int count = 0;
 		foreach (Transform simpleIcon in materialGrid.transform) {
 			SimpleCardIcon item = simpleIcon.GetComponent<SimpleCardIcon>();
@@ -138,7 +138,7 @@ public class PowerUpConfirmWindowController : MonoBehaviour {
 	}
 
 	public void InitForShowResult(Card resultCard) {
-		levelBar.HideExpectionValue();
+		levelBar.HideExpectationValue();
 		CleanMaterialGrid();
 
 		baseCardDetail.Init(resultCard);

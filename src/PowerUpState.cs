@@ -154,7 +154,7 @@ public class PowerUp : PowerUpInterface{
 		controller.confirmWindow.Hide();
 		controller.alertController.Hide();
 		controller.ExecuteSort();
-		controller.UpdatePosessionCardNum();
+		controller.UpdatePossessionCardNum();
 	}
 	
 	public virtual void ExecutePowerUp() {

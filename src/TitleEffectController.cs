@@ -76,7 +76,7 @@ public class TitleEffectController : MonoBehaviour {
         while(message.HasError()){
             yield return null;
         }
-        IRequest request = BattleSerializeData.Instance.GetPreviousRequset();
+        IRequest request = BattleSerializeData.Instance.GetPreviousRequest();
         // On failure the saved request is dropped so the next title visit does not retry it.
         request.onFail = () =>
         {
