@@ -14,10 +14,9 @@ public class Deck : MonoBehaviour
 		deckNo = (int)deck.deckNo;
 		for(int i = 1; i <= 5; i++)
 		{
-			var card = transform.GetChild(i - 1);
-			var cardIcon = card.GetComponent<SimpleCardIcon>();
-			var c = deck.Position(i);
-			if (c == null)
+			var cardIcon = transform.GetChild(i - 1).GetComponent<SimpleCardIcon>();
+			var card = deck.Position(i);
+			if (card == null)
 			{
 				cardIcon.NoIcon();
 			}

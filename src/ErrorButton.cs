@@ -32,9 +32,9 @@ public class ErrorCallback {
 	public string label;
 	public ErrorButton.Callback callback;
 
-	public ErrorCallback(string _label, ErrorButton.Callback _callback) {
-		label = _label;
-		callback = _callback;
+	public ErrorCallback(string label, ErrorButton.Callback callback) {
+		this.label = label;
+		this.callback = callback;
 	}
 
 }

@@ -33,7 +33,7 @@ public class ExpandMaxCardNumWindowController : MonoBehaviour {
     Network.ApiClient client = Network.NetworkUtil.GetClient();
     Network.IRequest request = client.MakeRequest("shop/card/extension", true);
     request.onSuccess = ExpandSuccess;
-    request.onFail = ExpandFalse;
+    request.onFail = ExpandFail;
     yield return StartCoroutine(request.Connect());
   }
 
@@ -52,11 +52,11 @@ public class ExpandMaxCardNumWindowController : MonoBehaviour {
 
     UpdateWindowInfo();
     FindObjectOfType<HeaderController>().UpdateHeaderInfo();
-    // The loading popup opened in ExpandMaxCardNum is closed either here or in ExpandFalse.
+    // The loading popup opened in ExpandMaxCardNum is closed either here or in ExpandFail.
     SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
   }
 
-  private void ExpandFalse () {
+  private void ExpandFail () {
     SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
   }
 

@@ -78,10 +78,10 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager> {
         if (template != null) {
             // The template is "Japanese,English"; with fewer than two parts the previous labels
             // stay.
-            string[] str = template.Split(',');
-            if (str.Length >= 2) {
-                jpLabel = str[0];
-                engLabel = str[1];
+            string[] labels = template.Split(',');
+            if (labels.Length >= 2) {
+                jpLabel = labels[0];
+                engLabel = labels[1];
             }
         }
     }

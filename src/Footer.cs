@@ -6,7 +6,6 @@ public class Footer : PositionAdjust {
     
     protected override void Adjust () {
         // relativeY is measured to the element's center, hence the added half height.
-        Vector3 vec = scaler.PositionFromBottom(new Vector3(transform.localPosition.x,  relativeY + height/2));
-        transform.localPosition = vec;
+        transform.localPosition = scaler.PositionFromBottom(new Vector3(transform.localPosition.x,  relativeY + height/2));
     }
 }

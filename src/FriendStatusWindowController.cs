@@ -177,19 +177,19 @@ public class FriendStatusWindowController : MonoBehaviour
 		// The initial 0 is kept only when currentStatus was not a state this response can come
 		// from. In that case the error is logged and the status moves to whatever FollowStatus 0
 		// is.
-		FollowStatus will = 0;
+		FollowStatus nextStatus = 0;
 		if (currentStatus == FollowStatus.Guest) {
-			will = FollowStatus.Follow;
+			nextStatus = FollowStatus.Follow;
 		} else if (currentStatus == FollowStatus.Follower) {
-			will = FollowStatus.Friend;
+			nextStatus = FollowStatus.Friend;
 		} else {
 			Debug.LogError("予想しない値が送られてきました");
 		}
 		// The alert is built before UpdateStatus so that "before" is still the old currentStatus.
-		ShowChangeFollowStatusWindow(currentStatus, will, FOLLOW_MESSAGE);
+		ShowChangeFollowStatusWindow(currentStatus, nextStatus, FOLLOW_MESSAGE);
 
 		global::SingletonMonoBehaviour<PopUpLoading>.Instance.Hide ();
-		UpdateStatus (will);
+		UpdateStatus (nextStatus);
 	}
 
 	void OnFailFollow ()
@@ -208,19 +208,19 @@ public class FriendStatusWindowController : MonoBehaviour
 
 	private void OnUnFollow (IDictionary response)
 	{
-		IDictionary responseFriendFollowerRelease = (IDictionary)response ["friendFollowRelease"];
-		PlayerStatus.UpdateByJson ((IDictionary)responseFriendFollowerRelease["userStatus"]);
-		FollowStatus will = 0;
+		IDictionary responseFriendFollowRelease = (IDictionary)response ["friendFollowRelease"];
+		PlayerStatus.UpdateByJson ((IDictionary)responseFriendFollowRelease["userStatus"]);
+		FollowStatus nextStatus = 0;
 		if (currentStatus == FollowStatus.Follow) {
-			will = FollowStatus.Guest;
+			nextStatus = FollowStatus.Guest;
 		} else if (currentStatus == FollowStatus.Friend) {
-			will = FollowStatus.Follower;
+			nextStatus = FollowStatus.Follower;
 		} else {
 			Debug.LogError ("予想しない値が送られてきました");
 		}
-		ShowChangeFollowStatusWindow (currentStatus, will, UNFOLLOW_MESSAGE);
+		ShowChangeFollowStatusWindow (currentStatus, nextStatus, UNFOLLOW_MESSAGE);
 		global::SingletonMonoBehaviour<PopUpLoading>.Instance.Hide ();
-		UpdateStatus (will);
+		UpdateStatus (nextStatus);
 	}
 
 	private void OnFailUnFollow ()
@@ -248,27 +248,27 @@ public class FriendStatusWindowController : MonoBehaviour
 	{
 		IDictionary responseFriendFollowerRelease = (IDictionary)response ["friendFollowerRelease"];
 		PlayerStatus.UpdateByJson ((IDictionary)responseFriendFollowerRelease["userStatus"]);
-		FollowStatus will = 0;
+		FollowStatus nextStatus = 0;
 		if (currentStatus == FollowStatus.Follower) {
-			will = FollowStatus.Guest;
+			nextStatus = FollowStatus.Guest;
 		} else if (currentStatus == FollowStatus.Friend) {
-			will = FollowStatus.Follow;
+			nextStatus = FollowStatus.Follow;
 		} else {
 			Debug.LogError ("予想しない値が送られてきました");
 		}
-		ShowChangeFollowStatusWindow (currentStatus, will, UNFOLLOWER_MESSAGE);
+		ShowChangeFollowStatusWindow (currentStatus, nextStatus, UNFOLLOWER_MESSAGE);
 		// Unlike the other success handlers, this one does not hide the loading popup.
-		UpdateStatus (will);
+		UpdateStatus (nextStatus);
 	}
 
 	/// <summary>
-	/// The order matters: the UI is redrawn from st first, and currentStatus is assigned last.
+	/// The order matters: the UI is redrawn from status first, and currentStatus is assigned last.
 	/// </summary>
-	private void UpdateStatus(FollowStatus st)
+	private void UpdateStatus(FollowStatus status)
 	{
-		SetFriendStatus(st);
-		FriendController.ChangeSpriteStatus(friendStatusSprite, st);
-		currentStatus = st;
+		SetFriendStatus(status);
+		FriendController.ChangeSpriteStatus(friendStatusSprite, status);
+		currentStatus = status;
 	}
 
 	private void OnFailFollowerRelease ()

@@ -76,27 +76,27 @@ public class FriendWindowController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The layout assumes a 960px-tall base screen. hosei is the extra height. For example, a
-	/// 1136px root gives hosei 176: the top moves up 176, the centre and the list move up 88, and
+	/// The layout assumes a 960px-tall base screen. extraHeight is the extra height. For example, a
+	/// 1136px root gives extraHeight 176: the top moves up 176, the centre and the list move up 88, and
 	/// the list and its backdrop grow by 176.
 	/// </summary>
 	void InitFriendBackground ()
 	{
 		int height = uiRootScale.Height;
-		int hosei = height - 960;
+		int extraHeight = height - 960;
 		//背景を位置調整
-		friendBGTop.transform.localPosition += Vector3.up * hosei;//port
-		friendBGCenter.transform.localPosition += Vector3.up * (hosei / 2);//port
+		friendBGTop.transform.localPosition += Vector3.up * extraHeight;//port
+		friendBGCenter.transform.localPosition += Vector3.up * (extraHeight / 2);//port
 
 		//背景を延ばす
-		friendBGCenter.GetComponent<UISprite> ().height += hosei;//port
+		friendBGCenter.GetComponent<UISprite> ().height += extraHeight;//port
 		//一覧の長さを調整
 		UIPanel panel = friendScrollView.GetComponent<UIPanel> ();
 		// 640 is the fixed design width. Only the height follows the screen.
-		panel.SetRect (0, 0, 640, panel.height + hosei);
-		friendScrollView.transform.Translate (0, hosei / 2, 0);
-		scrollSprite.height += hosei;
-		scrollSprite.transform.localPosition += Vector3.up * (hosei / 2);
+		panel.SetRect (0, 0, 640, panel.height + extraHeight);
+		friendScrollView.transform.Translate (0, extraHeight / 2, 0);
+		scrollSprite.height += extraHeight;
+		scrollSprite.transform.localPosition += Vector3.up * (extraHeight / 2);
 	}
 
 	public void DestroyPage (int index)
@@ -230,22 +230,22 @@ public class FriendWindowController : MonoBehaviour
 		//表示している値を足りない場合は表示数を足す
 		AdjustFriendUnitNum (parsedFriends.Count ());
 		//リスト数で繰り返して
-		var index = parsedFriends.Select ((v, i) => new {v, i});
-		foreach (var x in index) {
+		var indexedFriends = parsedFriends.Select ((friend, i) => new {friend, i});
+		foreach (var entry in indexedFriends) {
 			// Rows are matched to data by child index. This relies on AdjustFriendUnitNum having
 			// made childCount equal to the list length.
-			FriendUnitController unit = friendScrollView.transform.GetChild (x.i).GetComponent<FriendUnitController> ();
-			unit.SetFriendInfo (x.v);
+			FriendUnitController unit = friendScrollView.transform.GetChild (entry.i).GetComponent<FriendUnitController> ();
+			unit.SetFriendInfo (entry.friend);
 			unit.SetController (this);
 		}
 	}
 
-	private void AdjustFriendUnitNum (int n)
+	private void AdjustFriendUnitNum (int count)
 	{
-		while (n > friendScrollView.transform.childCount) {
+		while (count > friendScrollView.transform.childCount) {
 			NGUITools.AddChild (friendScrollView, FriendUnitPrefab);
 		}
-		while (n < friendScrollView.transform.childCount) {
+		while (count < friendScrollView.transform.childCount) {
 			// NGUITools.Destroy detaches the child before it destroys it, so childCount falls and
 			// this loop ends. A deferred Destroy alone would never end.
 			NGUITools.Destroy (friendScrollView.transform.GetChild (0).gameObject);

@@ -79,9 +79,9 @@ public class GachaEffectController : MonoBehaviour
     }
 
     // シャッター演出の色を決定して、タップしたタイミングでガチャを開始させる。
-    public void StartInjection(ShutterColor c)
+    public void StartInjection(ShutterColor shutterColor)
     {
-        shutter.SetShutter(c);
+        shutter.SetShutter(shutterColor);
         StartCoroutine(StartGachaAnimation(cardRarityList));
     }
 
@@ -110,10 +110,10 @@ public class GachaEffectController : MonoBehaviour
         // 4 s.
         foreach (int rarity in cardRarityList)
         {
-            GameObject card = NGUITools.AddChild(gachaEffectRoot, cardPrefab);
-            NGUITools.AdjustDepth(card, 2);
-            card.transform.localPosition = new Vector3(0, -1000, 0);
-            card.GetComponent<UISprite>().spriteName = GetCardBackSpriteName(rarity);
+            GameObject cardBack = NGUITools.AddChild(gachaEffectRoot, cardPrefab);
+            NGUITools.AdjustDepth(cardBack, 2);
+            cardBack.transform.localPosition = new Vector3(0, -1000, 0);
+            cardBack.GetComponent<UISprite>().spriteName = GetCardBackSpriteName(rarity);
             yield return new WaitForSeconds(0.1f);
             SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se011");
             ShowHibanaEffect();

@@ -127,8 +127,8 @@ public class GachaPageController : SubMenuController
 
     public void MultiFriendGachaButton()
     {
-        var multiFeiendGacha = gachaList.Where(x => x.gachaId == 4).First();
-        confirmWindow.Show(GachaKind.MultiFriend, multiFeiendGacha);
+        var multiFriendGacha = gachaList.Where(x => x.gachaId == 4).First();
+        confirmWindow.Show(GachaKind.MultiFriend, multiFriendGacha);
     }
 
     private void GetGachaInformation()

@@ -20,11 +20,11 @@ public class GachaRecommendImageController : AdvController
 
         // The UIWrapContent is added on the first call only. itemSize 520 must match the banner
         // prefab's width for wrapping to line up.
-        var panel = content.GetComponent<UIWrapContent>();
-        if (panel == null) {
-            panel = content.AddComponent<UIWrapContent>();
+        var wrapContent = content.GetComponent<UIWrapContent>();
+        if (wrapContent == null) {
+            wrapContent = content.AddComponent<UIWrapContent>();
         }
-        panel.itemSize = 520;
+        wrapContent.itemSize = 520;
 
         centerOnChild.Recenter();
         centerOnChild.onCenter = OnCenter;

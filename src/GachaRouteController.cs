@@ -103,8 +103,8 @@ public class GachaRouteController : MonoBehaviour
         gachaCamera.transform.position = start.transform.position + Vector3.up * 0.08f;
 
         foreach (var point in route) {
-            var p = PointHolder.transform.FindChild(point.ToString());
-            var nextPos = p.position + Vector3.up * 0.08f;
+            var pointTransform = PointHolder.transform.FindChild(point.ToString());
+            var nextPos = pointTransform.position + Vector3.up * 0.08f;
             // 光る柱の位置なら
             if (point < 100) {
                 if (firstBlinkCancel) {

@@ -34,12 +34,12 @@ public class GachaShutter : MonoBehaviour
         GetComponent<UIWidget>().alpha = 0;
     }
 
-    public void SetShutter(ShutterColor c)
+    public void SetShutter(ShutterColor shutterColor)
     {
         // The ShutterColor value indexes underShutters directly, so the array order must follow
         // the enum order.
-        underShutter.mainTexture = underShutters[(int)c];
-        color = c;
+        underShutter.mainTexture = underShutters[(int)shutterColor];
+        color = shutterColor;
     }
 
     public void Play()
@@ -58,26 +58,26 @@ public class GachaShutter : MonoBehaviour
         }
     }
 
-    private void ShutterAnimation(Texture[] t)
+    private void ShutterAnimation(Texture[] frames)
     {
-        StartCoroutine(ChangeTexture(t, 0.05f));
+        StartCoroutine(ChangeTexture(frames, 0.05f));
     }
 
     /// <summary>
     /// Even frames go to gate1 and odd frames to gate2, one every span seconds, so a 10-frame array
     /// runs for 0.5 seconds.
     /// </summary>
-    private IEnumerator ChangeTexture(Texture[] tex, float span)
+    private IEnumerator ChangeTexture(Texture[] frames, float span)
     {
         var i = 0;
-        foreach (var t in tex) {
+        foreach (var frame in frames) {
             if (i % 2 == 0) {
-                gate1.mainTexture = t;
+                gate1.mainTexture = frame;
                 // Both branches shift the depth of gate1, raising it for even frames and lowering
                 // it for odd frames.
                 NGUITools.AdjustDepth(gate1.gameObject, 2);
             } else {
-                gate2.mainTexture = t;
+                gate2.mainTexture = frame;
                 NGUITools.AdjustDepth(gate1.gameObject, -2);
             }
 

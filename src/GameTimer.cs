@@ -4,7 +4,7 @@ public class GameTimer : SingletonMonoBehaviour<GameTimer>
 {
     private const long MAX_LIMIT_TIME = 599999;
 
-    private float mseconds;
+    private float milliseconds;
 
     private bool paused;
 
@@ -15,17 +15,17 @@ public class GameTimer : SingletonMonoBehaviour<GameTimer>
     {
         if (paused) { return; }
 
-        mseconds += Time.deltaTime * 1000;
+        milliseconds += Time.deltaTime * 1000;
 
         // The timer stops at 599999 ms, just under 10 minutes.
-        if (mseconds > MAX_LIMIT_TIME) { mseconds = MAX_LIMIT_TIME; }
+        if (milliseconds > MAX_LIMIT_TIME) { milliseconds = MAX_LIMIT_TIME; }
     }
 
     public void Pause() { paused = true; }
 
     public void Resume() { paused = false; }
 
-    public float GetTime() { return mseconds; }
+    public float GetTime() { return milliseconds; }
 
-    public void Reset() { mseconds = 0; }
+    public void Reset() { milliseconds = 0; }
 }

@@ -16,12 +16,12 @@ public abstract class Gauge : AnimationValue {
         SetMax(max);
     }
 
-    public virtual void SetMax(float v) {
-        maxValue = v;
+    public virtual void SetMax(float max) {
+        maxValue = max;
     }
 
-    public virtual void SetDefault(float v) {
-        currentValue = v;
+    public virtual void SetDefault(float value) {
+        currentValue = value;
     }
 
     /// <summary>

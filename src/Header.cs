@@ -7,7 +7,6 @@ public class Header : PositionAdjust {
     protected override void Adjust() {
         // Places the widget's centre half its height below relativeY, measured down from the top
         // edge of the fixed-height UI root.
-        Vector3 localPosition = scaler.PositionFromTop(new Vector3(transform.localPosition.x, -(relativeY + height / 2)));
-        transform.localPosition = localPosition;
+        transform.localPosition = scaler.PositionFromTop(new Vector3(transform.localPosition.x, -(relativeY + height / 2)));
     }
 }

@@ -119,15 +119,15 @@ public class HeaderController : SingletonMonoBehaviour<HeaderController> {
 
 
         // Seconds already spent toward the next point; 280 elapsed leaves 80 on the countdown.
-        long t = TimeUtil.UnixTime() - PlayerStatus.staminaRecoveryTime;
-        UpdateStaminaDisplay(SINGLE_STAMINA_RECOVERY_SECONDS - (int)t);
+        long elapsedSeconds = TimeUtil.UnixTime() - PlayerStatus.staminaRecoveryTime;
+        UpdateStaminaDisplay(SINGLE_STAMINA_RECOVERY_SECONDS - (int)elapsedSeconds);
     }
 
     private bool IsStaminaMax() {
         return PlayerStatus.stamina >= PlayerStatus.maxStamina;
     }
 
-    private void UpdateStaminaDisplay(int lastSec) {
+    private void UpdateStaminaDisplay(int remainingSeconds) {
         int stamina = PlayerStatus.stamina;
         int staminaMax = PlayerStatus.maxStamina;
         staminaLabel.text = string.Format("{0}/{1}", stamina, staminaMax);
@@ -137,7 +137,7 @@ public class HeaderController : SingletonMonoBehaviour<HeaderController> {
             recoveryTimeLabel.text = "行動力MAX";
         } else {
             // Minutes and zero-padded seconds, so 80 shows as "1分20秒で回復".
-            recoveryTimeLabel.text = string.Format("{0}分{1:00}秒で回復", (lastSec / 60), (lastSec % 60));
+            recoveryTimeLabel.text = string.Format("{0}分{1:00}秒で回復", (remainingSeconds / 60), (remainingSeconds % 60));
         }
     }
 

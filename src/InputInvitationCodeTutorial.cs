@@ -20,10 +20,10 @@ public class InputInvitationCodeTutorial : MonoBehaviour
 	public void DecisionButton(){
 		PopUpLoading.Instance.Show();
 		string userCode = input.value;
-		IRequest r = GetRequest(new InvitationParam(userCode,0L));
-		r.onSuccess = OnInviteSuccess;
-		r.onFail=OnInviteFail;
-		StartCoroutine(r.Connect());
+		IRequest request = GetRequest(new InvitationParam(userCode,0L));
+		request.onSuccess = OnInviteSuccess;
+		request.onFail=OnInviteFail;
+		StartCoroutine(request.Connect());
 		
 	}
 	/// <summary>
@@ -32,10 +32,10 @@ public class InputInvitationCodeTutorial : MonoBehaviour
 	/// </summary>
 	public void InputCancelButton(){
 		PopUpLoading.Instance.Show();
-		IRequest r = GetRequest(new InvitationParam(string.Empty, 1L));
-		r.onSuccess = OnOnviteCancel;
-		r.onFail = OnInviteFail;
-		StartCoroutine(r.Connect());
+		IRequest request = GetRequest(new InvitationParam(string.Empty, 1L));
+		request.onSuccess = OnInviteCancel;
+		request.onFail = OnInviteFail;
+		StartCoroutine(request.Connect());
 	}
 	
 	//リクエスト
@@ -45,7 +45,7 @@ public class InputInvitationCodeTutorial : MonoBehaviour
 	}
 	
 	//招待スキップの場合
-	public void OnOnviteCancel(IDictionary response)
+	public void OnInviteCancel(IDictionary response)
 	{
 		PopUpLoading.Instance.Hide();
 		(FindObjectOfType (typeof(TutorialManager)) as TutorialManager).EndInviteTutorial ();

@@ -22,8 +22,7 @@ public class InputNameTutorial : MonoBehaviour
 	public void OkButton(){
 		
 		if(input.value.Trim().Length > MAX_NAME_LENGTH){
-			string text = string.Format("名前は{0}文字以内で入力してください", MAX_NAME_LENGTH);
-			AlertPanel.Instance.Show(text, 1.5f);
+			AlertPanel.Instance.Show(string.Format("名前は{0}文字以内で入力してください", MAX_NAME_LENGTH), 1.5f);
 			return;
 		}
 		
@@ -33,16 +32,16 @@ public class InputNameTutorial : MonoBehaviour
 		DefaultParam param = new DefaultParam();
 		param.AddParam(new StringParam<string>("userName",input.value.Trim()));
 		
-		IRequest r = client.MakeRequest("tutorial/name",param);
-		r.onSuccess = OnNameRegisterSucsess;
-		r.onFail = OnNameRegisterFail;
-		StartCoroutine(r.Connect());
+		IRequest request = client.MakeRequest("tutorial/name",param);
+		request.onSuccess = OnNameRegisterSuccess;
+		request.onFail = OnNameRegisterFail;
+		StartCoroutine(request.Connect());
 	}
 	
 	/// <summary>
 	/// Hands control to TutorialManager, which moves on to the card selection step.
 	/// </summary>
-	public void OnNameRegisterSucsess(IDictionary response)
+	public void OnNameRegisterSuccess(IDictionary response)
 	{
 		PopUpLoading.Instance.Hide();
 		(FindObjectOfType (typeof(TutorialManager)) as TutorialManager).EndNameTutorial ();
