@@ -37,7 +37,7 @@ public class LevelDetail : MonoBehaviour
         int currentExp = PlayerStatus.exp - (int)userLevel.accumulateExp;
         levelRate.text = string.Format("EXP {0}/{1}", currentExp, userLevel.necessaryExp); 
         // InverseLerp clamps to 0..1, so the fill never passes full.
-        gauge.fillAmount = Mathf.InverseLerp(0, (float)userLevel.necessaryExp, currentExp);
+        gauge.fillAmount = Mathf.InverseLerp(0, userLevel.necessaryExp, currentExp);
     }
 
 }

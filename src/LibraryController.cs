@@ -42,16 +42,16 @@ public class LibraryController : CardListController {
   }
   
   void InitLibrary (System.Collections.IDictionary response) {
-    var dic = (System.Collections.IDictionary)response ["libraryMain"];
+    var libraryMain = (System.Collections.IDictionary)response ["libraryMain"];
     
     this.libraryCards = new List<int>();
-    foreach (System.Collections.IDictionary cardInfo in (System.Collections.IList)dic ["libraryCardList"]) {
+    foreach (System.Collections.IDictionary cardInfo in (System.Collections.IList)libraryMain ["libraryCardList"]) {
       // The JSON parser gives integers as long, so they are unboxed as long before narrowing to
       // int.
       this.libraryCards.Add ((int)(long)cardInfo ["cardId"]);
     }
-    getCardNum = (int)(long)dic ["userLibraryNum"];
-    allCardNum = (int)(long)dic ["totalLibraryNum"];
+    getCardNum = (int)(long)libraryMain ["userLibraryNum"];
+    allCardNum = (int)(long)libraryMain ["totalLibraryNum"];
     posessionCardNum.text = string.Format("{0}/{1}", getCardNum, allCardNum);
     // Resizes the grid to the total number of cards before filling it; RemoveCurrentPage sets it
     // back.

@@ -254,12 +254,12 @@ public class LimitBreakController : CardListController {
 
   private void OnLimitBreak (System.Collections.IDictionary response) {
     currentState = State.ShowLimitbreakResult;
-    var dic = (System.Collections.IDictionary)response ["overlimitResult"];
-    var cardDic = (System.Collections.IDictionary)dic ["userCard"];
+    var overlimitResult = (System.Collections.IDictionary)response ["overlimitResult"];
+    var cardDic = (System.Collections.IDictionary)overlimitResult ["userCard"];
     // Updates the existing base card object in place so the list and the result window show the
     // new rank.
     baseCard.Parse (cardDic);
-    PlayerStatus.UpdateByJson((System.Collections.IDictionary)dic["userStatus"]);
+    PlayerStatus.UpdateByJson((System.Collections.IDictionary)overlimitResult["userStatus"]);
     SingletonMonoBehaviour<HeaderController>.Instance.UpdateHeaderInfo();
     // The spent material card is removed locally so it is no longer listed.
     cardList.Remove(materialCard);

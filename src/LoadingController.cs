@@ -23,8 +23,7 @@ public class LoadingController : MonoBehaviour
 		if ((tipsList != null) && (tipsList.Count > 0))
 		{
 			var tips = tipsList[Random.Range(0, tipsList.Count)];
-			var msg = tips.message;
-			tipsLabel.text = msg;
+			tipsLabel.text = tips.message;
 
 			Tips.nextTips = null;
 		}

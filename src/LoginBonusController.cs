@@ -62,13 +62,13 @@ public class LoginBonusController : APIWebViewButton
 	}
 
 	//スタンプエフェクトのディレイ
-	IEnumerator AddEffect (GameObject p, float delay)
+	IEnumerator AddEffect (GameObject icon, float delay)
 	{
 		yield return new WaitForSeconds (delay);
 		// The stamp comes after the delay, and the star particles come 0.2s after the stamp.
-		NGUITools.AddChild (p, stampEffect).transform.localScale = Vector3.one * 1.4f;
+		NGUITools.AddChild (icon, stampEffect).transform.localScale = Vector3.one * 1.4f;
 		yield return new WaitForSeconds (0.2f);
-		NGUITools.AddChild (p, starEffect).GetComponent<ParticleSystem> ().Play ();
+		NGUITools.AddChild (icon, starEffect).GetComponent<ParticleSystem> ().Play ();
 	}
 
 	// 表示

@@ -64,9 +64,9 @@ public class LoginBonusItem : MonoBehaviour
         }
     }
 
-    public void SetDayLabel(string t)
+    public void SetDayLabel(string text)
     {
-        dayLabel.text = t;
+        dayLabel.text = text;
     }
 
     //アイテムを出さないやつ　変更の可能性、なし。

@@ -95,7 +95,7 @@ public class MainPageController : MonoBehaviour {
     /// </summary>
     void SetSubMenu(PageStatus page)
     {
-        GameObject prefab = null;
+        GameObject prefab;
 
         PlayerStatus.pageStatus = page;
 
@@ -184,7 +184,7 @@ public class MainPageController : MonoBehaviour {
     /// <summary>
     /// A null texture keeps the current background but still replays the fade-in from the start.
     /// </summary>
-    public void SetBackgrounTexture(Texture tex)
+    public void SetBackgroundTexture(Texture tex)
     {
         if (tex != null)
         {
@@ -202,7 +202,7 @@ public class MainPageController : MonoBehaviour {
     /// </summary>
     void SetBackground(PageStatus status)
     {
-        Texture tex = null;
+        Texture tex;
 
         switch (status)
         {
@@ -273,7 +273,7 @@ public class MainPageController : MonoBehaviour {
 
     public void MoveToCapture()
     {
-        submenu.MoveToCapter();
+        submenu.MoveToCapture();
     }
 
     public void MoveToSetting()

@@ -8,9 +8,9 @@ public class MenuButton : MonoBehaviour
     {
     }
 
-    public void SetMenuPanel(MenuPanel mp)
+    public void SetMenuPanel(MenuPanel panel)
     {
-        menuPanel = mp;
+        menuPanel = panel;
     }
 
     /// <summary>

@@ -86,8 +86,7 @@ public class MenuController : SubMenuController {
 
     void LoadCharacterTexture()
     {
-        Texture charTexture = TextureHolder.GetCharacter(PlayerStatus.myPageCardId, true);
-        characterTexture.mainTexture = charTexture;
+        characterTexture.mainTexture = TextureHolder.GetCharacter(PlayerStatus.myPageCardId, true);
     }
 
     public void CloseInfoBar()

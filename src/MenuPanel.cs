@@ -68,76 +68,76 @@ public class MenuPanel : MonoBehaviour {
     }
 
     void Capture() {
-        GameObject g = CreateButton();
-        g.AddComponent<CaptureButton>();
-        SetSprite(g, "btn_menu_capture");
+        GameObject button = CreateButton();
+        button.AddComponent<CaptureButton>();
+        SetSprite(button, "btn_menu_capture");
     }
 
     void Inquiry() {
-        GameObject g = CreateButton();
-        g.AddComponent<InquiryButton>();
-        SetSprite(g, "btn_menu_contact");
+        GameObject button = CreateButton();
+        button.AddComponent<InquiryButton>();
+        SetSprite(button, "btn_menu_contact");
     }
 
     void Information() {
-        GameObject g = CreateButton();
-        g.AddComponent<InformationButton>();
-        SetSprite(g, "btn_menu_info");
+        GameObject button = CreateButton();
+        button.AddComponent<InformationButton>();
+        SetSprite(button, "btn_menu_info");
     }
 
     void Help() {
-        GameObject g = CreateButton();
-        g.AddComponent<HelpButton>();
-        SetSprite(g, "btn_menu_help");
+        GameObject button = CreateButton();
+        button.AddComponent<HelpButton>();
+        SetSprite(button, "btn_menu_help");
     }
 
     void Present() {
-        GameObject g = CreateButton();
-        g.AddComponent<Menu.PresentButton>();
-        SetSprite(g, "btn_menu_present");
+        GameObject button = CreateButton();
+        button.AddComponent<Menu.PresentButton>();
+        SetSprite(button, "btn_menu_present");
     }
     
     void Invitation()
     {
         if (inReview) return;
 
-        GameObject g = CreateButton();
-        g.AddComponent<InvitationButton>();
-        SetSprite(g, "btn_menu_invitation");
+        GameObject button = CreateButton();
+        button.AddComponent<InvitationButton>();
+        SetSprite(button, "btn_menu_invitation");
     }
 
     void Setting() {
-        GameObject g = CreateButton();
-        g.AddComponent<SettingButton>();
-        SetSprite(g, "btn_menu_setting");
+        GameObject button = CreateButton();
+        button.AddComponent<SettingButton>();
+        SetSprite(button, "btn_menu_setting");
     }
 
     void Title() {
-        GameObject g = CreateButton();
-        g.AddComponent<TitleButton>();
-        SetSprite(g, "btn_menu_title");
+        GameObject button = CreateButton();
+        button.AddComponent<TitleButton>();
+        SetSprite(button, "btn_menu_title");
     }
 
     void Rule() {
-        GameObject g = CreateButton();
-        g.AddComponent<RuleButton>();
-        SetSprite(g, "btn_menu_rule");
+        GameObject button = CreateButton();
+        button.AddComponent<RuleButton>();
+        SetSprite(button, "btn_menu_rule");
     }
 
     void SerialCode() {
         if (inReview) return;
 
-        GameObject g = CreateButton();
-        g.AddComponent<SerialCodeButton>();
-        SetSprite(g, "btn_menu_serial");
+        GameObject button = CreateButton();
+        button.AddComponent<SerialCodeButton>();
+        SetSprite(button, "btn_menu_serial");
     }
 
     void Ralbenor() {
         if (inReview) return;
 
-        GameObject g = CreateButton();
-        g.AddComponent<RalbenorButton>();
-        SetSprite(g, "btn_menu_ralbenor");
+        GameObject button = CreateButton();
+        button.AddComponent<RalbenorButton>();
+        SetSprite(button, "btn_menu_ralbenor");
     }
 
     GameObject CreateButton() {
@@ -147,7 +147,7 @@ public class MenuPanel : MonoBehaviour {
     /// <summary>
     /// The MenuButton must have been added by AddComponent before this is called.
     /// </summary>
-    void SetSprite(GameObject g, string name) {
-        g.GetComponent<MenuButton>().SetButtonSprite(name);
+    void SetSprite(GameObject button, string name) {
+        button.GetComponent<MenuButton>().SetButtonSprite(name);
     }
 }

@@ -22,19 +22,19 @@ public class MultiFriendGachaButton : MonoBehaviour
         UpdateSingleGachaButton(friendPoint);
 
         // ガチャ回数
-        var realNum = friendPoint / 200;
+        var drawCount = friendPoint / 200;
 
         // カード所持の余裕
         var remainingNum = PlayerStatus.maxCardNum - PlayerStatus.cardList.Count;
 
         // For example, 2500 FP with 4 free slots gives min(12, 10, 4) = 4 draws.
-        realNum = Mathf.Min(realNum, 10);
-        realNum = Mathf.Min(realNum, remainingNum);
+        drawCount = Mathf.Min(drawCount, 10);
+        drawCount = Mathf.Min(drawCount, remainingNum);
 
         // A multi draw needs at least 2. Otherwise the button stays disabled and shows the 2-draw
         // sprite and cost at half alpha.
-        if (realNum > 1) {
-            ApplyCastNumToMultiFriendGachaButton(realNum);
+        if (drawCount > 1) {
+            ApplyCastNumToMultiFriendGachaButton(drawCount);
             castNumSprite.alpha = 1f;
             useFriendPointLabel.alpha = 1f;
             uiButton.isEnabled = true;
@@ -53,8 +53,8 @@ public class MultiFriendGachaButton : MonoBehaviour
         useFriendPointLabel.text = string.Format("{0}FP 消費", castNum * 200);
     }
 
-    private void UpdateSingleGachaButton(int p)
+    private void UpdateSingleGachaButton(int friendPoint)
     {
-        singleFriendGachaButton.isEnabled = p >= 200;
+        singleFriendGachaButton.isEnabled = friendPoint >= 200;
     }
 }

@@ -24,12 +24,12 @@ public class MultiResultWindow : MonoBehaviour
 
 		foreach (var card in cardList)
 		{
-			var obj = NGUITools.AddChild(scrollView, cardPrefab);
-			obj.GetComponent<SimpleCardIcon>().SetCard(card);
-			obj.transform.localScale = new Vector3(1.15f, 1.15f, 1f);
+			var icon = NGUITools.AddChild(scrollView, cardPrefab);
+			icon.GetComponent<SimpleCardIcon>().SetCard(card);
+			icon.transform.localScale = new Vector3(1.15f, 1.15f, 1f);
 			// rarityId is 1-based, so rarity 1 reads RARITY_TABLE[0]; a rarityId of 0 would index
 			// out of range.
-			obj.transform.FindChild("CardBackSprite").GetComponent<UISprite>().spriteName = "cardback_" + Card.RARITY_TABLE[card.rarityId - 1L];
+			icon.transform.FindChild("CardBackSprite").GetComponent<UISprite>().spriteName = "cardback_" + Card.RARITY_TABLE[card.rarityId - 1L];
 		}
 		
 		// Buttons stay invisible until ShowButtons fades them in.

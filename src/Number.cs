@@ -15,16 +15,16 @@ public class Number : MonoBehaviour {
         filenameTemplate = format;
     }
 
-    public void SetValue(int v) {
+    public void SetValue(int digit) {
         // Values outside 0 to 9 are ignored and the previous digit stays.
-        if (v < 0 || v > 9) { return; }
+        if (digit < 0 || digit > 9) { return; }
 
         // filenameTemplate must contain "{0}"; a template like "num_{0}" gives "num_7" for 7.
-        sprite.spriteName = string.Format(filenameTemplate, v);
+        sprite.spriteName = string.Format(filenameTemplate, digit);
     }
 
-    public void SetActive(bool flag) {
-        gameObject.SetActive(flag);
+    public void SetActive(bool active) {
+        gameObject.SetActive(active);
     }
 
     public int GetWidth() {

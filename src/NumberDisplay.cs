@@ -58,15 +58,15 @@ public class NumberDisplay : MonoBehaviour {
     public void SetValue(int val) {
         List<int> valList = new List<int>();
 
-        int d = maxDigit;
+        int significantDigits = maxDigit;
         int digit = 0;
         int value = val;
 		// 各桁の値を取得
         while (digit < maxDigit) {
 			// Records the significant-digit count the first time the remaining value hits zero, at
-			// least 1; for 42 with four digits, d becomes 2.
-			if (value == 0 && d == maxDigit)	{
-				d = Mathf.Max(digit, 1);	
+			// least 1; for 42 with four digits, significantDigits becomes 2.
+			if (value == 0 && significantDigits == maxDigit)	{
+				significantDigits = Mathf.Max(digit, 1);	
 			}
             // Digits are collected least significant first, so 42 yields 2, 4, 0, 0.
             valList.Add(value % 10);
@@ -77,14 +77,14 @@ public class NumberDisplay : MonoBehaviour {
         // 数字を適用
         for (int i = 0; i < maxDigit; i++) {
             // A value with more digits than maxDigit shows as all nines.
-            int v = (value == 0) ? valList[i] : 9;
+            int digitValue = (value == 0) ? valList[i] : 9;
             // Without fillDigit, leading zeros above the significant digits are hidden; with it,
             // they show as 0.
-            if (!fillDigit && d <= i) {
+            if (!fillDigit && significantDigits <= i) {
                 numList[i].SetActive(false);
             }else {
                 numList[i].SetActive(true);
-                numList[i].SetValue(v);    
+                numList[i].SetValue(digitValue);    
             }
         }
         container.Reposition();

@@ -36,15 +36,15 @@ public static class NumberTranslater{
         int place = 0;
         while (number > 0) {
             var idx = place % 4;
-            var amari = number % 10;
+            var digit = number % 10;
 
             // A leading one before the tens place is dropped: 10 gives "拾" and 13 gives "拾参", but
             // 23 gives "弍拾参".
-            if ((idx > 0) && (amari == 1)) {
+            if ((idx > 0) && (digit == 1)) {
                 output = places[idx] + output;
             }
-            else if (amari != 0) {
-                output = numbers[amari] + places[idx] + output;
+            else if (digit != 0) {
+                output = numbers[digit] + places[idx] + output;
             }
 
             place++;

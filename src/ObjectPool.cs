@@ -17,7 +17,7 @@ public class ObjectPool : SingletonMonoBehaviour<ObjectPool> {
         }
 
         var list = pooledGameObjects[instanceID];
-        GameObject go = null;
+        GameObject go;
         for (var i = 0; i < list.Count; i++) {
             go = list[i];
             // activeInHierarchy is false under an inactive parent too, so such an instance counts

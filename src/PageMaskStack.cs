@@ -16,8 +16,7 @@ public class PageMaskStack : SingletonMonoBehaviour<PageMaskStack> {
     public void Push(PageMask mask) {
         // Hides the current top before pushing so one mask shows at a time.
         if (stack.Count != 0) {
-            PageMask m = stack.Peek();
-            m.Hide();
+            stack.Peek().Hide();
         }
 
         stack.Push(mask);

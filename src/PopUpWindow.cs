@@ -88,7 +88,7 @@ public class PopUpWindow : MonoBehaviour {
     /// True while showing and false while hiding; it selects which callback fires when the tween
     /// finishes.
     /// </summary>
-    private bool direction;
+    private bool showing;
     public delegate void PopUpCallBack();
     public PopUpCallBack onShow;
     public PopUpCallBack onHide;
@@ -97,7 +97,7 @@ public class PopUpWindow : MonoBehaviour {
     /// Activates first so tweens on an inactive object can run.
     /// </summary>
     public void Show() {
-        direction = true;
+        showing = true;
         gameObject.SetActive(true);
 
         windowScale.PlayForward();
@@ -115,7 +115,7 @@ public class PopUpWindow : MonoBehaviour {
     /// The object stays active after hiding; only the tweens fade it out.
     /// </summary>
     public void Hide() {
-        direction = false;
+        showing = false;
         windowScale.PlayReverse();
         windowAlpha.PlayReverse();
         if (background != null) {
@@ -152,11 +152,11 @@ public class PopUpWindow : MonoBehaviour {
     /// Fires onShow or onHide according to the last call, at the end of the scale tween.
     /// </summary>
     void OnFinish() {
-        if (direction && onShow != null) {
+        if (showing && onShow != null) {
             onShow.Invoke();
         }
 
-        if (!direction && onHide != null) {
+        if (!showing && onHide != null) {
             onHide.Invoke();
         }
     }

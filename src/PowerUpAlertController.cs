@@ -14,9 +14,9 @@ public class PowerUpAlertController : MonoBehaviour
 	{
 		// check material grid
 		int index = 0;
-		foreach ( Transform materialIconTransfom in materialGrid.transform )
+		foreach ( Transform materialIconTransform in materialGrid.transform )
 		{
-			SimpleCardIcon icon = materialIconTransfom.GetComponent<SimpleCardIcon>();
+			SimpleCardIcon icon = materialIconTransform.GetComponent<SimpleCardIcon>();
 			icon.Resize(100);
 			if ( index < cards.Count )
 			{

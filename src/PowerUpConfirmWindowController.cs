@@ -117,8 +117,8 @@ public class PowerUpConfirmWindowController : MonoBehaviour {
 		}
 		// Expected level uses total exp after the merge, for example 1200 held plus 300 gained
 		// gives level for 1500 at this rarity.
-		long addExp = baseCard.exp + powerUpController.CalcExp();
-		int afterLevel = Master.CardLevel.GetLevelFromAccumulateExp((int)baseCard.rarityId, addExp);
+		long totalExp = baseCard.exp + powerUpController.CalcExp();
+		int afterLevel = Master.CardLevel.GetLevelFromAccumulateExp((int)baseCard.rarityId, totalExp);
 		baseCardDetail.SetAfterValueForPowerUp(afterLevel, (int)baseCard.maxLevel);
 		explanation.alpha = 0;
 		baseCardIndex.spriteName = "index_PowerUP_BaceCard";

@@ -231,9 +231,8 @@ public class PowerUpController : CardListController
 		// Expects compositionResult with successType as a long, plus userCard and userStatus
 		// dictionaries; a missing key throws.
 		IDictionary compositionResult = (IDictionary) response["compositionResult"];
-		int SuccessType = (int) (long) compositionResult["successType"];
-		IDictionary userCardDict = (IDictionary) compositionResult["userCard"];
-		baseCard.Parse (userCardDict);
+		int successType = (int) (long) compositionResult["successType"];
+		baseCard.Parse ((IDictionary) compositionResult["userCard"]);
 		PlayerStatus.UpdateByJson ((IDictionary) compositionResult["userStatus"]);
 		SingletonMonoBehaviour<HeaderController>.Instance.UpdateHeaderInfo();
 
@@ -242,7 +241,7 @@ public class PowerUpController : CardListController
 		}
 
 		SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
-		ShowPowerUpEffect (SuccessType);
+		ShowPowerUpEffect (successType);
 		alertController.Hide();
 	}
 
@@ -256,14 +255,14 @@ public class PowerUpController : CardListController
 	/// <summary>
 	/// The additive scene needs one frame before its PowerUpEffect can be found.
 	/// </summary>
-	public IEnumerator LoadEffect(Card powerUpedCard, int successType) {
+	public IEnumerator LoadEffect(Card poweredUpCard, int successType) {
 		Application.LoadLevelAdditive ("powerUpEffect");
 		yield return null;
 
 		var effect = FindObjectOfType(typeof(PowerUpEffect)) as PowerUpEffect;
 		effect.SetSuccessLabel(successType);
-		effect.StartPowerUpEffect (powerUpedCard, materialCardList);
-		StartCoroutine(InitResultWindow(powerUpedCard));
+		effect.StartPowerUpEffect (poweredUpCard, materialCardList);
+		StartCoroutine(InitResultWindow(poweredUpCard));
 		// A new list is assigned rather than cleared, because the effect still holds and reads the
 		// old one during its animation.
 		materialCardList = new List<Card>();

@@ -81,7 +81,6 @@ public class PowerUpEffect : MonoBehaviour {
 		baseTweenAlpha.PlayForward();
 		baseTweenScale.PlayForward();
 		yield return new WaitForSeconds(0.5f);
-		int cardCount = 0;
 		foreach (Card materialCard in materialCards) {
 			GameObject g = NGUITools.AddChild(powerUpEffectWindow, cardIconPrefab);
 			SimpleCardIcon sci = g.GetComponent<SimpleCardIcon>();
@@ -100,7 +99,7 @@ public class PowerUpEffect : MonoBehaviour {
 			tp.from.x = posX;
 			tp.from.y = posY;
 			tp.to = Vector3.zero;
-			tp.duration = (float) 0.6f;
+			tp.duration = 0.6f;
 			TweenScale ts = g.AddComponent<TweenScale>();
 			ts.from = Vector3.one * 1.5f;
 			ts.to = Vector3.zero;
@@ -109,7 +108,6 @@ public class PowerUpEffect : MonoBehaviour {
 			tp.PlayForward();
 			ta.PlayForward();
 			yield return new WaitForSeconds(MATERIAL_APPLY_TIME);
-			cardCount++;
 		}
 		yield return new WaitForSeconds(0.5f);
 		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se003");
@@ -126,8 +124,8 @@ public class PowerUpEffect : MonoBehaviour {
 		Destroy(powerUpEffectWindow);
 	}
 
-	private IEnumerator ShowRing(int num) {
-		for (int i = 0; i < num; i++) {
+	private IEnumerator ShowRing(int materialCount) {
+		for (int i = 0; i < materialCount; i++) {
 			// One ring for every 2 materials, for example 5 materials give rings at indexes 0, 2
 			// and 4.
 			if (i % RING_EFFECT_PER_CARD == 0) {
@@ -141,7 +139,7 @@ public class PowerUpEffect : MonoBehaviour {
 		if (resultTxtEffect == null) {
 			return;
 		}
-		GameObject g = NGUITools.AddChild(successLabelScale.gameObject, resultTxtEffect);
+		NGUITools.AddChild(successLabelScale.gameObject, resultTxtEffect);
 	}
 
 	private void ShowRingEffect() {

@@ -29,9 +29,9 @@ public class PowerUpFooterInfo : MonoBehaviour
 		message.text = "強化完了";
 	}
 	
-	public void ShowGetExpAndUserGold(int exp, int g)
+	public void ShowGetExpAndUserGold(int exp, int cost)
 	{
-		gold.Show(g);
+		gold.Show(cost);
 		getExpLabel.alpha = 1f;
 		getExpLabel.text = string.Format("EXP {0}", exp);
 		message.alpha = 0;

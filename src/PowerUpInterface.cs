@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public interface PowerUpInterface
 {
-	void SetController (PowerUpController c);
+	void SetController (PowerUpController controller);
 	void Init();
 	void ExecuteSort(List<Card> sortedCard, Card baseCard, List<Card> materialCardList, 
 	                 GameObject cardGrid, PowerUpState state);

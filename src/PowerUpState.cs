@@ -20,8 +20,8 @@ public enum PowerUpState
 public class PowerUp : PowerUpInterface{
 	protected PowerUpController controller;
 
-	public void SetController (PowerUpController c) {
-		controller = c;
+	public void SetController (PowerUpController controller) {
+		this.controller = controller;
 	}
 
 	public virtual void Init() {

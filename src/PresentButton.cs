@@ -5,10 +5,10 @@ public class PresentButton : MonoBehaviour {
 	[SerializeField] UIButton presentIcon;
 	[SerializeField] UILabel presentLabel;
 	
-	public void SetPresentNum(int n)
+	public void SetPresentNum(int count)
 	{
 		// With zero presents the button is disabled and the count hidden instead of showing 0.
-		if (n == 0)
+		if (count == 0)
 		{
 			presentIcon.isEnabled = false;
 			presentLabel.alpha = 0f;
@@ -17,7 +17,7 @@ public class PresentButton : MonoBehaviour {
 		{
 			presentIcon.isEnabled = true;
 			presentLabel.alpha = 1f;
-			presentLabel.text = n.ToString();
+			presentLabel.text = count.ToString();
 		}
 	}
 }

@@ -55,8 +55,7 @@ public class PresentController : SubMenuController {
 		// The layout is authored for a height of 960, and extra height stretches it. For example,
 		// 1136 gives a diff of 176: the top moves up 176, and the center grows 176 and moves up
 		// 88.
-		int scrW = uiRootScale.Height;
-		int diff = scrW - 960;
+		int diff = uiRootScale.Height - 960;
 		int half = diff / 2;
 		presentBGTop.transform.localPosition += Vector3.up * diff;
 		presentBGCenter.GetComponent<UISprite>().height += diff;
@@ -107,9 +106,9 @@ public class PresentController : SubMenuController {
 		SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
 	}
 
-	void UpdatePresentNum (int n)
+	void UpdatePresentNum (int count)
 	{
-		presentNumLabel.text = string.Format ("プレゼント{0}個", n);
+		presentNumLabel.text = string.Format ("プレゼント{0}個", count);
 	}
 
 	/// <summary>
@@ -241,8 +240,7 @@ public class PresentController : SubMenuController {
 		var presentIds = new List<long>();
 		foreach (Transform t in presentGrid.transform)
 		{
-			long pId = t.GetComponent<PresentUnitController>().id;
-			presentIds.Add(pId);
+			presentIds.Add(t.GetComponent<PresentUnitController>().id);
 		}
 
 		// With an empty grid only an alert is shown and no request is sent.

@@ -19,7 +19,7 @@ public abstract class SubMenuController : MonoBehaviour {
 
     protected void SetBackground(Texture texture)
     {
-        controller.SetBackgrounTexture(texture);
+        controller.SetBackgroundTexture(texture);
     }
 
     /// <summary>
@@ -59,7 +59,7 @@ public abstract class SubMenuController : MonoBehaviour {
         controller.MoveToSubmenu(PageStatus.Present);
     }
 
-    public virtual void MoveToCapter()
+    public virtual void MoveToCapture()
     {
         controller.MoveToSubmenu(PageStatus.Capture);
     }
@@ -99,7 +99,7 @@ public abstract class SubMenuController : MonoBehaviour {
     /// <summary>
     /// Waits for Resources.UnloadUnusedAssets to finish when run as a coroutine.
     /// </summary>
-    private IEnumerator UnloadUnusedAsstsCoroutine(){
+    private IEnumerator UnloadUnusedAssetsCoroutine(){
         yield return Resources.UnloadUnusedAssets();
     }
 }
