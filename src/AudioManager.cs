@@ -54,7 +54,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
 	public void PlaySE(string key)
 	{
-		if (!Settings.IsSeON())
+		if (!Settings.IsSeOn())
 		return;
 
 		if(!seDict.ContainsKey(key))

@@ -90,16 +90,16 @@ public class RalbenorController : SubMenuController
         SingletonMonoBehaviour<PopUpLoading>.Instance.Show();
         switch (loginType) {
         case LoginType.Register:
-            IRequest api = client.MakeRequest("ralbenor/bind", param);
-            api.onSuccess = OnRegisterSuccess;
-            api.onFail = OnRalbenorFail;
-            StartCoroutine(api.Connect());
+            IRequest request = client.MakeRequest("ralbenor/bind", param);
+            request.onSuccess = OnRegisterSuccess;
+            request.onFail = OnRalbenorFail;
+            StartCoroutine(request.Connect());
             break;
         case LoginType.Transfer:
-            api = client.MakeRequest("ralbenor/login", param);
-            api.onFail = OnRalbenorFail;
-            api.onSuccess = OnLoginSuccess;
-            StartCoroutine(api.Connect());
+            request = client.MakeRequest("ralbenor/login", param);
+            request.onFail = OnRalbenorFail;
+            request.onSuccess = OnLoginSuccess;
+            StartCoroutine(request.Connect());
             break;
         default:
             SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();

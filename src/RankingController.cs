@@ -34,7 +34,7 @@ public class RankingController : MonoBehaviour
 	
 	bool isCleared;
 	
-	List<RankingUser> rankingUser;
+	List<RankingUser> rankingUsers;
 	
 	long bestTime;
 	long weekBestTime;
@@ -42,9 +42,9 @@ public class RankingController : MonoBehaviour
 	/// <summary>
 	/// Must be called before Show, because requests use these ids.
 	/// </summary>
-	public void SetMissionInfo(long _chapterId, Response.Mission mission)
+	public void SetMissionInfo(long chapterId, Response.Mission mission)
 	{
-		this.chapterId = _chapterId;
+		this.chapterId = chapterId;
 		this.missionId = mission.missionId;
 		this.bestTime = mission.bestTime;
 		this.weekBestTime = mission.weekBestTime;
@@ -105,12 +105,12 @@ public class RankingController : MonoBehaviour
 		// totalPageNum arrives as long and is narrowed to int.
 		maxPageNum = (int)(long)ranking["totalPageNum"];
 		
-		rankingUser = new List<RankingUser>();
+		rankingUsers = new List<RankingUser>();
 		foreach (System.Collections.IDictionary json in (System.Collections.IList)ranking["rankingUserList"])
 		{
 			var userRanking = new RankingUser();
 			userRanking.Parse(json);
-			rankingUser.Add(userRanking);
+			rankingUsers.Add(userRanking);
 		}
 		
 		SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
@@ -132,11 +132,11 @@ public class RankingController : MonoBehaviour
 		var userGrid = showFriendRanking ? friendRankScrollView : worldRankScrollView;
 		// Rows are trimmed from the front or added until they match the list, then reused in
 		// order.
-		while (rankingUser.Count < userGrid.transform.childCount)
+		while (rankingUsers.Count < userGrid.transform.childCount)
 		{
 			NGUITools.Destroy(userGrid.transform.GetChild(0).gameObject);
 		}
-		while (rankingUser.Count > userGrid.transform.childCount)
+		while (rankingUsers.Count > userGrid.transform.childCount)
 		{
 			NGUITools.AddChild(userGrid, rankingUserPrefab);
 		}
@@ -144,7 +144,7 @@ public class RankingController : MonoBehaviour
 		int i = 0;
 		foreach (Transform t in userGrid.transform)
 		{
-			t.GetComponent<RankingUnit>().SetUser(rankingUser[i], showFriendRanking);
+			t.GetComponent<RankingUnit>().SetUser(rankingUsers[i], showFriendRanking);
 			i++;
 		}
 		

@@ -28,7 +28,6 @@ public class RayCastTest : MonoBehaviour {
 
   private bool Contains(Vector3 point)
   {
-    Vector2 v = new Vector2(point.x, point.y);
-    return camera.pixelRect.Contains (v);
+    return camera.pixelRect.Contains (new Vector2(point.x, point.y));
   }
 }

@@ -59,14 +59,14 @@ public class SelectCardTutorial : MonoBehaviour
 	
 	public void OKButton(){
 		infoWindow.SetActive(false);
-		InitCardSelecter();
+		InitCardSelector();
 	}
 	
 	/// <summary>
 	/// Calling this a second time would add another set of icons, because old children are never
 	/// removed.
 	/// </summary>
-	void InitCardSelecter(){
+	void InitCardSelector(){
 		cardSelecter.SetActive(true);
 		
 		foreach(int id in cardIds.Values){
@@ -83,12 +83,12 @@ public class SelectCardTutorial : MonoBehaviour
 		centerOnChild.Recenter();
 	}
 	
-	void ChangeCenter(GameObject newCenterdObj){
-		int cardId = newCenterdObj.GetComponent<ValueHolder>().intValue;
+	void ChangeCenter(GameObject newCenteredObject){
+		int cardId = newCenteredObject.GetComponent<ValueHolder>().intValue;
 		Card card = new Card(JsonDataCollection<Master.Card>.Find(cardId));
 		icon.SetCard(card);
 		characterName.text = card.name;
-		UpdateArrow(newCenterdObj.GetComponent<ValueHolder>().intValue);
+		UpdateArrow(newCenteredObject.GetComponent<ValueHolder>().intValue);
 	}
 	
 	/// <summary>
@@ -108,19 +108,19 @@ public class SelectCardTutorial : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Centers on the child before the current one; on the first child tmp is still null.
+	/// Centers on the child before the current one; on the first child previous is still null.
 	/// </summary>
 	public void PreviousButton(){
 		UICenterOnChild centerOnChild = scrollView.GetComponent<UICenterOnChild>();
-		Transform tmp = null;
-		foreach (Transform obj in scrollView.transform)
+		Transform previous = null;
+		foreach (Transform child in scrollView.transform)
         {
-            if (obj.gameObject == centerOnChild.centeredObject)
+            if (child.gameObject == centerOnChild.centeredObject)
             {
-                centerOnChild.CenterOn(tmp);
+                centerOnChild.CenterOn(previous);
 			    return;
             }
-            tmp = obj;
+            previous = child;
         }
 	}
 	
@@ -130,14 +130,14 @@ public class SelectCardTutorial : MonoBehaviour
 	public void NextButton(){
 		UICenterOnChild centerOnChild = scrollView.GetComponent<UICenterOnChild>();
 		bool isNext = false;
-		foreach (Transform obj in scrollView.transform)
+		foreach (Transform child in scrollView.transform)
         {
             if (isNext)
             {
-				centerOnChild.CenterOn(obj);
+				centerOnChild.CenterOn(child);
 			    return;
             }
-            else if (obj.gameObject == centerOnChild.centeredObject)
+            else if (child.gameObject == centerOnChild.centeredObject)
             {
                 isNext = true;
             }
@@ -178,10 +178,10 @@ public class SelectCardTutorial : MonoBehaviour
         ApiClient client = NetworkUtil.GetClient();
 		DefaultParam param = new DefaultParam();
 		param.AddParam(new StringParam<string>("selectCardNo", key.ToString()));
-        IRequest r = client.MakeRequest("tutorial/card", param);
-        r.onSuccess = OnSelectCardSuccess;
-        r.onFail = OnSelectCardFail;
-        StartCoroutine(r.Connect());
+        IRequest request = client.MakeRequest("tutorial/card", param);
+        request.onSuccess = OnSelectCardSuccess;
+        request.onFail = OnSelectCardFail;
+        StartCoroutine(request.Connect());
     }
 	
 	void OnSelectCardSuccess(IDictionary response){

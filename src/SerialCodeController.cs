@@ -36,7 +36,7 @@ public class SerialCodeController : SubMenuController {
 		var client = NetworkUtil.GetClient();
 		var request = client.MakeRequest("campaign/list", true);
 		request.onSuccess = OnGetCampaignList;
-		request.onFail = OnFialGetCampaignList;
+		request.onFail = OnFailGetCampaignList;
 		StartCoroutine(request.Connect());
 	}
 
@@ -63,7 +63,7 @@ public class SerialCodeController : SubMenuController {
 		scrollView.GetComponent<UIScrollView>().ResetPosition();
 	}
 
-	void OnFialGetCampaignList()
+	void OnFailGetCampaignList()
 	{
 		SingletonMonoBehaviour<PopUpLoading>.Instance.Hide();
 	}

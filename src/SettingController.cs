@@ -44,7 +44,7 @@ public class SettingController : SubMenuController
     private void InitSetting()
     {
         bgmOn = Settings.IsBgmOn();
-        seOn = Settings.IsSeON();
+        seOn = Settings.IsSeOn();
         vibrationOn = Settings.IsVibrationOn();
 
         bgmBox.SetButtonStatus(bgmOn);
@@ -104,9 +104,9 @@ public class SettingController : SubMenuController
     /// <summary>
     /// The flag picks the sound only; true means the decision sound, false the cancel sound.
     /// </summary>
-    public void PlayTapSE(bool isDecition)
+    public void PlayTapSE(bool isDecision)
     {
-        if (isDecition)
+        if (isDecision)
         {
             DecisionSound.PlaySE();
         }

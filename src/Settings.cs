@@ -9,7 +9,7 @@ public static class Settings{
     private static string SE_KEY          = "IsSeOn";
     private static string VIBRATION_KEY   = "IsVibrationOb";
 
-    public static bool IsSeON() {
+    public static bool IsSeOn() {
         // Unset keys default to on. Any stored value other than 1 reads as off.
         return ( UnityEngine.PlayerPrefs.GetInt(SE_KEY, 1) == 1);
     }

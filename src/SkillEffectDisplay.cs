@@ -33,7 +33,6 @@ public class SkillEffectDisplay : SingletonMonoBehaviour<SkillEffectDisplay>
 			return;
 		}
 
-		var current = this.iterator.Current;
 		this.display.ResetToBeginning();
 		this.display.PlayForward();
 	}

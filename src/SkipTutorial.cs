@@ -35,7 +35,7 @@ public class SkipTutorial : MonoBehaviour {
     // up the whole time.
     if (tutorialId == 7)
     {
-      TutorialController.TutorialTrriger (7);
+      TutorialController.TutorialTrigger (7);
 
       SingletonMonoBehaviour<PopUpLoading>.Instance.Hide ();
     }

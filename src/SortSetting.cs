@@ -17,8 +17,8 @@ public static class SortSetting{
         return ( UnityEngine.PlayerPrefs.GetInt(ORDER_KEY, 0) );
     }
 
-    public static void SetIsAscending( int v ) {
-        UnityEngine.PlayerPrefs.SetInt(ORDER_KEY, v);
+    public static void SetIsAscending( int isAscending ) {
+        UnityEngine.PlayerPrefs.SetInt(ORDER_KEY, isAscending);
     }
 
     public static int GetElement() {
@@ -33,8 +33,8 @@ public static class SortSetting{
         return ( UnityEngine.PlayerPrefs.GetString(BUTTON_LABEL_KEY, "属性順"));
     }
 
-    public static void SetElement( int v ) {
-        UnityEngine.PlayerPrefs.SetInt(ELEMENT_KEY, v);
+    public static void SetElement( int element ) {
+        UnityEngine.PlayerPrefs.SetInt(ELEMENT_KEY, element);
     }
 
     public static string GetStatus() {
@@ -42,12 +42,12 @@ public static class SortSetting{
         return ( UnityEngine.PlayerPrefs.GetString(STATUS_KEY, "attribute"));
     }
 
-    public static void SetStatus( string v ) {
-        UnityEngine.PlayerPrefs.SetString(STATUS_KEY, v);
+    public static void SetStatus( string status ) {
+        UnityEngine.PlayerPrefs.SetString(STATUS_KEY, status);
     }
 
-    public static void SetButtonLabel( string v ) {
-        UnityEngine.PlayerPrefs.SetString(BUTTON_LABEL_KEY, v);
+    public static void SetButtonLabel( string label ) {
+        UnityEngine.PlayerPrefs.SetString(BUTTON_LABEL_KEY, label);
     }
 
 }

@@ -12,9 +12,9 @@ public class SortingLayerSetter : MonoBehaviour {
         particleSystem.renderer.sortingLayerName = layerName;
 
         // GetComponentsInChildren includes this object, so the root is set again harmlessly.
-        var childParticle = gameObject.GetComponentsInChildren<ParticleSystem>();
-        foreach (var cp in childParticle) {
-            cp.renderer.sortingLayerName = layerName;
+        var childParticles = gameObject.GetComponentsInChildren<ParticleSystem>();
+        foreach (var particle in childParticles) {
+            particle.renderer.sortingLayerName = layerName;
         }
     }
 }

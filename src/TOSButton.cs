@@ -3,7 +3,7 @@ using UnityEngine;
 public class TOSButton : APIWebViewButton
 {
 
-    private const string HELP_URL = "webview/tos";
+    private const string TOS_URL = "webview/tos";
 
     /// <summary>
     /// Empty override: the web view opens only through Show.
@@ -14,7 +14,7 @@ public class TOSButton : APIWebViewButton
 
     public void Show()
     {
-        ShowWebView(HELP_URL);
+        ShowWebView(TOS_URL);
         // The web view is opened before the background sprites are set.
         SetBackGround("index_rule", "indexBG_orange");
     }

@@ -11,6 +11,6 @@ public class TOSWebViewController : WebViewController
 
     void Start()
     {
-        ChangeUnderButonSprite("btn_Consent");
+        ChangeUnderButtonSprite("btn_Consent");
     }
 }

@@ -18,7 +18,7 @@ public class TaskList : SingletonMonoBehaviour<TaskList>
 
 	public void StartRequest(IRequest req)
 	{
-		tasks.Add((ProgressTask)req);
+		tasks.Add(req);
 		StartCoroutine(req.Connect());
 	}
 

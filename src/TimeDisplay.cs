@@ -26,9 +26,9 @@ public class TimeDisplay : MonoBehaviour {
 
             for (int i = 0; i < digit; ++i) {
                 if (i == 1 || i == 3) {
-                    GameObject co = NGUITools.AddChild(gameObject, ColonPrefab);
-                    UIWidget cw = co.GetComponent<UIWidget>();
-                    cw.depth = depth;
+                    GameObject colon = NGUITools.AddChild(gameObject, ColonPrefab);
+                    UIWidget colonWidget = colon.GetComponent<UIWidget>();
+                    colonWidget.depth = depth;
                 }
 
                 GameObject obj = NGUITools.AddChild(gameObject, NumberPrefab);

@@ -50,7 +50,7 @@ public class TitleEffectController : MonoBehaviour {
         {
             TextAsset asset = Resources.Load<TextAsset>("Tutorial/Chapter");
             Response.Chapter.ParseList(MiniJSON.Json.Deserialize(asset.text) as IList);
-            TutorialController.TutorialTrriger(PlayerStatus.tutorialId);
+            TutorialController.TutorialTrigger(PlayerStatus.tutorialId);
             // During the tutorial the chapter list comes from a bundled file and a fixed player
             // name is set.
             PlayerStatus.playerName = "碇シンジ";
@@ -71,9 +71,9 @@ public class TitleEffectController : MonoBehaviour {
 
     private IEnumerator ShowMissionConfirm()
     {
-        ErrorPanel message = ErrorPanel.Instance;
+        ErrorPanel errorPanel = ErrorPanel.Instance;
         // Waits until any error panel is dismissed before resending.
-        while(message.HasError()){
+        while(errorPanel.HasError()){
             yield return null;
         }
         IRequest request = BattleSerializeData.Instance.GetPreviousRequest();

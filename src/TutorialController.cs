@@ -10,7 +10,7 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 	/// These ids are the server's tutorialId values and must match the constants in TutorialManager
 	/// (7 to 9).
 	/// </summary>
-	const int SENARIO_1 = 1;
+	const int SCENARIO_1 = 1;
 	const int BATTLE_1 = 2;
 	const int POWER_UP = 3;
 	const int BATTLE_2 = 4;
@@ -34,11 +34,11 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 	/// The id is stored before the switch so that FinishBattle and TutorialManager can later read
 	/// the current step.
 	/// </summary>
-	public static void TutorialTrriger(int id){
+	public static void TutorialTrigger(int id){
 		PlayerStatus.tutorialId = id;
 		switch(id)
 		{
-		case SENARIO_1:
+		case SCENARIO_1:
 			Scenario("Tutorial1");
 			break;
 		case BATTLE_1:
@@ -108,15 +108,15 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 		TextAsset tutorialFriend = Resources.Load("Tutorial/Friend") as TextAsset;
 		IDictionary responseBasic = Json.Deserialize(tutorialFriend.text) as IDictionary;
 		IDictionary missionMain = responseBasic["missionMain"] as IDictionary;
-		IList<Response.Friend> fris = Response.Friend.ParseList(missionMain["friendList"] as IList);
+		IList<Response.Friend> friends = Response.Friend.ParseList(missionMain["friendList"] as IList);
 		
 		TextAsset mission = Resources.Load<TextAsset>("Tutorial/Mission999901");
 		
-		BattleSerializeData bsd = BattleSerializeData.Instance;
+		BattleSerializeData battleData = BattleSerializeData.Instance;
 		// Uses the first friend from the bundled JSON; the file must contain at least one.
-		bsd.SetFriend(fris[0]);
-		bsd.SetStage(stage);
-		bsd.StartMission(Json.Deserialize(mission.text) as IDictionary);
+		battleData.SetFriend(friends[0]);
+		battleData.SetStage(stage);
+		battleData.StartMission(Json.Deserialize(mission.text) as IDictionary);
 		
 		//デッキをつくる
 		PlayerStatus.Decks[0] = CardUtil.GetFirstTutorialDeck();
@@ -141,9 +141,9 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 	
 	#region 戦闘終了後に呼び出される
 	public void FinishTutorial(){
-		IRequest r = client.MakeRequest("tutorial/result", true);
-		r.onSuccess = OnSuccess;
-		StartCoroutine(r.Connect());
+		IRequest request = client.MakeRequest("tutorial/result", true);
+		request.onSuccess = OnSuccess;
+		StartCoroutine(request.Connect());
 	}
 	
 	/// <summary>
@@ -174,9 +174,9 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 	public void EndTutorial(){
 		PartyTrackEventHandler.SendEndTutorial();
 		
-		IRequest r = client.MakeRequest("tutorial/end", true);
-		r.onSuccess = OnSuccessEnd;
-		StartCoroutine(r.Connect());
+		IRequest request = client.MakeRequest("tutorial/end", true);
+		request.onSuccess = OnSuccessEnd;
+		StartCoroutine(request.Connect());
 		FoxPlugin.sendLtv(3589);
 	}
 	
@@ -217,7 +217,7 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>
 		IDictionary tutorialResult = (IDictionary)response["tutorialResult"];
 		IDictionary tutorial = (IDictionary)tutorialResult["tutorial"];
 		long tutorialId = (long)tutorial["tutorialId"];
-		TutorialTrriger((int)tutorialId);
+		TutorialTrigger((int)tutorialId);
 	}
 	
 	#endregion

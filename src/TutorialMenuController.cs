@@ -70,9 +70,9 @@ public class TutorialMenuController : MonoBehaviour {
         messageWindow.Open();
         messageWindow.OpenMessage();
 
-        foreach (UIButton buttons in headerButtons)
+        foreach (UIButton button in headerButtons)
         {
-            buttons.isEnabled = false;
+            button.isEnabled = false;
         }
 
         // The card list is replaced with one card of id 120 at level 1 of 60 and three entries of
@@ -94,28 +94,28 @@ public class TutorialMenuController : MonoBehaviour {
         // The icon holder is set to 21 slots while the card limit is 25.
         FindObjectOfType<CardIconHolder>().AdjustIconNum(21);
 
-        GameObject RUBTN = GameObject.Find("RightSideButton");
-        GameObject LUBTN = GameObject.Find("LeftSideButton");
+        GameObject rightSideButtons = GameObject.Find("RightSideButton");
+        GameObject leftSideButtons = GameObject.Find("LeftSideButton");
 
-        foreach (Transform t in RUBTN.transform)
+        foreach (Transform t in rightSideButtons.transform)
         {
-            UIButton bt = t.GetComponent<UIButton>();
+            UIButton button = t.GetComponent<UIButton>();
             // Only the power-up button stays usable, and pressing it moves to PowerUpTutorial3;
             // every other side button is disabled.
             if (t.name.Equals("PowerUpButton"))
             {
-                EventDelegate.Add(bt.onClick, PowerUpTutorial3);
+                EventDelegate.Add(button.onClick, PowerUpTutorial3);
             }
             else
             {
-                bt.isEnabled = false;
+                button.isEnabled = false;
             }
         }
 
-        foreach (Transform t in LUBTN.transform)
+        foreach (Transform t in leftSideButtons.transform)
         {
-            UIButton bt = t.GetComponent<UIButton>();
-            bt.isEnabled = false;
+            UIButton button = t.GetComponent<UIButton>();
+            button.isEnabled = false;
         }
         foreach (Transform button in footerButtons.transform)
         {

@@ -65,8 +65,7 @@ public class UIRootScale : MonoBehaviour {
     }
 
     public float GetAspectRatio() {
-        float aspect = (float)root.manualHeight / manualWidth;
-        return aspect;
+        return (float)root.manualHeight / manualWidth;
     }
 
     public float ParticleScale () {

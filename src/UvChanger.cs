@@ -6,15 +6,14 @@ public class UvChanger : MonoBehaviour
 {
   void Start () 
   {
-    MeshRenderer mr = GetComponent<MeshRenderer> ();
-    materials = mr.materials;
-    foreach (Material m in materials)
+    materials = GetComponent<MeshRenderer> ().materials;
+    foreach (Material material in materials)
     {
-      print (m.name);
+      print (material.name);
     }
 
     // First() throws if no material name contains this text.
-    mat = materials.Where (x => x.name.Contains ("Shi_No08_stripe")).First ();
+    stripeMaterial = materials.Where (x => x.name.Contains ("Shi_No08_stripe")).First ();
   }
   
   void Update()
@@ -22,10 +21,10 @@ public class UvChanger : MonoBehaviour
     // 0.0055555556 is 1/180, so the texture wraps once every 180 frames. Repeat keeps the offset
     // in [0, 1).
     yoffset = Mathf.Repeat(yoffset - 0.0055555556f, 1);
-    mat.SetTextureOffset("_MainTex", new Vector2(0, yoffset));
+    stripeMaterial.SetTextureOffset("_MainTex", new Vector2(0, yoffset));
   }
 
   private Material[] materials;
   private float yoffset;
-  private Material mat;
+  private Material stripeMaterial;
 }

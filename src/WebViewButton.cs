@@ -39,10 +39,10 @@ public class WebViewButton : MenuButton {
     {
         GameObject prefab = Resources.Load<GameObject>("Prefabs/Menu/WebViewPrefab");
         GameObject webViewWindow = NGUITools.AddChild(RootObject(), prefab);
-        WebViewController c =  webViewWindow.AddComponent<WebViewController>();
-        c.gameObject.SetActive(true);
-        c.InitWebView(url);
-        c.InitBackground(bgIndex, background);
-        c.HideCloseButton();
+        WebViewController webViewController =  webViewWindow.AddComponent<WebViewController>();
+        webViewController.gameObject.SetActive(true);
+        webViewController.InitWebView(url);
+        webViewController.InitBackground(bgIndex, background);
+        webViewController.HideCloseButton();
     }
 }

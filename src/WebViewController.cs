@@ -85,7 +85,6 @@ public class WebViewController : MonoBehaviour {
         webView.SetVisibility(true);
 
         int baseMargin = CalcSideMargin();
-        float factor = GetFactor();
 
         // Top and bottom margins are fixed fractions of screen height; for example 1136 pixels
         // gives 200 at the top and 165 at the bottom.
@@ -94,8 +93,8 @@ public class WebViewController : MonoBehaviour {
     }
 
     private float GetFactor(){
-        float screenHeight = 1.775f;
-        float currentHeight = Screen.height / screenHeight;
+        float assetAspect = 1.775f;
+        float currentHeight = Screen.height / assetAspect;
         return currentHeight / Screen.width;
     }
 
@@ -112,7 +111,7 @@ public class WebViewController : MonoBehaviour {
 
 		// 1.775 is height over width of the layout; wider screens get equal side margins. Example:
 		// 1136×800 gives 640, so each side is 80.
-		float currentHeight = (float)Screen.height / assetAspect;
+		float currentHeight = Screen.height / assetAspect;
 
 		return currentHeight < Screen.width ? (Screen.width - (int)currentHeight) / 2 : 0;
 	}
@@ -123,7 +122,7 @@ public class WebViewController : MonoBehaviour {
         this.gameObject.SetActive(false);
     }
 
-	public void ChangeUnderButonSprite(string name){
+	public void ChangeUnderButtonSprite(string name){
 		underButtonSprite.spriteName = name;
 		underButtonSprite.SetDimensions (96,32);
 	}

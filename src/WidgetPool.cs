@@ -22,9 +22,9 @@ public class WidgetPool : SingletonMonoBehaviour<WidgetPool> {
                 return go;
             }
         }
-        var go2 = NGUITools.AddChild(parent, prefab);
-        list.Add(go2);
-        return go2;
+        var widget = NGUITools.AddChild(parent, prefab);
+        list.Add(widget);
+        return widget;
     }
 
     public void ReleaseWidget(GameObject go, float sec) {
@@ -34,10 +34,10 @@ public class WidgetPool : SingletonMonoBehaviour<WidgetPool> {
             return;
         }
         // The delay runs on the pool, so it stops if the pool is disabled or destroyed.
-        StartCoroutine(DelayRelase(go, sec));
+        StartCoroutine(DelayRelease(go, sec));
     }
 
-    IEnumerator DelayRelase(GameObject go, float sec) {
+    IEnumerator DelayRelease(GameObject go, float sec) {
         yield return new WaitForSeconds(sec);
         go.SetActive(false);
     }
