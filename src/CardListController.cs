@@ -239,7 +239,8 @@ public class CardListController : MonoBehaviour {
 
         if (sortProperty == null)
         {
-            // Only logged; a null sortProperty makes the sort below throw when the query is enumerated.
+            // Only logged; a null sortProperty makes the sort below throw when the query is
+            // enumerated.
             Debug.LogError("不正なソート対象が送られてきました:" + target);
         }
 

@@ -76,9 +76,9 @@ public class FriendWindowController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The layout assumes a 960px-tall base screen. extraHeight is the extra height. For example, a
-	/// 1136px root gives extraHeight 176: the top moves up 176, the centre and the list move up 88, and
-	/// the list and its backdrop grow by 176.
+	/// The layout assumes a 960px-tall base screen. extraHeight is the height above it. For example,
+	/// a 1136px root gives extraHeight 176: the top moves up 176, the centre and the list move up 88,
+	/// and the list and its backdrop grow by 176.
 	/// </summary>
 	void InitFriendBackground ()
 	{
